@@ -1,0 +1,17 @@
+using TrollsModel.Rules;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Brimedor.Village.UI
+{
+    public class Production : MonoBehaviour
+    {
+        [SerializeField] private Text text;
+        public void Refresh(Currency currency, float countPerSecond)
+        {
+            // Converts a per-second rate to per hour: 0.5 per second gives 1800 per hour.
+            var production = countPerSecond * 60f * 60f;
+            text.text = string.Format("Increases {0} production by {1} per hour", System.Enum.GetName(typeof(Currency), currency), production);
+        }
+    }
+}

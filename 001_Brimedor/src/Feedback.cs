@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class Feedback : MonoBehaviour
+{
+    public void OnClick()
+    {
+    }
+}

@@ -1,0 +1,19 @@
+using System;
+using Data_Structures;
+using JetBrains.Annotations;
+using Brimedor.Events;
+using Brimedor.MapData;
+using Brimedor.StateMachine;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+/// <summary>
+/// Adds no behaviour of its own and forwards to the base action.
+/// </summary>
+public class MeteorStormAbility : Ability
+{
+    protected override void DoAction()
+    {
+        base.DoAction();
+    }
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Marker type only; it carries only the base class fields.
+/// </summary>
+public class ScriptedLevelTutorialSlingshot : ScriptedLevel
+{
+}

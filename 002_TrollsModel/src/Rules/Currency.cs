@@ -1,0 +1,13 @@
+namespace TrollsModel.Rules
+{
+		/// <summary>
+		/// None is zero, so a missing currency reads as None.
+		/// </summary>
+		public enum Currency
+		{
+				None,
+				Gold,
+				Supply,
+				Gems,
+		}
+}

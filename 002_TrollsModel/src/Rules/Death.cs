@@ -1,0 +1,21 @@
+namespace TrollsModel.Rules
+{
+		/// <summary>Different ways to play death animations.</summary>
+		public enum Death
+		{
+				/// <summary>Plays the default death animation.</summary>
+				Regular,
+				/// <summary>Plays the squash death animation.</summary>
+				Squash,
+				/// <summary>To be used to play an animation underground.</summary>
+				FallUnderground,
+				/// <summary>Plays an animation that turns a unit into ashes.</summary>
+				PileOfAshes,
+				/// <summary>Plays the lightning death animation.</summary>
+				Lightning,
+				/// <summary>Plays the run away death animation.</summary>
+				RunAway,
+				/// <summary>Plays the stand still impression of final defiance.</summary>
+				LastStand,
+		}
+}

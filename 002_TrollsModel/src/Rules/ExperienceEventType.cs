@@ -1,0 +1,13 @@
+namespace TrollsModel.Rules
+{
+		/// <summary>
+		/// These are SettingsRule.Experience keys. Renumbering them remaps stored experience
+		/// amounts.
+		/// </summary>
+		public enum ExperienceEventType
+		{
+				AchievementCollected,
+				LevelWon,
+				UpgradeCollected
+		}
+}

@@ -1,0 +1,13 @@
+namespace TrollsModel.Rules
+{
+		/// <summary>
+		/// Normal is zero and the default when a level omits its content type.
+		/// </summary>
+		public enum LevelContentType
+		{
+				Normal,
+				Special,
+				Boss,
+				Tutorial,
+		}
+}

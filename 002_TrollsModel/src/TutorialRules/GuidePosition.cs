@@ -1,0 +1,14 @@
+namespace TrollsModel.TutorialRules
+{
+		public enum GuidePosition
+		{
+				/// <summary>
+				/// BottomLeft is zero, so an unset position reads as BottomLeft.
+				/// </summary>
+				BottomLeft,
+				TopLeft,
+				BottomRight,
+				TopRight,
+		}
+
+}
