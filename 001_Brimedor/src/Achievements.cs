@@ -331,7 +331,7 @@ public class Achievements : Singleton<Achievements>
     {
         if (achievementRule == null) { Log.WarnNullRef("Achievements", "AchievementRule", null); return 0f; }
 
-        var count = Upgrades.Instance.MaxUpgradeLevel(achievementRule.UpgradeType);
+        var count = Upgrades.CurrentUpgrades.Where(upgrade => upgrade.Type == achievementRule.UpgradeType).Sum(upgrade => upgrade.Level);
         return Progress(levelRule, count);
     }
 

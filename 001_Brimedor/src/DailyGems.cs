@@ -17,8 +17,9 @@ public static class DailyGems
     public static bool CanCollect()
     {
         var account = Singleton<LoginServer>.Instance.Account;
-        // Collectable only while gems are waiting and the collect time has passed.
-        return account.DailyGemsAmount > 0 && account.DailyGemsCollectAt < Clock.UtcNow && account.DailyGemsCollectAt < Clock.UtcNow;
+        // Collectable only while gems are waiting, the collect time has passed and the offer still
+        // runs.
+        return account.DailyGemsAmount > 0 && account.DailyGemsCollectAt < Clock.UtcNow && Clock.UtcNow < account.DailyGemsUntil;
     }
 
     public static void Collect()
@@ -27,10 +28,11 @@ public static class DailyGems
     }
 
     /// <summary>
-    /// Fires on any server reply. The response is not read here.
+    /// Fires on any server reply, which names when the next gems are due.
     /// </summary>
     private static void OnDailyGemsCollected(PlayerResponse playerResponse)
     {
+        Singleton<LoginServer>.Instance.Account.DailyGemsCollectAt = playerResponse.DailyGemsCollectAt;
         if (DailyGemsCollected != null)
             DailyGemsCollected();
     }

@@ -80,4 +80,5 @@ public class PlayerResponse : ServerResponse
 	public DbStage Stage { get; set; }
 	public int Workers { get; set; }
 	public DbEvent Event { get; set; }
+	public System.DateTime DailyGemsCollectAt { get; set; }
 }

@@ -9,7 +9,6 @@ using TrollsModel.TutorialRules;
 using UnityEngine;
 using TrollsModel;
 using Debug = UnityEngine.Debug;
-using Log = Brimedor.Log;
 using Object = UnityEngine.Object;
 
 public static class RuleLoaderPaths

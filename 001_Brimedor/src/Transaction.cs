@@ -1,6 +1,5 @@
 using JetBrains.Annotations;
 
-using TrollsSerializer;
 
 /// <summary>
 /// Record of one store purchase; only the item name is fixed at construction.

@@ -42,5 +42,18 @@ namespace TrollsModel
 				Loading,
 				/// <summary>The location of the Collect panel.</summary>
 				Collect,
+				AchievementGuide,
+				ArmySelection,
+				BuildingsScreen,
+				Deck,
+				EntityUpgradePanel,
+				OfferMenu,
+				Resource,
+				Shop,
+				SpellsScreen,
+				UGVillage,
+				UnitsScreen,
+				UpgradePanel,
+				Undefined = None,
 		}
 }

@@ -13,7 +13,7 @@ public sealed partial class TrollsSerializer : ProtoBuf.Meta.TypeModel {
         {
             int variantLength = obj.PowerLevel;
             if (variantLength != default(int)) {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Varint, writer);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
                 // A negative value is written as a ten-byte varint by the protobuf encoding of
                 // int32, so -1 costs ten bytes where 1 costs one.
                 ProtoBuf.ProtoWriter.WriteInt32(variantLength, writer);
@@ -22,14 +22,14 @@ public sealed partial class TrollsSerializer : ProtoBuf.Meta.TypeModel {
         {
             int variantLength = obj.GoldReward;
             if (variantLength != default(int)) {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Varint, writer);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Variant, writer);
                 ProtoBuf.ProtoWriter.WriteInt32(variantLength, writer);
             }
         }
         {
             int variantLength = obj.SupplyCost;
             if (variantLength != default(int)) {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.Varint, writer);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.Variant, writer);
                 ProtoBuf.ProtoWriter.WriteInt32(variantLength, writer);
             }
         }
@@ -153,13 +153,13 @@ public sealed partial class TrollsSerializer : ProtoBuf.Meta.TypeModel {
         // A bool is written only when true, so false and absent read back the same.
         if (obj.AlwaysUnlocked) {
             bool variantLength = obj.AlwaysUnlocked;
-            ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Varint, writer);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Variant, writer);
             ProtoBuf.ProtoWriter.WriteBoolean(variantLength, writer);
         }
         {
             int variantLength = obj.PowerLevel;
             if (variantLength != default(int)) {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(4, ProtoBuf.WireType.Varint, writer);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(4, ProtoBuf.WireType.Variant, writer);
                 ProtoBuf.ProtoWriter.WriteInt32(variantLength, writer);
             }
         }
@@ -225,7 +225,7 @@ public sealed partial class TrollsSerializer : ProtoBuf.Meta.TypeModel {
         // The zero value of the enum is never written, because absence already reads back as zero.
         // Values outside the listed cases throw instead of producing bytes a reader would reject.
         if (obj.ContentType != default(TrollsModel.Rules.LevelContentType)) {
-            ProtoBuf.ProtoWriter.WriteFieldHeader(11, ProtoBuf.WireType.Varint, writer);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(11, ProtoBuf.WireType.Variant, writer);
             switch ((int)obj.ContentType) {
                 case 0:
                     ProtoBuf.ProtoWriter.WriteInt32(0, writer);
@@ -248,10 +248,10 @@ public sealed partial class TrollsSerializer : ProtoBuf.Meta.TypeModel {
             ProtoBuf.ProtoWriter.WriteFieldHeader(12, ProtoBuf.WireType.String, writer);
             ProtoBuf.ProtoWriter.WriteString(obj.NameLocalizationKey, writer);
         }
-        // LevelType accepts 0 to 2 here, against 0 to 3 for LevelContentType. The writer and the
-        // reader must keep the same ranges.
+        // LevelType accepts 0 to 3 here, as LevelContentType does. The writer and the reader must
+        // keep the same ranges.
         if (obj.Type != default(TrollsModel.Rules.LevelType)) {
-            ProtoBuf.ProtoWriter.WriteFieldHeader(15, ProtoBuf.WireType.Varint, writer);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(15, ProtoBuf.WireType.Variant, writer);
             switch ((int)obj.Type) {
                 case 0:
                     ProtoBuf.ProtoWriter.WriteInt32(0, writer);
@@ -262,6 +262,9 @@ public sealed partial class TrollsSerializer : ProtoBuf.Meta.TypeModel {
                 case 2:
                     ProtoBuf.ProtoWriter.WriteInt32(2, writer);
                     break;
+                case 3:
+                    ProtoBuf.ProtoWriter.WriteInt32(3, writer);
+                    break;
                 default:
                     ProtoBuf.ProtoWriter.ThrowEnumException(writer, obj.Type);
                     break;
@@ -270,13 +273,13 @@ public sealed partial class TrollsSerializer : ProtoBuf.Meta.TypeModel {
         {
             int variantLength = obj.AnalyticsId;
             if (variantLength != default(int)) {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(16, ProtoBuf.WireType.Varint, writer);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(16, ProtoBuf.WireType.Variant, writer);
                 ProtoBuf.ProtoWriter.WriteInt32(variantLength, writer);
             }
         }
         if (obj.Tutorial) {
             bool variantLength = obj.Tutorial;
-            ProtoBuf.ProtoWriter.WriteFieldHeader(17, ProtoBuf.WireType.Varint, writer);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(17, ProtoBuf.WireType.Variant, writer);
             ProtoBuf.ProtoWriter.WriteBoolean(variantLength, writer);
         }
     }
@@ -374,11 +377,12 @@ public sealed partial class TrollsSerializer : ProtoBuf.Meta.TypeModel {
             case 15:
                 if (obj == null) ProtoBuf.ProtoReader.NoteObject((object)(obj = (TrollsModel.Rules.LevelRule)ProtoBuf.BclHelpers.GetUninitializedObject(typeof(TrollsModel.Rules.LevelRule))), reader);
                 int typeValue = reader.ReadInt32();
-                // Only 0, 1 and 2 pass this check.
+                // Only 0 to 3 pass this check.
                 switch (typeValue) {
                     case 0:
                     case 1:
                     case 2:
+                    case 3:
                         break;
                     default:
                         reader.ThrowEnumException(typeof(TrollsModel.Rules.LevelType), typeValue);

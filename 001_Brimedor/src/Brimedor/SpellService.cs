@@ -3,7 +3,6 @@ using Brimedor;
 using TrollsModel;
 using TrollsModel.Rules;
 using UnityEngine;
-using Log = Brimedor.Log;
 
 namespace Brimedor
 {

@@ -231,7 +231,7 @@ namespace Brimedor
 			}
 			else
 			{
-				Debug.Log("Cant load village shop as we are not in the village state");
+				UnityEngine.Debug.Log("Cant load village shop as we are not in the village state");
 				DisableBlocker();
 			}
 		}

@@ -1,13 +1,13 @@
 namespace TrollsModel.Ads
 {
 		/// <summary>
-		/// Unknown is zero and the default. Add new networks only at the end so existing members
+		/// Invalid is zero and the default. Add new networks only at the end so existing members
 		/// keep their numbers.
 		/// </summary>
 		public enum AdNetwork
 		{
 				/// <summary>The ad network is unknown.</summary>
-				Unknown,
+				Invalid,
 				/// <summary>Chartboost ads.</summary>
 				Chartboost,
 				/// <summary>HeyZap ads.</summary>
@@ -19,10 +19,17 @@ namespace TrollsModel.Ads
 				/// <summary>SuperSonicAds ads.</summary>
 				SuperSonicAds,
 				/// <summary>AdMob ads.</summary>
-				AdMob,
+				Admob,
 				/// <summary>Unity Ads.</summary>
 				UnityAds,
 				/// <summary>Unity ad emulator in Editor.</summary>
 				UnityEditor,
+				Trollster,
+				Flurry,
+				AdColony,
+				Applovin,
+				Everyplay,
+				Applifier,
+				Tapjoy,
 		}
 }

@@ -10,7 +10,7 @@ namespace TrollsModel.Push
 				None,
 
 				/// <summary>Is a push about a completed upgrade.</summary>
-				CollectUpgrade,
+				Upgrade,
 
 				/// <summary>
 				/// Is a push that says, a few hours after last time the player logged in,
@@ -19,6 +19,6 @@ namespace TrollsModel.Push
 				HarvestResources,
 				
 				/// <summary>Is a timed reminder, like "your campaign might have more content, come back and see".</summary>
-				TimedReminder,
+				Timed,
 		}
 }

@@ -1,14 +1,14 @@
 namespace TrollsModel.Rules
 {		
 		/// <summary>
-		/// True is zero, so a condition with no Type set reads as True.
+		/// None is zero, so a condition with no Type set always holds.
 		/// </summary>
 		public enum AbilityConditionType
 		{
-				True,
-				False,
-				HealthPercentBelow,
-				Buffed,
-				NotBuffed,
+				None,
+				Incompatible,
+				HealthPercentBelowEqual,
+				HasBuff,
+				HasNotBuff,
 		}
 }

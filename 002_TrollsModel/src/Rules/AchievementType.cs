@@ -20,5 +20,17 @@ namespace TrollsModel.Rules
 				SpellTypeCastCount,
 				CampaignChapterProgress,
 				VikingKillCount,
+				Currency_Gathered_Gems,
+				Currency_Gathered_Gold,
+				Currency_Gathered_Supply,
+				CampaignChapter_Completed = CampaignChapterProgress,
+				LevelType_CompleteCount = LevelTypeWinCount,
+				Upgrade_MaxLevel = MaxUpgradeLevel,
+				Player_Level = PlayerLevel,
+				Upgrade_Level = UpgradeLevel,
+				Upgrade_TypeLevels = UpgradeTypeLevelCount,
+				Upgrade_TotalLevels = UpgradeCount,
+				Unit_PlaceCount = UnitTypePlaceCount,
+				Spell_TypeCastCount = SpellTypeCastCount,
 		}
 }

@@ -9,9 +9,9 @@ namespace TrollsModel.Rules
 				/// <summary>No attachment.</summary>
 				None,
 				/// <summary>The point at which damage numbers appear.</summary>
-				DamageNumber,
+				DamageText,
 				/// <summary>The point where the bar of someone's number of hitpoints goes.</summary>
-				Healthbar,
+				HealthBar,
 				/// <summary>The launch point of a projectile.</summary>
 				Projectile,
 				/// <summary>The point at which overhead icons appear.</summary>
@@ -24,6 +24,7 @@ namespace TrollsModel.Rules
 				Head,
 				/// <summary>The part of the back.</summary>
 				Back,
+				Feet,
 		}
 
 }

@@ -13,5 +13,6 @@ namespace TrollsModel.Rules
 				Reactive,
 				/// <summary>Lasted for a timed duration at the target.</summary>
 				ContinuousMelee,
+				Reflected,
 		}
 }

@@ -1,19 +1,20 @@
 namespace TrollsModel.Rules
 {
 		/// <summary>
-		/// AttackSpeed is zero, so an effect without a Type reads as AttackSpeed.
+		/// AttackSpeedBonus is zero, so an effect without a Type reads as AttackSpeedBonus.
 		/// </summary>
 		public enum BuffEffectType
 		{
-				AttackSpeed,
-				MoveSpeed,
+				AttackSpeedBonus,
+				MoveSpeedBonus,
 				Damage,
 				Status,
 				DamageOverTime,
 				HealOverTime,
-				DamageImmune,
+				DamageImmunity,
 				Untargetable,
 				Shield,
-				Vulnerable,
+				VulnerableToAll,
+				Immovable,
 		}
 }

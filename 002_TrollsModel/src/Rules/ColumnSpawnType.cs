@@ -9,7 +9,8 @@ namespace TrollsModel.Rules
 				/// Default is zero, so an unset column spawn reads as Default.
 				/// </summary>
 				Default,
-				OffScreenLeft,
-				OffScreenRight,
+				OutOfField,
+				OutOfFieldRight,
+				Source,
 		}
 }

@@ -9,5 +9,11 @@ namespace TrollsModel.Rules
 				Gold,
 				Supply,
 				Gems,
+				Stars,
+				Gem = Gems,
+				DIAMOND = Gems,
+				NONE = None,
+				gold = Gold,
+				Mojo = Supply,
 		}
 }

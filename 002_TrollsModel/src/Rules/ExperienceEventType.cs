@@ -6,8 +6,8 @@ namespace TrollsModel.Rules
 		/// </summary>
 		public enum ExperienceEventType
 		{
-				AchievementCollected,
-				LevelWon,
-				UpgradeCollected
+				Achievement,
+				Level,
+				Upgrade
 		}
 }

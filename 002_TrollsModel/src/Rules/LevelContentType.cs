@@ -6,8 +6,8 @@ namespace TrollsModel.Rules
 		public enum LevelContentType
 		{
 				Normal,
-				Special,
-				Boss,
+				SpecialMatch,
+				BossMatch,
 				Tutorial,
 		}
 }

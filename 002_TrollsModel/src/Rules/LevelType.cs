@@ -8,5 +8,7 @@ namespace TrollsModel.Rules
 				Campaign,
 				None,
 				Multiplayer,
+				Tutorial,
+				CampaignRule = Campaign,
 		}
 }

@@ -25,5 +25,6 @@ namespace TrollsModel.Rules
 				/// 3-lane projectile, like the gatling shifter.
 				/// </summary>
 				TriLane,
+				Lane,
 		}
 }

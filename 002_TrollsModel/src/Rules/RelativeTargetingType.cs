@@ -15,5 +15,6 @@ namespace TrollsModel.Rules
 				/// The target is relative to the source of the effect which has been selected by the user.
 				/// </summary>
 				Source,
+				SourceCaster,
 		}
 }

@@ -7,13 +7,13 @@ namespace TrollsModel.Rules
 		public enum RuleType
 		{
 				/// <summary>
-				/// ApplyAttack is zero, so a typed rule with an unset Type reads as ApplyAttack.
+				/// Attack is zero, so a typed rule with an unset Type reads as Attack.
 				/// </summary>
-				ApplyAttack,
-				ApplyBuff,
-				ApplyHeal,
-				ApplyKnockback,
-				ApplySpawn,
+				Attack,
+				Buff,
+				Heal,
+				Knockback,
+				Spawn,
 				Fx,
 		}
 }

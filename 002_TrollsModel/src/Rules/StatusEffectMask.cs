@@ -30,5 +30,11 @@ namespace TrollsModel.Rules
 				Untargetable = 1 << 8,
 				/// <summary>Is invisible.</summary>
 				Invisible = 1 << 9,
+				Curse = 1 << 10,
+				Frozen = Freeze,
+				Shielded = Shield,
+				Shock = LightningStroke,
+				Paralyzed = Stun,
+				Untouchable = BuffImmune,
 		}
 }

@@ -21,5 +21,14 @@ namespace TrollsModel.Rules
 				Left,
 				/// <summary>Selects all Units to the right.</summary>
 				Right,
+				AllInRange,
+				Back,
+				Column,
+				Front,
+				LeftMost,
+				RightMost,
+				LivingTroll,
+				RandomNoDuplicates,
+				Leftmost = LeftMost,
 		}
 }

@@ -11,9 +11,9 @@ namespace TrollsModel.Rules
 		public enum TargetingType
 		{
 				/// <summary>
-				/// Default is zero, so an unset targeting type falls back to built-in rules.
+				/// None is zero, so an unset targeting type falls back to built-in rules.
 				/// </summary>
-				Default,
+				None,
 				All,
 				RandomOffset,
 				TriLane,
@@ -21,5 +21,6 @@ namespace TrollsModel.Rules
 				Area,
 				Self,
 				Grid,
+				Simple,
 		}
 }

@@ -11,5 +11,7 @@ namespace TrollsModel.Rules
 				Normal = 1 << 0,
 				Elite = 1 << 1,
 				Boss = 1 << 2,
+				Barrier = 1 << 3,
+				Viking = Normal,
 		}
 }

@@ -6,8 +6,8 @@ namespace TrollsModel.Rules
 				/// None is zero and is the default for an unset trigger type.
 				/// </summary>
 				None,
-				Spawn,
-				Death,
-				Injured,
+				StageEnter,
+				OnDeath,
+				OnInjured,
 		}
 }

@@ -3,10 +3,13 @@ namespace TrollsModel.Rules
 		public enum UnitSide
 		{
 				/// <summary>
-				/// None is zero, so an unset side belongs to neither Player nor Enemy.
+				/// None is zero, so an unset side belongs to neither Trolls nor Vikings.
 				/// </summary>
 				None,
-				Player,
-				Enemy,
+				Trolls,
+				Vikings,
+				Troll = Trolls,
+				Viking = Vikings,
+				Neutral = None,
 		}
 }

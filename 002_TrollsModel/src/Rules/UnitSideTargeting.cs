@@ -7,5 +7,6 @@ namespace TrollsModel.Rules
 				/// </summary>
 				Hostile,
 				Friendly,
+				Source,
 		}
 }

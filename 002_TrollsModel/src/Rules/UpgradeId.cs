@@ -45,5 +45,6 @@ namespace TrollsModel.Rules
 				TrollFighterTank,
 				SpellHammer,
 				SpellFlameStrike,
+				Nergrit,
 		}
 }

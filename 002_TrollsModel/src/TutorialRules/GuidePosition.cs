@@ -9,6 +9,15 @@ namespace TrollsModel.TutorialRules
 				TopLeft,
 				BottomRight,
 				TopRight,
+				CENTER,
+				TOP,
+				LEFT,
+				BOTTOM,
+				Middle = CENTER,
+				GuideBottomLeft = BottomLeft,
+				GuideTopLeft = TopLeft,
+				GuideBottomRight = BottomRight,
+				GuideTopRight = TopRight,
 		}
 
 }

@@ -1,7 +1,6 @@
 using System.Collections;
 using Brimedor.Village.UI;
 using TrollsModel.Rules;
-using TrollsSerializer;
 using UnityEngine;
 
 namespace Brimedor.Village

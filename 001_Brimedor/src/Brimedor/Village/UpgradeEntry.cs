@@ -261,7 +261,7 @@ namespace Brimedor.Village {
 			}
 			Sound.Instance.PlayClick();
 			TutorialController.HideArrow();
-			var requiredUpgrade = Village.Upgrades.Instance.RequiredUpgrade(Upgrade);
+			var requiredUpgrade = Upgrades.Instance.RequiredUpgrade(Upgrade);
 			// Step back to VillageScreen, to prepare going to the correct building selection, for which the upgrade is required
 			SceneService.LoadUpgrade(this, requiredUpgrade.Upgrade.Rule, requiredUpgrade.Level-1);
 		}

@@ -304,9 +304,4 @@ namespace Brimedor.Village
 
 		public virtual void HarvestEntity() { }
 	}
-
-	/// <summary>
-	/// UnityEvent carrying the entity, usable as a serialized or inspector-bound callback.
-	/// </summary>
-	public class VillageEntityEvent : UnityEvent<VillageEntity> { }
 }

@@ -3,6 +3,7 @@ using TrollsModel;
 using TrollsModel.Rules;
 using UnityEngine;
 using UnityEngine.Events;
+using TutorialRules = TrollsModel.TutorialRules;
 
 
 namespace Brimedor.Village

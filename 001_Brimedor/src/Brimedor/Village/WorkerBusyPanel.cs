@@ -118,7 +118,7 @@ namespace Brimedor.Village
         private void OnCollected()
         {
             Brimedor.StateMachine.FSMService.GoBackInStack();
-            SceneService.LoadCollect(this, Upgrade);
+            SceneService.LoadCollect(this, Upgrade, false);
         }
     }
 }

@@ -1,11 +1,9 @@
 using System;
 using System.Linq;
-using Troll.Fight.Model;
 using TrollsModel;
 using TrollsModel.Rules;
 using UnityEngine;
 
-namespace Troll.Fight {
 
 /// <summary>
 /// Homing projectile that flies straight for one second, then steers at its target, circles for two
@@ -234,4 +232,3 @@ public class SeekingProjectile : Projectile {
     public void OnDestroy() {
     }
   }
-}

@@ -1,10 +1,8 @@
 using Brimedor;
-using Troll.Fight.Model;
 using TrollsModel;
 using TrollsModel.Rules;
 using UnityEngine;
 
-namespace Troll.Fight {
 
 public class Troll : Unit {
 
@@ -88,5 +86,4 @@ public class Troll : Unit {
 
     base.OnDie(args);
   }
-}
 }

@@ -60,7 +60,7 @@ namespace Brimedor.Village.Shop
         {
             title.Key = context.NameLocalizationKey;
             var dbOffer = context.DbOffer;
-            Debug.Log(RestTools.ToJson(dbOffer));
+            UnityEngine.Debug.Log(RestTools.ToJson(dbOffer));
             var content = dbOffer.Content;
             var upgrades = content.Upgrades;
             var hasWorker = false;

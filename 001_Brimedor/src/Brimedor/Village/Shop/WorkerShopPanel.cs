@@ -32,7 +32,7 @@ namespace Brimedor.Village.Shop
 
       // The lookup answers through a callback; until it runs, or if it finds no offers, offer
       // stays as it was and purchase does nothing.
-      Singleton<Offers>.Instance.Find(Location, delegate(System.Collections.Generic.List<Brimedor.Offer> offers)
+      Singleton<Offers>.Instance.Find(Location, delegate(System.Collections.Generic.List<Offer> offers)
       {
         if (offers == null || offers.Count <= 0)
         {

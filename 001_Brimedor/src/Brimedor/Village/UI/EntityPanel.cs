@@ -1,3 +1,4 @@
+using Brimedor.Preview;
 using Brimedor.StateMachine;
 using Polyglot;
 using TrollsModel.Rules;

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Brimedor.StateMachine;
 using TrollsModel.Rules;
 using UnityEngine;
-using Upgrade = Brimedor.Village.Upgrade;
 
 namespace Brimedor.Village.UI
 {

@@ -1,0 +1,6 @@
+/// <summary>
+/// Describes a dialogue shown between units during a battle.
+/// </summary>
+public class DialogueDesc : Desc
+{
+}

@@ -1,0 +1,9 @@
+using ProtoBuf;
+
+namespace TrollsModel.Rules
+{
+	[ProtoContract(SkipConstructor = true)]
+	public class AIRule : INamedRule {
+		[ProtoMember(1)] public string Name { get; set; }
+	}
+}

@@ -1,0 +1,8 @@
+using ProtoBuf;
+
+namespace TrollsModel.Rules
+{
+	[ProtoContract(SkipConstructor = true)]
+	public class AbilityParametersPlayAnimationRule {
+	}
+}

@@ -1,0 +1,11 @@
+using ProtoBuf;
+
+namespace TrollsModel.Rules
+{
+	[ProtoContract(SkipConstructor = true)]
+	public class AttachedUnitRule {
+		[ProtoMember(1)] public string Unit;
+
+		[ProtoMember(2)] public AttachmentPoint AttachmentPoint;
+	}
+}

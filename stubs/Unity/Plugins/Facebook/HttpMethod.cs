@@ -1,0 +1,8 @@
+// Stand-in for Facebook.Unity.HttpMethod (Facebook SDK).
+namespace Facebook.Unity
+{
+    public enum HttpMethod
+    {
+        GET
+    }
+}

@@ -1,0 +1,8 @@
+// Stand-in for Polyglot.ILocalize (Polyglot localization plug-in): told when the selected language changes.
+namespace Polyglot
+{
+    public interface ILocalize
+    {
+        void OnLocalize();
+    }
+}

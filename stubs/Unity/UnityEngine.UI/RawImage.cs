@@ -1,0 +1,26 @@
+// Stand-in for UnityEngine.UI.RawImage (Unity engine): shows a texture through a uv rect.
+namespace UnityEngine.UI
+{
+    public class RawImage : MaskableGraphic
+    {
+        [SerializeField] private Texture m_Texture;
+        [SerializeField] private Rect m_UVRect = new Rect(0f, 0f, 1f, 1f);
+
+        public Texture texture
+        {
+            get { return m_Texture; }
+            set { m_Texture = value; }
+        }
+
+        public Rect uvRect
+        {
+            get { return m_UVRect; }
+            set { m_UVRect = value; }
+        }
+
+        public Texture mainTexture
+        {
+            get { return m_Texture; }
+        }
+    }
+}

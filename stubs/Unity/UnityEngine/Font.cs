@@ -1,0 +1,10 @@
+// Stand-in for UnityEngine.Font (Unity engine): a placeholder.
+namespace UnityEngine
+{
+    public sealed class Font : Object
+    {
+        public Font() { }
+
+        public Font(string name) { this.name = name; }
+    }
+}

@@ -1,0 +1,12 @@
+// Stand-in for UnityEngine.LayerMask (Unity engine): Unity's built-in layers.
+namespace UnityEngine
+{
+    public struct LayerMask
+    {
+        static readonly string[] s_Names = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI" };
+
+        public static int NameToLayer(string layerName) { return System.Array.IndexOf(s_Names, layerName); }
+
+        public static string LayerToName(int layer) { return layer >= 0 && layer < s_Names.Length ? s_Names[layer] ?? "" : ""; }
+    }
+}

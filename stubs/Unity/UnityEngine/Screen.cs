@@ -1,0 +1,16 @@
+// Stand-in for UnityEngine.Screen (Unity engine): a landscape phone screen, resizable with SetResolution.
+namespace UnityEngine
+{
+    public static class Screen
+    {
+        public static int width { get; private set; } = 1280;
+        public static int height { get; private set; } = 720;
+        public static float dpi { get { return 320f; } }
+
+        public static void SetResolution(int width, int height, bool fullscreen)
+        {
+            Screen.width = width;
+            Screen.height = height;
+        }
+    }
+}
