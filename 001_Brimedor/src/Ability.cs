@@ -401,7 +401,7 @@ public abstract class Ability : PausableCoroutineBehaviour
 
     protected IEffectTarget FindTarget()
     {
-        lastTarget = Targeting.FindTarget(Unit.Source, Unit.Target, Rule.Targeting);
+        lastTarget = Targeting.FindTarget(Unit.Source, Unit.Target, Rule.Targeting, null);
         return lastTarget;
     }
 

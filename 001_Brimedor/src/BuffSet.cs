@@ -29,8 +29,8 @@ public class BuffSet
 
     static BuffSet()
     {
-        // Flag zero is removed so the list holds only real status bits.
-        AllStatusEffectTypes = new List<StatusEffectMask>((StatusEffectMask[])System.Enum.GetValues(typeof(StatusEffectMask)));
+        // Aliased names count once and flag zero is removed, so the list holds only real status bits.
+        AllStatusEffectTypes = new List<StatusEffectMask>(((StatusEffectMask[])System.Enum.GetValues(typeof(StatusEffectMask))).Distinct());
         AllStatusEffectTypes.Remove((StatusEffectMask)0);
     }
 

@@ -28,7 +28,7 @@ public class DragAbility : Ability
         };
 
         // Only targets within a 1 by 1 area are considered; the list is kept for DoCast.
-        targets = Targeting.FindTarget(Unit.Source, Unit.Target, targetRule).Units;
+        targets = Targeting.FindTarget(Unit.Source, Unit.Target, targetRule, null).Units;
         return targets.Count > 0;
     }
 

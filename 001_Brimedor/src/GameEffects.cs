@@ -99,13 +99,14 @@ public class GameEffects : PausableSingleton<GameEffects>
 
     private void DoApplyEffect(IEffectSource source, IEffectTarget target, ApplyEffectRule effectRule, bool reapplied)
     {
-        // A rule with a Duration is handed to DurationEffects and nothing is applied now; that
-        // system calls back with reapplied set to true, which skips this branch and avoids
-        // re-registering forever.
+        // A rule with a Duration is handed to DurationEffects, which applies the later ticks; the
+        // first tick is applied now unless there is an initial delay. That system calls back with
+        // reapplied set to true, which skips this branch and avoids re-registering forever.
         if (!reapplied && effectRule.Duration != null)
         {
             DurationEffects.Instance.Add(new DurationEffect(source, target, effectRule));
-            return;
+            if (effectRule.Duration.InitialDelay > 0)
+                return;
         }
 
         if (effectRule.Fx != null)

@@ -203,9 +203,9 @@ public class OdinAI : AI
 
     protected override void Advance()
     {            
-        int failTimeLimit = 0;
+        float failTimeLimit = Stage.Instance.GeneratedLevel.TotalDuration;
 
-        // With failTimeLimit at 0 this condition is true whenever stage time is above -15. The
+        // The fail sequence starts FailPadding seconds before the level's spawns run out. The
         // Fail state then blocks any repeat start.
         if (State != AIState.Fail && Stage.Instance.Time > failTimeLimit - FailPadding)
         {

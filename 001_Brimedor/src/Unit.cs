@@ -330,9 +330,9 @@ public class Unit : Entity
 		Settings.ResetSortOrder();
 		createTime = PausableSingleton<Stage>.Instance.Time;
 		
-		// Self-assignment that runs the property setter; it must come before HitPoints is set,
+		// The floor comes from the rule's MinimumHealth share; it must come before HitPoints is set,
 		// since the HitPoints setter clamps against this floor.
-		MinimumHitPoints = MinimumHitPoints;
+		MinimumHitPoints = Mathf.RoundToInt(MaxHitPoints * Rule.MinimumHealth);
 		// Example: MaxHitPoints 250 and StartingHealthPercent 0.5 gives 125 (0.5 rounds to even,
 		// so 62.5 would become 62).
 		HitPoints = Mathf.RoundToInt(MaxHitPoints * StartingHealthPercent);
@@ -719,7 +719,7 @@ public class Unit : Entity
 		Settings.Die(args);
 		AI.OnDie(args);
 
-		PausableSingleton<Stage>.Instance.RemoveUnit (this, pvpKill);
+		PausableSingleton<Stage>.Instance.RemoveUnit (this, !pvpKill);
 
 		if (Rule.Enemy != null)
 		{

@@ -34,5 +34,7 @@ namespace TrollsModel
 		[ProtoMember(13)] public DateTime UtcCreatedTime;
 
 		[ProtoMember(14)] public DateTime UtcLastPremiumPurchaseTime;
+
+		[ProtoMember(15)] public int InviteRewardsAcceptedCount;
 	}
 }

@@ -245,7 +245,13 @@ namespace UnityEngine
         {
             while (!co.m_Done)
             {
-                if (co.m_Stack.Count == 0) { Finish(co); return; }
+                if (co.m_Stack.Count == 0)
+                {
+                    Finish(co);
+                    foreach (var waiting in s_Coroutines.ToArray())
+                        if (waiting.m_Wait == co && !waiting.m_Done) Advance(waiting);
+                    return;
+                }
                 var top = co.m_Stack.Peek();
                 bool moved;
                 try { moved = top.MoveNext(); }

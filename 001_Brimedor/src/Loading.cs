@@ -1,0 +1,45 @@
+using System.Collections;
+using AssetBundles;
+using Brimedor;
+using UnityEngine;
+
+/// <summary>
+/// The entry scene's object: loads the rules, fetches the asset bundle manifest, logs the player in
+/// (selecting the account loads the progress from its save game) and then opens the village.
+/// </summary>
+public class Loading : MonoBehaviour
+{
+	/// <summary>A manifest that does not come within this time is left to arrive later; rules stay on Resources.</summary>
+	private const float ManifestTimeout = 10f;
+
+	public static bool IsLoading { get; private set; }
+	public static CustomAssetBundleManifest AssetBundleManifest { get; private set; }
+
+	private IEnumerator Start()
+	{
+		IsLoading = true;
+		DontDestroyOnLoad(gameObject);
+
+		Rules.AddRulesChangedListener(() => Debug.Log("Loading: rules loaded"));
+
+		var waited = 0f;
+		AssetBundleService.Instance.LoadManifest((success, manifest) => AssetBundleManifest = manifest);
+		while (AssetBundleManifest == null && waited < ManifestTimeout)
+		{
+			waited += Time.unscaledDeltaTime;
+			yield return null;
+		}
+		Debug.Log(AssetBundleManifest != null ? "Loading: asset bundle manifest fetched" : "Loading: no asset bundle manifest, rules stay on Resources");
+
+		LoginServer.Instance.LoginFailedEvent += () => Debug.LogError("Loading: login failed");
+		yield return StartCoroutine(LoginServer.Instance.LoginPlayer());
+		while (!LoginServer.LoggedIn || !GameProgress.Instance.Loaded)
+		{
+			yield return null;
+		}
+		Debug.Log("Loading: logged in as " + LoginSettings.PlayerId + ", progress loaded");
+
+		IsLoading = false;
+		yield return SceneService.LoadVillage(this, null, () => Debug.Log("Loading: village loaded"));
+	}
+}
