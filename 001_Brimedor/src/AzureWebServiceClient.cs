@@ -48,9 +48,14 @@ public class AzureWebServiceClient : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// The folder the asset bundle files are served from; unset, the game server's address.
+    /// </summary>
+    public static string ResourceFolderUrl { get; set; }
+
     public static string GetAzureResourceFolderUrl()
     {
-        return string.Format(AzureBlobResourceFolderUrlFormat, StorageAccountName, ContainerName);
+        return ResourceFolderUrl ?? DebugSettings.Instance.ServerAddress;
     }
 
     /// <summary>

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using TrollsModel.Rules;
-using TrollsModel.Rules.Utilities;
 using UnityEngine;
 
 /// <summary>

@@ -4,8 +4,8 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Text;
-using UnityNewtonsoft.Json;
-using UnityNewtonsoft.Json.Converters;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Converters;
 using UnityEngine;
 
 using TrollsModel.Rules;
@@ -56,9 +56,12 @@ public class RestTools
         return _requestIdCounter++;
     }
 
+    /// <summary>
+    /// The game server's address from the developer settings.
+    /// </summary>
     public static string BaseUrl
     {
-        get { return "https://game-server.example/"; }
+        get { return DebugSettings.Instance.ServerAddress; }
     }
 
     private static bool initialized = false;
@@ -70,7 +73,7 @@ public class RestTools
     /// </summary>
     private static void Init()
     {
-        int ruleVersion = Rules.Settings.RuleVersion;
+        int ruleVersion = Rules.Settings != null ? Rules.Settings.RuleVersion : 0;
         if (ruleVersion <= 0)
         {
             return;

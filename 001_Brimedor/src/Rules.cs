@@ -210,7 +210,6 @@ public class RuleLoader<TRule> where TRule : class, IRule, new()
     private TRule rules;
     private Brimedor.Storage.IDataSerializer serialiser;
     private readonly string resourceName;
-    private ThreadingCallbackHelper mainThread;
 }
 
 

@@ -3,7 +3,6 @@ using AssetBundles;
 using JetBrains.Annotations;
 using Brimedor;
 using Polyglot;
-using TrollsSerializer;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;

@@ -1,5 +1,4 @@
 using Polyglot;
-using TrollsModel.Types;
 using UnityEngine;
 
 public class SmsService : Singleton<SmsService>

@@ -8,7 +8,6 @@ using Brimedor.StateMachine;
 using Brimedor.Web;
 using TrollsModel;
 using TrollsModel.Rules;
-using TrollsSerializer;
 using UnityEngine;
 
 /// <summary>

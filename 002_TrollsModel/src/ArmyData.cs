@@ -6,7 +6,7 @@ namespace TrollsModel
 {
 	/// <summary>
 	/// The saved army selection of one ArmyRule (Name is the rule's name): the entity names per slot,
-	/// an empty slot holding null.
+	/// an empty slot holding "" (protobuf lists cannot hold null).
 	/// </summary>
 	[ProtoContract(SkipConstructor = true)]
 	public class ArmyData {
@@ -30,7 +30,7 @@ namespace TrollsModel
 
 		private static List<string> Fill(List<string> slots, int count, List<string> candidates) {
 			if (slots == null) slots = new List<string>(count);
-			while (slots.Count < count) slots.Add(null);
+			while (slots.Count < count) slots.Add(string.Empty);
 			int next = 0;
 			for (int i = 0; i < count && next < candidates.Count; i++) {
 				if (string.IsNullOrEmpty(slots[i])) slots[i] = candidates[next++];

@@ -161,8 +161,9 @@ public sealed partial class TrollsSerializer : TypeModel
 		if (obj.Experience != default(int)) { ProtoWriter.WriteFieldHeader(10, WireType.Variant, writer); ProtoWriter.WriteInt32(obj.Experience, writer); }
 		if (obj.LastPlayedStageName != null) { ProtoWriter.WriteFieldHeader(11, WireType.String, writer); ProtoWriter.WriteString(obj.LastPlayedStageName, writer); }
 		if (obj.LastPlayedCampaignName != null) { ProtoWriter.WriteFieldHeader(12, WireType.String, writer); ProtoWriter.WriteString(obj.LastPlayedCampaignName, writer); }
-		if (obj.UtcCreatedTime != default(DateTime)) { ProtoWriter.WriteFieldHeader(13, WireType.String, writer); BclHelpers.WriteDateTime(obj.UtcCreatedTime, writer); }
-		if (obj.UtcLastPremiumPurchaseTime != default(DateTime)) { ProtoWriter.WriteFieldHeader(14, WireType.String, writer); BclHelpers.WriteDateTime(obj.UtcLastPremiumPurchaseTime, writer); }
+		if (obj.UtcCreatedTime != default(DateTime)) { ProtoWriter.WriteFieldHeader(13, WireType.String, writer); BclHelpers.WriteDateTimeWithKind(obj.UtcCreatedTime, writer); }
+		if (obj.UtcLastPremiumPurchaseTime != default(DateTime)) { ProtoWriter.WriteFieldHeader(14, WireType.String, writer); BclHelpers.WriteDateTimeWithKind(obj.UtcLastPremiumPurchaseTime, writer); }
+		if (obj.InviteRewardsAcceptedCount != default(int)) { ProtoWriter.WriteFieldHeader(15, WireType.Variant, writer); ProtoWriter.WriteInt32(obj.InviteRewardsAcceptedCount, writer); }
 	}
 	private static GameProgressData Read(GameProgressData obj, ProtoReader reader) {
 		if (obj == null) ProtoReader.NoteObject(obj = (GameProgressData)BclHelpers.GetUninitializedObject(typeof(GameProgressData)), reader);
@@ -182,6 +183,7 @@ public sealed partial class TrollsSerializer : TypeModel
 			case 12: obj.LastPlayedCampaignName = reader.ReadString(); continue;
 			case 13: obj.UtcCreatedTime = BclHelpers.ReadDateTime(reader); continue;
 			case 14: obj.UtcLastPremiumPurchaseTime = BclHelpers.ReadDateTime(reader); continue;
+			case 15: obj.InviteRewardsAcceptedCount = reader.ReadInt32(); continue;
 			default: reader.SkipField(); continue;
 		}
 		return obj;
@@ -483,12 +485,14 @@ public sealed partial class TrollsSerializer : TypeModel
 	private static void Write(AIRule obj, ProtoWriter writer) {
 		if (obj.GetType() != typeof(AIRule)) TypeModel.ThrowUnexpectedSubtype(typeof(AIRule), obj.GetType());
 		if (obj.Name != null) { ProtoWriter.WriteFieldHeader(1, WireType.String, writer); ProtoWriter.WriteString(obj.Name, writer); }
+		if (obj.Abilities != null) foreach (string item in obj.Abilities) { ProtoWriter.WriteFieldHeader(2, WireType.String, writer); ProtoWriter.WriteString(item, writer); }
 	}
 	private static AIRule Read(AIRule obj, ProtoReader reader) {
 		if (obj == null) ProtoReader.NoteObject(obj = (AIRule)BclHelpers.GetUninitializedObject(typeof(AIRule)), reader);
 		int tag;
 		while ((tag = reader.ReadFieldHeader()) > 0) switch (tag) {
 			case 1: obj.Name = reader.ReadString(); continue;
+			case 2: obj.Abilities = ReadList(obj.Abilities, reader, r => r.ReadString()); continue;
 			default: reader.SkipField(); continue;
 		}
 		return obj;
@@ -1275,6 +1279,7 @@ public sealed partial class TrollsSerializer : TypeModel
 		if (obj.Return) { ProtoWriter.WriteFieldHeader(6, WireType.Variant, writer); ProtoWriter.WriteBoolean(obj.Return, writer); }
 		if (obj.Effects != null) foreach (ApplyEffectRule item in obj.Effects) WriteSubItem(7, item, writer, Write);
 		if (obj.Targeting != null) WriteSubItem(8, obj.Targeting, writer, Write);
+		if (obj.Retargeting != null) WriteSubItem(9, obj.Retargeting, writer, Write);
 	}
 	private static ProjectileRule Read(ProjectileRule obj, ProtoReader reader) {
 		if (obj == null) ProtoReader.NoteObject(obj = (ProjectileRule)BclHelpers.GetUninitializedObject(typeof(ProjectileRule)), reader);
@@ -1288,6 +1293,7 @@ public sealed partial class TrollsSerializer : TypeModel
 			case 6: obj.Return = reader.ReadBoolean(); continue;
 			case 7: obj.Effects = ReadList(obj.Effects, reader, r => ReadSubItem((ApplyEffectRule)null, r, Read)); continue;
 			case 8: obj.Targeting = ReadSubItem(obj.Targeting, reader, Read); continue;
+			case 9: obj.Retargeting = ReadSubItem(obj.Retargeting, reader, Read); continue;
 			default: reader.SkipField(); continue;
 		}
 		return obj;
@@ -1472,6 +1478,7 @@ public sealed partial class TrollsSerializer : TypeModel
 		if (obj.CheckReserved) { ProtoWriter.WriteFieldHeader(13, WireType.Variant, writer); ProtoWriter.WriteBoolean(obj.CheckReserved, writer); }
 		if (obj.SkipPreviousTargets) { ProtoWriter.WriteFieldHeader(14, WireType.Variant, writer); ProtoWriter.WriteBoolean(obj.SkipPreviousTargets, writer); }
 		if (obj.VisualFlags != default(TargetingFlag)) { ProtoWriter.WriteFieldHeader(15, WireType.Variant, writer); Write(obj.VisualFlags, writer); }
+		if (obj.Fx != null) WriteSubItem(16, obj.Fx, writer, Write);
 	}
 	private static TargetingRule Read(TargetingRule obj, ProtoReader reader) {
 		if (obj == null) ProtoReader.NoteObject(obj = (TargetingRule)BclHelpers.GetUninitializedObject(typeof(TargetingRule)), reader);
@@ -1492,6 +1499,7 @@ public sealed partial class TrollsSerializer : TypeModel
 			case 13: obj.CheckReserved = reader.ReadBoolean(); continue;
 			case 14: obj.SkipPreviousTargets = reader.ReadBoolean(); continue;
 			case 15: obj.VisualFlags = Read(obj.VisualFlags, reader); continue;
+			case 16: obj.Fx = ReadSubItem(obj.Fx, reader, Read); continue;
 			default: reader.SkipField(); continue;
 		}
 		return obj;
@@ -1722,6 +1730,7 @@ public sealed partial class TrollsSerializer : TypeModel
 		if (obj.Textures != null) foreach (UnitTexture item in obj.Textures) WriteSubItem(32, item, writer, Write);
 		if (obj.AttachedUnit != null) WriteSubItem(33, obj.AttachedUnit, writer, Write);
 		if (obj.Immovable) { ProtoWriter.WriteFieldHeader(34, WireType.Variant, writer); ProtoWriter.WriteBoolean(obj.Immovable, writer); }
+		if (obj.AI != null) { ProtoWriter.WriteFieldHeader(35, WireType.String, writer); ProtoWriter.WriteString(obj.AI, writer); }
 	}
 	private static UnitRule Read(UnitRule obj, ProtoReader reader) {
 		if (obj == null) ProtoReader.NoteObject(obj = (UnitRule)BclHelpers.GetUninitializedObject(typeof(UnitRule)), reader);
@@ -1748,6 +1757,7 @@ public sealed partial class TrollsSerializer : TypeModel
 			case 32: obj.Textures = ReadList(obj.Textures, reader, r => ReadSubItem((UnitTexture)null, r, Read)); continue;
 			case 33: obj.AttachedUnit = ReadSubItem(obj.AttachedUnit, reader, Read); continue;
 			case 34: obj.Immovable = reader.ReadBoolean(); continue;
+			case 35: obj.AI = reader.ReadString(); continue;
 			default: reader.SkipField(); continue;
 		}
 		return obj;
@@ -3228,7 +3238,7 @@ public sealed partial class TrollsSerializer : TypeModel
 	}
 	private static void Write(KeyValuePair<string, DateTime> obj, ProtoWriter writer) {
 		if (obj.Key != null) { ProtoWriter.WriteFieldHeader(1, WireType.String, writer); ProtoWriter.WriteString(obj.Key, writer); }
-		{ ProtoWriter.WriteFieldHeader(2, WireType.String, writer); BclHelpers.WriteDateTime(obj.Value, writer); }
+		{ ProtoWriter.WriteFieldHeader(2, WireType.String, writer); BclHelpers.WriteDateTimeWithKind(obj.Value, writer); }
 	}
 	private static KeyValuePair<string, DateTime> Read(KeyValuePair<string, DateTime> obj, ProtoReader reader) {
 		string key = obj.Key;

@@ -729,6 +729,12 @@ public sealed partial class TrollsSerializer : TypeModel
 	{
 	}
 
+	/// <summary>Dates keep their kind (UTC times stay UTC).</summary>
+	protected override bool SerializeDateTimeKind()
+	{
+		return true;
+	}
+
 	protected override int GetKeyImpl(Type key)
 	{
 		int index;

@@ -1,4 +1,4 @@
-using UnityNewtonsoft.Json;
+using Newtonsoft.Json;
 
 using UnityEngine;
 

@@ -20,5 +20,8 @@ namespace TrollsModel.Rules
 		[ProtoMember(7)] public List<ApplyEffectRule> Effects;
 
 		[ProtoMember(8)] public TargetingRule Targeting { get; set; }
+
+		/// <summary>How a seeking projectile finds a new target when it loses its own.</summary>
+		[ProtoMember(9)] public TargetingRule Retargeting;
 	}
 }

@@ -34,5 +34,8 @@ namespace TrollsModel.Rules
 		[ProtoMember(14)] public bool SkipPreviousTargets;
 
 		[ProtoMember(15)] public TargetingFlag VisualFlags;
+
+		/// <summary>The effect shown while the player aims.</summary>
+		[ProtoMember(16)] public FxRule Fx;
 	}
 }

@@ -54,6 +54,9 @@ namespace TrollsModel.Rules
 
 		[ProtoMember(34)] public bool Immovable { get; set; }
 
+		/// <summary>The AI class to add to the unit; empty for its side's default.</summary>
+		[ProtoMember(35)] public string AI;
+
 
 		public void PostProcess() {
 			PostProcessUtil.PostProcess(this, this);

@@ -14,9 +14,9 @@ namespace TrollsModel.Rules
 				Building = 1 << 2,
 				Ultimate = 1 << 3,
 				None = 0,
-				Troll = 1 << 4,
-				TrollInfo = 1 << 5,
-				SpellInfo = 1 << 6,
+				Troll = Unit,
+				TrollInfo = Unit,
+				SpellInfo = Spell,
 				// The village entities that upgrade units and spells.
 				Barrack = Unit,
 				Summoner = Spell,

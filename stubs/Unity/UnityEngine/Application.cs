@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Application (Unity engine): an Android player whose data folder is 001_Brimedor/Assets.
-// Settings: BRIMEDOR_ROOT (repo root), BRIMEDOR_DATA (persistentDataPath), BRIMEDOR_VERSION (version).
+// Settings: BRIMEDOR_ROOT (repo root), BRIMEDOR_DATA (persistentDataPath), BRIMEDOR_VERSION (version), BRIMEDOR_IDENTIFIER (identifier).
 using System;
 using System.IO;
 
@@ -46,6 +46,7 @@ namespace UnityEngine
 
         public static string absoluteURL { get { return ""; } }
         public static string version { get { return Environment.GetEnvironmentVariable("BRIMEDOR_VERSION") ?? "1.0"; } }
+        public static string identifier { get { return Environment.GetEnvironmentVariable("BRIMEDOR_IDENTIFIER") ?? "com.brimedor.game"; } }
         public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
         public static bool isEditor { get { return false; } }
         public static bool isPlaying { get { return true; } }

@@ -13,13 +13,6 @@ namespace UnityEngine
 
         public static bool IsVersionCached(string url, int version) { return File.Exists(FileFor(url, version)); }
 
-        public static bool ClearCache()
-        {
-            var dir = Path.Combine(Application.persistentDataPath, "AssetBundleCache");
-            if (Directory.Exists(dir)) Directory.Delete(dir, true);
-            return true;
-        }
-
         internal static string FileFor(string url, int version)
         {
             var hash = Convert.ToHexString(SHA1.HashData(Encoding.UTF8.GetBytes(url)));

@@ -102,6 +102,7 @@ namespace UnityEngine
                 t.m_LocalScale = transform.m_LocalScale;
             }
             CopySerialized(source, target, map, 0, source is Object);
+            FillNulls(target, 0);
         }
 
         // Engine types (this assembly) keep every field of their own; game types only what Unity serializes.
@@ -133,6 +134,32 @@ namespace UnityEngine
             if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return IsSerializableType(t.GetGenericArguments()[0]);
             return t.IsSerializable && !t.IsAbstract && !t.IsInterface && !typeof(Delegate).IsAssignableFrom(t)
                 && !typeof(IDictionary).IsAssignableFrom(t) && !(t.IsGenericType && t.Namespace == "System.Collections.Generic");
+        }
+
+        // Unity's serializer leaves no serialized field of a game type null: "" for strings, empty arrays and lists,
+        // new [Serializable] objects.
+        internal static void FillNulls(object target, int depth)
+        {
+            if (depth > 7) return;
+            for (var type = target.GetType(); !s_EngineBases.Contains(type); type = type.BaseType)
+            {
+                if (type.Assembly == typeof(Object).Assembly) continue;
+                foreach (var f in type.GetFields(Fields))
+                {
+                    if (!IsSerialized(f) || typeof(Object).IsAssignableFrom(f.FieldType) || f.FieldType.IsValueType) continue;
+                    var value = f.GetValue(target);
+                    if (value == null)
+                    {
+                        var t = f.FieldType;
+                        value = t == typeof(string) ? "" : t.IsArray ? Array.CreateInstance(t.GetElementType(), 0)
+                            : t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) || t.GetConstructor(Fields & ~BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null) != null
+                            ? Activator.CreateInstance(t, true) : null;
+                        if (value == null) continue;
+                        f.SetValue(target, value);
+                    }
+                    if (!(value is string) && !(value is IList)) FillNulls(value, depth + 1);
+                }
+            }
         }
 
         static object CopyValue(object value, Dictionary<Object, Object> map, int depth)

@@ -8,6 +8,7 @@ using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
+using System.Threading.Tasks;
 
 namespace UnityEngine
 {
@@ -29,6 +30,7 @@ namespace UnityEngine
         static readonly List<MonoBehaviour> s_StartQueue = new List<MonoBehaviour>();
         static readonly List<InvokeCall> s_Invokes = new List<InvokeCall>();
         static readonly List<KeyValuePair<Object, float>> s_Destroys = new List<KeyValuePair<Object, float>>();
+        static readonly List<Task> s_Pending = new List<Task>();
         internal static int s_CreatingAssets;
         static float s_FixedTime;
 
@@ -41,8 +43,14 @@ namespace UnityEngine
         // Set by Application.Quit; Run returns.
         public static bool QuitRequested { get; internal set; }
 
+        // Requests in flight (WWW; plug-ins may add theirs): while any is pending, a frame waits for one up to
+        // FrameSeconds of real time, so that frame counts stand for time on the network too.
+        internal static void TrackPending(Task task) { s_Pending.Add(task); }
+
         public static void Step()
         {
+            s_Pending.RemoveAll(t => t.IsCompleted);
+            if (s_Pending.Count > 0) Task.WaitAny(s_Pending.ToArray(), (int)(FrameSeconds * 1000));
             var dt = FrameSeconds;
             Time.frameCount++;
             Time.unscaledDeltaTime = dt;
@@ -51,7 +59,11 @@ namespace UnityEngine
             Time.time += Time.deltaTime;
 
             foreach (var op in s_AsyncOperations.ToArray())
-                if (op.allowSceneActivation) { s_AsyncOperations.Remove(op); op.Complete(); }
+            {
+                s_AsyncOperations.Remove(op);
+                try { op.Complete(); }
+                catch (Exception e) { Debug.LogException(e); }
+            }
             RunStarts();
             while (s_FixedTime + Time.fixedDeltaTime <= Time.time)
             {
@@ -119,7 +131,12 @@ namespace UnityEngine
             }
         }
 
-        public static void SendApplicationPause(bool paused) { Send("OnApplicationPause", paused, false); }
+        // Pausing also writes PlayerPrefs, as an Android player does when sent to the background.
+        public static void SendApplicationPause(bool paused)
+        {
+            Send("OnApplicationPause", paused, false);
+            if (paused) PlayerPrefs.Save();
+        }
 
         public static void SendApplicationFocus(bool focused) { Send("OnApplicationFocus", focused, false); }
 
@@ -137,6 +154,7 @@ namespace UnityEngine
             s_StartQueue.Clear();
             s_Invokes.Clear();
             s_Destroys.Clear();
+            s_Pending.Clear();
             s_FixedTime = 0f;
             QuitRequested = false;
             Time.Reset();

@@ -37,7 +37,6 @@ namespace UnityEngine
         public bool activeSelf { get { return m_ActiveSelf; } }
         public bool activeInHierarchy { get { return !m_IsAsset && ActiveChain; } }
         public int layer { get; set; }
-        public bool isStatic { get; set; }
         public SceneManagement.Scene scene { get { return new SceneManagement.Scene(m_IsAsset ? 0 : m_Transform.root.gameObject.m_Scene); } }
 
         internal bool ActiveChain
@@ -226,8 +225,6 @@ namespace UnityEngine
                 if (go.name == name && go.activeInHierarchy) return go;
             return null;
         }
-
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
 
         public static GameObject FindGameObjectWithTag(string tag)
         {

@@ -12,10 +12,6 @@ namespace UnityEngine
         const int MouseBase = 1000;
 
         public static Vector3 mousePosition { get; set; }
-        public static bool touchSupported { get { return true; } }
-        public static bool multiTouchEnabled { get; set; } = true;
-        public static bool anyKey { get { return s_Held.Count > 0; } }
-        public static bool anyKeyDown { get { return s_Down.Count > 0; } }
 
         public static bool GetMouseButton(int button) { return s_Held.Contains(MouseBase + button); }
         public static bool GetMouseButtonDown(int button) { return s_Down.Contains(MouseBase + button); }

@@ -30,9 +30,7 @@ namespace UnityEngine
 
         public Color GetColor(string name) { return Get(name, Color.white); }
         public void SetColor(string name, Color value) { m_Properties[name] = value; }
-        public float GetFloat(string name) { return Get(name, 0f); }
         public void SetFloat(string name, float value) { m_Properties[name] = value; }
-        public Vector4 GetVector(string name) { return Get(name, Vector4.zero); }
         public void SetVector(string name, Vector4 value) { m_Properties[name] = value; }
 
         T Get<T>(string name, T fallback)

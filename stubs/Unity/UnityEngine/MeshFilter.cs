@@ -6,8 +6,6 @@ namespace UnityEngine
         Mesh m_Mesh;
         bool m_Owned;
 
-        public Mesh sharedMesh { get { return m_Mesh; } set { m_Mesh = value; m_Owned = false; } }
-
         public Mesh mesh
         {
             get

@@ -24,7 +24,7 @@ namespace UnityEngine
 
         public static bool Has(Type type, string name) { return Find(type, name).Length > 0; }
 
-        // Calls target.name(arg) (or target.name() when that is all there is); logs a failure as Unity does.
+        // Calls target.name(arg), or target.name() (which also takes a message with an argument); logs a failure as Unity does.
         public static object Invoke(object target, string name, object arg, bool hasArg, bool logMissing)
         {
             var methods = Find(target.GetType(), name);
@@ -35,16 +35,15 @@ namespace UnityEngine
                 if (hasArg && ps.Length == 1 && (arg == null ? !ps[0].ParameterType.IsValueType : ps[0].ParameterType.IsInstanceOfType(arg))) { chosen = m; break; }
                 if (!hasArg && ps.Length == 0) { chosen = m; break; }
             }
-            if (chosen == null)
+            if (chosen == null && hasArg)
                 foreach (var m in methods)
-                    if (m.GetParameters().Length == 0 || !hasArg) { chosen = m; break; }
+                    if (m.GetParameters().Length == 0) { chosen = m; break; }
             if (chosen == null)
             {
                 if (logMissing) Debug.LogError("Method '" + name + "' not found on " + target.GetType().Name);
                 return null;
             }
-            var parameters = chosen.GetParameters();
-            var args = parameters.Length == 0 ? null : new[] { hasArg ? arg : parameters[0].ParameterType.IsValueType ? Activator.CreateInstance(parameters[0].ParameterType) : null };
+            var args = chosen.GetParameters().Length == 0 ? null : new[] { arg };
             try
             {
                 return chosen.Invoke(target, args);

@@ -35,7 +35,5 @@ namespace UnityEngine
         public void CancelInvoke(string methodName) { EngineLoop.CancelInvokes(this, methodName); }
         public bool IsInvoking() { return EngineLoop.IsInvoking(this, null); }
         public bool IsInvoking(string methodName) { return EngineLoop.IsInvoking(this, methodName); }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 }

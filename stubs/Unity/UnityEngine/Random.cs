@@ -7,7 +7,6 @@ namespace UnityEngine
 
         public static void InitState(int seed) { s_Random = new System.Random(seed); }
 
-        public static int seed { set { InitState(value); } }
 
         // A float in [0, 1], both ends included.
         public static float value { get { return (float)(s_Random.Next(0, 16777217) / 16777216.0); } }
@@ -31,17 +30,5 @@ namespace UnityEngine
                 return new Vector2(r * Mathf.Cos(angle), r * Mathf.Sin(angle));
             }
         }
-
-        public static Vector3 insideUnitSphere
-        {
-            get
-            {
-                Vector3 v;
-                do v = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f)); while (v.sqrMagnitude > 1f);
-                return v;
-            }
-        }
-
-        internal static void Reset() { s_Random = new System.Random(0); }
     }
 }

@@ -5,7 +5,6 @@ namespace UnityEngine
     {
         public static int width { get; private set; } = 1280;
         public static int height { get; private set; } = 720;
-        public static float dpi { get { return 320f; } }
 
         public static void SetResolution(int width, int height, bool fullscreen)
         {

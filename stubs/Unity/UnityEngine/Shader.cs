@@ -4,7 +4,5 @@ namespace UnityEngine
     public sealed class Shader : Object
     {
         internal Shader() { }
-
-        public static Shader Find(string name) { return new Shader { name = name }; }
     }
 }

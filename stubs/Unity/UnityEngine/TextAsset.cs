@@ -7,10 +7,6 @@ namespace UnityEngine
     {
         byte[] m_Bytes;
 
-        public TextAsset() : this("") { }
-
-        public TextAsset(string text) { m_Bytes = Encoding.UTF8.GetBytes(text); }
-
         internal TextAsset(byte[] bytes) { m_Bytes = bytes; }
 
         public byte[] bytes { get { return (byte[])m_Bytes.Clone(); } }

@@ -35,6 +35,7 @@ namespace UnityEngine
                         request.Content.Headers.TryAddWithoutValidation(h.Key, h.Value);
                     }
             m_Task = Send(request);
+            EngineLoop.TrackPending(m_Task);
         }
 
         WWW(string url, string cacheFile)
@@ -42,6 +43,7 @@ namespace UnityEngine
             this.url = url;
             m_CacheFile = cacheFile;
             m_Task = File.Exists(cacheFile) ? Task.FromResult((File.ReadAllBytes(cacheFile), (string)null)) : Download(url, cacheFile);
+            EngineLoop.TrackPending(m_Task);
         }
 
         public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url, Caching.FileFor(url, version)); }

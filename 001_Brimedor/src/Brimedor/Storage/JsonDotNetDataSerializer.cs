@@ -7,7 +7,7 @@ using UnityEngine;
 using UnityEditor;
 #endif
 
-using UnityNewtonsoft.Json;
+using Newtonsoft.Json;
 using ProtoBuf;
 
 

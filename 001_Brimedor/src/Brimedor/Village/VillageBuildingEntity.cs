@@ -1,4 +1,3 @@
-using Brimedor.Debug;
 using JetBrains.Annotations;
 using TrollsModel.Rules;
 using UnityEngine;
@@ -23,14 +22,12 @@ namespace Brimedor.Village
 			Upgrades.UpgradeStarted += OnUpgradeChanged;
 			Upgrades.UpgradeCollected += OnUpgradeChanged;
 			UpdateBuilding();
-			Singleton<DebugVillageOverlay>.Instance.AddVillageEntity(this);
 		}
 
 		public override void Destroy()
 		{
 			Upgrades.UpgradeStarted -= OnUpgradeChanged;
 			Upgrades.UpgradeCollected -= OnUpgradeChanged;
-			Singleton<DebugVillageOverlay>.Instance.RemoveVillageEntity(this);
 			PutConstructionSite();
 			if (this.resourceIcon != null)
 			{

@@ -15,7 +15,6 @@ namespace UnityEngine.SceneManagement
         public int buildIndex { get { var info = SceneManager.Info(m_Handle); return info != null ? info.BuildIndex : -1; } }
         public bool isLoaded { get { return SceneManager.Info(m_Handle) != null; } }
         public bool IsValid() { return isLoaded; }
-        public int rootCount { get { return GetRootGameObjects().Length; } }
 
         public GameObject[] GetRootGameObjects()
         {

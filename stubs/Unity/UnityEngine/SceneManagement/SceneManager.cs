@@ -61,8 +61,6 @@ namespace UnityEngine.SceneManagement
             return true;
         }
 
-        public static Scene GetSceneAt(int index) { EnsureScene(); return new Scene(s_Scenes[index].Handle); }
-
         public static Scene GetSceneByName(string name)
         {
             var info = s_Scenes.Find(s => s.Name == name || s.Path == name);
@@ -101,11 +99,7 @@ namespace UnityEngine.SceneManagement
                     foreach (var s in s_Scenes.ToArray()) Unload(s);
                 var info = Add(sceneName);
                 var scene = new Scene(info.Handle);
-                if (mode == LoadSceneMode.Single || s_Scenes.Count == 1)
-                {
-                    Time.levelLoadTime = Time.time;
-                    SetActiveScene(scene);
-                }
+                if (mode == LoadSceneMode.Single || s_Scenes.Count == 1) SetActiveScene(scene);
                 Debug.Log("Scene loaded: " + info.Name + " (" + mode + ")");
                 sceneLoaded?.Invoke(scene, mode);
             });

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using UnityNewtonsoft.Json.Linq;
+using Newtonsoft.Json.Linq;
 using System.IO;
 
 namespace Brimedor.CSV.CSVLoaders.PostProcess {

@@ -1,0 +1,9 @@
+/// <summary>
+/// Where an objective stands in the current level.
+/// </summary>
+public enum ObjectiveState
+{
+    None,
+    Success,
+    Failure
+}
