@@ -1,7 +1,6 @@
 using JetBrains.Annotations;
 using Brimedor;
 using Brimedor.Army;
-using Brimedor.Input;
 using Brimedor.StateMachine;
 using TrollsModel.Rules;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using System.Collections;
-using TrollsGame;
 using UnityEngine;
 
 public class LeapAbility : Ability

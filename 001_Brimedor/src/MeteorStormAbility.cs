@@ -1,8 +1,5 @@
 using System;
-using Data_Structures;
 using JetBrains.Annotations;
-using Brimedor.Events;
-using Brimedor.MapData;
 using Brimedor.StateMachine;
 using UnityEngine;
 using Object = UnityEngine.Object;

@@ -1,5 +1,4 @@
 using Brimedor;
-using Brimedor.Data;
 using Brimedor.Debug;
 using UnityEngine;
 

@@ -20,7 +20,7 @@ public class ShopServer : ServiceSingleton<ShopServer>
 	/// </summary>
 	public IEnumerator StartUp()
 	{
-		while (!AdService.HasInstance()) yield return WaitForSeconds(.2f);
+		while (!AdService.HasInstance()) yield return new WaitForSeconds(.2f);
 		while (!RealMoneyStore.HasInstance()) yield return null;
 	}
 

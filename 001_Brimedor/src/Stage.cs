@@ -5,7 +5,6 @@ using System.Linq;
 using Brimedor;
 using Brimedor.Army;
 using Brimedor.StateMachine;
-using Brimedor.Web;
 using TrollsModel;
 using TrollsModel.Rules;
 using UnityEngine;
@@ -975,7 +974,7 @@ public class Stage : PausableSingleton<Stage>
         // A new GameObject holds the AI and unit components. The visual settings object comes from
         // the pool and is parented under it, so both components share it.
         var gameObject = new GameObject(rule.Name);
-        var ai = gameObject.AddComponent<TAi>();
+        var ai = AI.AddTo<TAi>(gameObject, rule);
         var unit = gameObject.AddComponent<TUnit>();
         var settings = PoolService.Get(rule, gameObject.transform, Vector3.zero);
 

@@ -26,6 +26,14 @@ namespace Brimedor
 	/// </summary>
 	public static class SceneService
 	{
+		/// <summary>
+		/// Build indexes of the scenes loaded by index.
+		/// </summary>
+		public static class Scene
+		{
+			public const int EntryScene = 0;
+		}
+
 		public static List<GameScene> Scenes
 		{
 			get { return scenes; }

@@ -1,6 +1,5 @@
 using System;
 using System.Text;
-using Brimedor.Module.RuleServer;
 using Brimedor.Village;
 using TrollsModel;
 

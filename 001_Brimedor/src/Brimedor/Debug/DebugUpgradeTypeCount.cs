@@ -1,4 +1,3 @@
-using Brimedor.Module.RuleServer;
 using Brimedor.Village;
 
 namespace Brimedor.Debug {

@@ -1,4 +1,3 @@
-using Brimedor.Module.Services;
 
 namespace Brimedor.Debug {
 	public class DebugVillagePanel : AbstractDebugComponentPanel<DebugVillagePanel> {

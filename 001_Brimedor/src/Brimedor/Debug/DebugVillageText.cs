@@ -1,6 +1,4 @@
 using JetBrains.Annotations;
-using Brimedor.Components;
-using Brimedor.Module.Services;
 using Brimedor.Village;
 using UnityEngine;
 using UnityEngine.UI;

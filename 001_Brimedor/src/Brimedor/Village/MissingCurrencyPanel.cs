@@ -1,6 +1,5 @@
 using Polyglot;
 using System;
-using Brimedor.Audio;
 using Brimedor.Village.UI;
 using TrollsModel.Rules;
 using UnityEngine;

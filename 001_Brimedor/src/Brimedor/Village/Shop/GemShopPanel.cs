@@ -1,5 +1,4 @@
 using Brimedor.StateMachine;
-using Brimedor.Village.Events;
 using Brimedor.Village.UI;
 using Polyglot;
 using UnityEngine;
