@@ -8,7 +8,7 @@ using TrollsModel.Rules;
 public class AndroidLocalPushClient : ILocalPushClient
 {
 	/// <summary>
-	/// Nothing adds ids here, so CancelAllNotifications cancels only ids recorded in this list.
+	/// The ids of the scheduled notifications, which CancelAllNotifications cancels.
 	/// </summary>
 	private readonly List<int> currentNotifications = new List<int>();
 
@@ -38,6 +38,6 @@ public class AndroidLocalPushClient : ILocalPushClient
 		{
 			extraData = action
 		};
-		EtceteraAndroid.scheduleNotification(configuration);
+		currentNotifications.Add(EtceteraAndroid.scheduleNotification(configuration));
 	}
 }

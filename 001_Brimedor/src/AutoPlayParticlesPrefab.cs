@@ -24,8 +24,7 @@ public class AutoPlayParticlesPrefab : MonoBehaviour
 
         systemRoot = PoolService.Get(prefab, transform);
         systemRoot.transform.parent = this.transform;
-        // The systems are read from the prefab asset, not from the spawned instance.
-        systems = this.prefab.GetComponentsInChildren<ParticleSystem>();
+        systems = systemRoot.GetComponentsInChildren<ParticleSystem>();
         PlaySystems();
 
         Log.ErrorIf("Common", systems == null || systems.Length == 0, ErrorCode.MissingParticleSystem, "Particle system prefab did not contain a particle system");

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using JetBrains.Annotations;
+using TrollsModel.Rules;
 using UnityEngine;
 
 /// <summary>
@@ -131,9 +132,9 @@ public class DebugCollision : Singleton<DebugCollision> {
 		    case UnitSide.None:
 			    return new Color32(255, 255, 255, 255);
 		    case UnitSide.Vikings:
-			    return new Color32(trollColor.r, trollColor.g, trollColor.b, 255);
-		    case UnitSide.Trolls:
 			    return new Color32(vikingColor.r, vikingColor.g, vikingColor.b, 255);
+		    case UnitSide.Trolls:
+			    return new Color32(trollColor.r, trollColor.g, trollColor.b, 255);
 		}
 		return new Color32(0,0,0,0);
     }

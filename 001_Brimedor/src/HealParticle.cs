@@ -33,12 +33,10 @@ public class HealParticle : BehaviourExt
     }
 
     /// <summary>
-    /// timer is added to every frame and also serves as the delay, so the effect ends once the
-    /// elapsed time is about twice the configured timer.
+    /// The effect ends once timer seconds have passed since it played.
     /// </summary>
     public void LateUpdate()
     {
-        timer += Time.deltaTime;
         if(Time.time >= playTime + timer)
         {
             Done();

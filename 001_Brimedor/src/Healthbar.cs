@@ -49,7 +49,7 @@ public class Healthbar : BehaviourExt
                 return;
             }
 
-            health.color = Unit.Side == HeroSide.Friendly ? friendlyColor : enemyColor;
+            health.color = Unit.Side == TrollsModel.Rules.UnitSide.Trolls ? friendlyColor : enemyColor;
 
             // Starting both at full health keeps a newly assigned unit from animating out of the
             // previous unit's values.

@@ -12,8 +12,7 @@ public class InstantiatePanel : MonoBehaviour
     private Transform grid;
 
     /// <summary>
-    /// Gets pool creation counts sorted ascending and clears the grid. The sorted list is not used
-    /// after that.
+    /// Lists the pool creation counts in the grid, one row each, sorted ascending.
     /// </summary>
     public void OnEnable()
     {
@@ -23,6 +22,10 @@ public class InstantiatePanel : MonoBehaviour
         orderd.Sort(SortByValue);
 
         TransformHelper.DestroyChildren(grid);
+        foreach (var creation in orderd)
+        {
+            TransformHelper.InstantiateChild(grid, prefab).GetComponentInChildren<Text>().text = creation.Key + ": " + creation.Value;
+        }
     }
 
     private int SortByValue(KeyValuePair<string, int> x, KeyValuePair<string, int> y)

@@ -1,4 +1,6 @@
 using System.Collections;
+using TrollsModel;
+using TrollsModel.Rules;
 using UnityEngine;
 
 public class LeapAbility : Ability

@@ -1,11 +1,13 @@
 using System.Collections;
+using System.Linq;
 using AssetBundles;
 using Brimedor;
 using UnityEngine;
 
 /// <summary>
-/// The entry scene's object: loads the rules, fetches the asset bundle manifest, logs the player in
-/// (selecting the account loads the progress from its save game) and then opens the village.
+/// The entry scene's object: loads the rules, fetches the asset bundle manifest and downloads the
+/// bundles not cached yet, logs the player in (selecting the account loads the progress from its
+/// save game) and then opens the village.
 /// </summary>
 public class Loading : MonoBehaviour
 {
@@ -15,6 +17,8 @@ public class Loading : MonoBehaviour
 	public static bool IsLoading { get; private set; }
 	public static CustomAssetBundleManifest AssetBundleManifest { get; private set; }
 
+	private AssetBundleConfig downloading;
+
 	private IEnumerator Start()
 	{
 		IsLoading = true;
@@ -22,14 +26,31 @@ public class Loading : MonoBehaviour
 
 		Rules.AddRulesChangedListener(() => Debug.Log("Loading: rules loaded"));
 
+		var answered = false;
 		var waited = 0f;
-		AssetBundleService.Instance.LoadManifest((success, manifest) => AssetBundleManifest = manifest);
-		while (AssetBundleManifest == null && waited < ManifestTimeout)
+		AssetBundleService.Instance.LoadManifest((success, manifest) =>
+		{
+			answered = true;
+			AssetBundleManifest = manifest;
+		});
+		while (!answered && waited < ManifestTimeout)
 		{
 			waited += Time.unscaledDeltaTime;
 			yield return null;
 		}
 		Debug.Log(AssetBundleManifest != null ? "Loading: asset bundle manifest fetched" : "Loading: no asset bundle manifest, rules stay on Resources");
+		if (AssetBundleManifest != null && AssetBundleService.IsDownloadingAssetBundles() && !AssetBundleService.IsCacheUpToDate(AssetBundleManifest))
+		{
+			foreach (var config in AssetBundleManifest.BundleConfigs.Values.Where(config => !config.IsCached).ToList())
+			{
+				downloading = config;
+				AssetBundleService.LoadBundle(config, OnBundleResponse);
+				while (downloading != null)
+				{
+					yield return null;
+				}
+			}
+		}
 
 		LoginServer.Instance.LoginFailedEvent += () => Debug.LogError("Loading: login failed");
 		yield return StartCoroutine(LoginServer.Instance.LoginPlayer());
@@ -41,5 +62,14 @@ public class Loading : MonoBehaviour
 
 		IsLoading = false;
 		yield return SceneService.LoadVillage(this, null, () => Debug.Log("Loading: village loaded"));
+	}
+
+	private void OnBundleResponse(AssetBundleResponseState state, AssetBundle bundle, AssetBundleConfig config)
+	{
+		Debug.Log("Loading: asset bundle '" + config.Path + "' " + state);
+		if (config == downloading)
+		{
+			downloading = null;
+		}
 	}
 }

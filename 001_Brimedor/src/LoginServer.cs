@@ -40,7 +40,7 @@ public class LoginServer : ServiceSingleton<LoginServer>
 	public IEnumerator LoginPlayer()
 	{
 		var req = CreatePlayerLoginRequest();
-		yield return RestTools.Post("LoginPlayer", req, NotifyPlayerLoggedIn);
+		yield return RestTools.Post<AccountResponse>("LoginPlayer", req, NotifyPlayerLoggedIn);
 	}
 
 	public static string DevicePlatform => "Google";
@@ -162,7 +162,7 @@ public class LoginServer : ServiceSingleton<LoginServer>
 			SocialNetworkName = socialNetworkName
 		};
 
-		StartCoroutine(RestTools.Post("ConnectSocialNetwork", request, OnSocialNetworkLinked));
+		StartCoroutine(RestTools.Post<AccountResponse>("ConnectSocialNetwork", request, OnSocialNetworkLinked));
 	}
 
 	public void UnlinkSocialNetwork(string socialNetwork, string socialNetworkId)
@@ -173,7 +173,7 @@ public class LoginServer : ServiceSingleton<LoginServer>
 			SocialNetworkId = socialNetworkId
 		};
 
-		StartCoroutine(RestTools.Post("DisconnectSocialNetwork", request, OnSocialNetworkUnlinked));
+		StartCoroutine(RestTools.Post<ServerResponse>("DisconnectSocialNetwork", request, OnSocialNetworkUnlinked));
 	}
 
 	/// <summary>
@@ -223,7 +223,7 @@ public class LoginServer : ServiceSingleton<LoginServer>
 	public static void Execute(string path, object req, Action<PlayerResponse> callback = null)
 	{
 		LoginServer.Instance.StartCoroutine(
-			RestTools.Post(path, req, (err, response) => OnPlayerUpdateReceived(err, response, callback)));
+			RestTools.Post<PlayerResponse>(path, req, (err, response) => OnPlayerUpdateReceived(err, response, callback)));
 	}
 
 	public static void OnPlayerUpdateReceived(string err, PlayerResponse response,

@@ -18,10 +18,11 @@ public class PopupService : ServiceSingleton<PopupService>
 	[SerializeField]
 	private SceneState bannerScene;
 	[SerializeField]
-	private StateMachine.StateDesc offState;
+	private StateDesc offState;
 
 	public void ShowBannerPopup(string textKey)
 	{
+		SceneService.LoadBannerPopup(this, textKey);
 	}
 
 	public void ShowDialogPopup(string titleKey, string descriptionKey, string okButtonKey, UnityAction okButtonAction = null, string cancelButtonKey = null, UnityAction cancelButtonAction = null)
@@ -96,7 +97,7 @@ public class PopupService : ServiceSingleton<PopupService>
 	private void ShowCantAffordGemsPopup(CurrencyValue cost, System.Action finishSuccess = null)
 	{
 		// Gems open the gem shop with the full cost, not the shortfall.
-		SceneService.LoadGemShop(this, cost.Value, finishSuccess, null);
+		SceneService.LoadGemShop(this, cost.Value, null, null);
 	}
 
 	public void CloseDialogPopup()

@@ -1,4 +1,5 @@
 using TrollsModel;
+using TrollsModel.Rules;
 using UnityEngine;
 
 /// <summary>

@@ -68,13 +68,10 @@ public class Registry
 			}
 
 			if (unit is Viking)
-				vikings.Remove(unit as Viking);
-			else if (unit is Troll)
-				trolls.Remove(unit as Troll);
-			else
-				tiles.Remove(unit);
-
-			return true;
+				return vikings.Remove(unit as Viking);
+			if (unit is Troll)
+				return trolls.Remove(unit as Troll);
+			return tiles.Remove(unit);
 		}
 		var projectile = entity as Projectile;
 		if (projectile != null)

@@ -1,3 +1,4 @@
+using TrollsModel;
 using TrollsModel.Rules;
 using System.Linq;
 using System.Collections.Generic;

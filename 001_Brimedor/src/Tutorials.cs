@@ -65,10 +65,11 @@ public class Tutorials : Singleton<Tutorials>
         TutorialController.HideArrow();
         TutorialController.HideHandTap();
         if (tutorial == null) return;
+        if (CurrentTutorial == tutorial) CurrentTutorial = null;
 
         // A CloseGuide tutorial finishes by the guide closing, so closing it again here is
         // skipped.
-        if (tutorial.Action.Id != ActionId.CloseGuide)
+        if (tutorial.Action == null || tutorial.Action.Id != ActionId.CloseGuide)
             CloseGuide();
 
         LogFinishTutorialEvent(tutorial);

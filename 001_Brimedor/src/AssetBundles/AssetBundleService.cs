@@ -75,12 +75,12 @@ namespace AssetBundles
                 CurrentTimeSpent = 0;
             }
 
-            // Reports a client error on exceeding the cap but does not return, so a download is
-            // still started afterwards.
+            // Reports a client error on exceeding the cap and starts no further download.
             if (DownloadAttempts > MaxRetries)
             {
                 Log.Error("AssetBundle", ErrorCode.AssetBundleLoadFailure, "Gave up after '" + DownloadAttempts + "' asset bundle download attempts");
                 OnBundleRequestResponse(AssetBundleResponseState.ClientError, null, config);
+                return;
             }
 
             // The delay is cumulative: calls with delays 1 and 2 on the same path wait 3 seconds
@@ -243,8 +243,8 @@ namespace AssetBundles
         }
 
         /// <summary>
-        /// Every failure path requests the manifest again, and the final fallthrough retries even
-        /// when NeverGoingToGiveUp is false, so a failing server causes repeated requests.
+        /// Every failure path requests the manifest again while NeverGoingToGiveUp is set;
+        /// otherwise the failure is reported as (false, null).
         /// </summary>
         public void OnManifestDownloaded(bool success, byte[] data)
         {
@@ -255,8 +255,7 @@ namespace AssetBundles
                 try
                 {
                     var result = Encoding.UTF8.GetString(data);
-                    // Only a non-null deserialised manifest is cached and reported; failures never
-                    // invoke OnManifestRequestResponse.
+                    // Only a non-null deserialised manifest is cached.
                     var manifest = RestTools.JsonToObject<CustomAssetBundleManifest>(result, RestTools.DefaultJsonSerializationSettings);
                     if (manifest != null)
                     {
@@ -294,7 +293,7 @@ namespace AssetBundles
                 }
             }
 
-            CustomAssetBundleManifest.LoadRemote(WebClient, OnManifestDownloaded);
+            if (OnManifestRequestResponse != null) { OnManifestRequestResponse(false, null); }
         }
 
         public void GetPaths(AssetBundle bundle)
@@ -340,7 +339,6 @@ namespace AssetBundles
             using (var modelsBundle = WWW.LoadFromCacheOrDownload(AssetBundlePaths.GetPlatformSpecificResourceUrl(platformName, bundleConfig.Path, PathType.AbsoluteRemote), bundleConfig.Version))
             {
                 bundle = modelsBundle.assetBundle;
-                modelsBundle.assetBundle.Unload(false);
             }
             Log.ErrorIf("AssetBundle", bundle == null, ErrorCode.AssetBundleError, "Asset bundle returned null");
 

@@ -3,6 +3,7 @@ using Brimedor.StateMachine;
 using System.Collections;
 using TrollsModel;
 using TrollsModel.Rules;
+using TutorialRules = TrollsModel.TutorialRules;
 
 namespace Brimedor {
 

@@ -12,10 +12,8 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using TrollsModel;
 using TrollsModel.Rules;
-using Brimedor.Village.Unlocked;
+using TutorialRules = TrollsModel.TutorialRules;
 using Brimedor.Tutorial;
-using Brimedor.Types;
-using Brimedor.Village.Campaign;
 using Debug = UnityEngine.Debug;
 
 namespace Brimedor

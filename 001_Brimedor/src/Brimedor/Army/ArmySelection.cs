@@ -11,6 +11,8 @@ using Random = UnityEngine.Random;
 
 namespace Brimedor.Army
 {
+    using Rules = TrollsModel.Rules;
+    using TutorialRules = TrollsModel.TutorialRules;
     // State in charge of showing trolls and vikings side by side and selecting, repositioning and re-ordering
     public class ArmySelection : StateDialogSingleton<ArmySelection>
     {
@@ -58,7 +60,7 @@ namespace Brimedor.Army
             // read both.
             while (!GameProgress.IsLoaded) 
                 yield return null;
-            while (!Rules.IsLoaded)
+            while (!global::Rules.IsLoaded)
                 yield return null;
         }
 
@@ -396,14 +398,14 @@ namespace Brimedor.Army
             // Remembered so SelectUpgradeRule knows which slot index the choice returned from the
             // upgrade screen belongs to.
             lastClickedRuleContainer = slotButton;
-            SceneService.LoadEntityUpgrade(this, LocationType.ArmySelection, Rules.UpgradeType.Unit, false, slotButton.Rule, inflowAnimationEnabled: false);
+            SceneService.LoadEntityUpgrade(this, LocationType.ArmySelection, Rules.UpgradeType.Unit, false, slotButton.Rule);
         }
 
         private void OnSlotClick(SlotButton slotButton)
         {
             lastClickedRuleContainer = slotButton;
             var location = PlayerEntityService.Location(slotButton.UpgradeType);
-            SceneService.LoadEntityUpgrade(this, location, slotButton.UpgradeType, false, slotButton.Rule, inflowAnimationEnabled: false);
+            SceneService.LoadEntityUpgrade(this, location, slotButton.UpgradeType, false, slotButton.Rule);
         }
 
         /// <summary>
@@ -445,7 +447,7 @@ namespace Brimedor.Army
             GC.Collect();
 
             // Wait for UI scene to unload and Game scene to load
-            yield return SceneService.LoadGame(this, load: PausableSingleton<Stage>.Instance.Play);
+            yield return SceneService.LoadGame(this, done: PausableSingleton<Stage>.Instance.Play);
         }
     }
 }

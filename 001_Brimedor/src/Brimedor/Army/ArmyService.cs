@@ -6,6 +6,7 @@ using UnityEngine;
 
 namespace Brimedor.Army 
 {
+    using Rules = TrollsModel.Rules;
     public class ArmyService : ServiceSingleton<ArmyService>
     {
         /// <summary>
@@ -41,7 +42,7 @@ namespace Brimedor.Army
 
                 var level = Stage.Instance.GeneratedLevel;
                 // Falls back to the default army so a level without one still has saved data.
-                var attack = level.Army ?? Rules.Army.Default;
+                var attack = level.Army ?? global::Rules.Army.Default;
                 var selectionName = attack.Name;
                 var data = GameProgress.Instance.Armies.Find(army => army.Name.Equals(selectionName));
                 if (data == null) 
@@ -63,7 +64,7 @@ namespace Brimedor.Army
             if (string.IsNullOrEmpty(entityName)) 
                 return null;
 
-            var rule = Rules.Upgrades.TryGetValue(entityName);
+            var rule = global::Rules.Upgrades.TryGetValue(entityName);
             if (rule == null) 
                 Log.ErrorNullRef("ArmyService", "EntityName=" + entityName);
 

@@ -6,6 +6,7 @@ using Random = UnityEngine.Random;
 
 namespace Brimedor.Army
 {
+    using Rules = TrollsModel.Rules;
     /// <summary>
     /// Shows one pooled unit model for a slot. Viking slots have a null ClickEvent and are not
     /// clickable.

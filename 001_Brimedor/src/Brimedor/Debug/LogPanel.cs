@@ -55,9 +55,8 @@ namespace Brimedor.Debug
                     dropdown.options.Add(new Dropdown.OptionData { text = items[i] });
                 }
 
-                // Sets the selection from the level value directly, without adding the one that
-                // the "Invalid" offset implies.
-                dropdown.value = (int)Log.Instance.LogLevels[itemSelected].Level;
+                // The "Invalid" entry at index 0 shifts every level up one slot.
+                dropdown.value = (int)Log.Instance.LogLevels[itemSelected].Level + 1;
                 dropdown.captionText.text = Log.Instance.LogLevels[itemSelected].Level.ToString();
 
                 dropdown.onValueChanged.AddListener(callback);

@@ -1,6 +1,7 @@
 using System;
 using JetBrains.Annotations;
 using Polyglot;
+using TrollsModel;
 using TrollsModel.Rules;
 using UnityEngine;
 using UnityEngine.Events;

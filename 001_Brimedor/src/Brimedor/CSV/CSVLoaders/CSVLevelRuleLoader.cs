@@ -134,7 +134,7 @@ namespace Brimedor.CSV.CSVLoaders {
 
 				level.Tutorial = table.Value<bool>("Tutorial", i);
 
-				Debug.Log(level.Name + " - " + RestTools.ToJson(level));
+				UnityEngine.Debug.Log(level.Name + " - " + RestTools.ToJson(level));
 
 				// Left empty here; LinkLevels fills it once every level name exists.
 				level.NextLevels = new List<string>();
