@@ -14,6 +14,7 @@ using TrollsModel;
 using TrollsModel.Rules;
 using UnityEngine;
 using UnityEngine.Purchasing;
+using UnityAnalytics = UnityEngine.Analytics.Analytics;
 using UnityEngine.SceneManagement;
 using Xunit;
 
@@ -71,7 +72,7 @@ namespace Tests
             Assert.Equal(player._id, LoginSettings.PlayerId);
             Assert.True(GameProgress.Instance.Loaded);
             Assert.Equal(account.Currency(Currency.Gold).Amount, Currencies.Get(Currency.Gold));
-            Assert.Contains(Analytics.CustomEvents, e => e.Key == "LoggedIn");
+            Assert.Contains(UnityAnalytics.CustomEvents, e => e.Key == "LoggedIn");
         }
 
         [Fact]
@@ -84,7 +85,7 @@ namespace Tests
                 LoginServer.Instance.LoggedInEvent += p => loggedIn = true;
                 LoginServer.Instance.StartCoroutine(LoginServer.Instance.LoginPlayer());
 
-                Assert.True(EngineLoop.RunUntil(() => Analytics.CustomEvents.Any(e => e.Key == "ClientUpdateForced"), 300));
+                Assert.True(EngineLoop.RunUntil(() => UnityAnalytics.CustomEvents.Any(e => e.Key == "ClientUpdateForced"), 300));
                 EngineLoop.RunFrames(5);
                 Assert.False(loggedIn);
                 Assert.False(GameProgress.Instance.Loaded);
@@ -250,7 +251,7 @@ namespace Tests
             AnalyticsService.LogEvent("LevelWon", "Level", "Forest1_1", "Stars", 3);
 
             Assert.Contains(FlurryAndroid.LoggedEvents, e => e.Key == "LevelWon" && e.Value["Stars"] == "3");
-            Assert.Contains(Analytics.CustomEvents, e => e.Key == "LevelWon" && (int)e.Value["Stars"] == 3);
+            Assert.Contains(UnityAnalytics.CustomEvents, e => e.Key == "LevelWon" && (int)e.Value["Stars"] == 3);
             Assert.Contains(FB.LoggedAppEvents, e => e.Key == "LevelWon" && (string)e.Value["Level"] == "Forest1_1");
         }
 

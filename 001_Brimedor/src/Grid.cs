@@ -18,6 +18,13 @@ public struct Grid : IEquatable<Grid>
         this.y = y;
     }
 
+    /// <summary>
+    /// The cell of a position given in grid units, rounded down.
+    /// </summary>
+    public Grid(UnityEngine.Vector2 grid) : this(UnityEngine.Mathf.FloorToInt(grid.x), UnityEngine.Mathf.FloorToInt(grid.y))
+    {
+    }
+
     public bool Equals(Grid other)
     {
         return x == other.x && y == other.y;

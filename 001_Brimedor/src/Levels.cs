@@ -402,7 +402,7 @@ public class Levels : Singleton<Levels> {
             return false;
         }
 
-        var building = Upgrades.CurrentUpgrades.TryGetValue(chapter.RequiresBuilding);
+        var building = Upgrades.Instance.Upgrade(chapter.RequiresBuilding);
         if (building != null) {
             var currentLevel = building.Level;
             // The building's level must be at least the required level, e.g. level 3 passes a

@@ -112,6 +112,7 @@ public class LoginServer : ServiceSingleton<LoginServer>
 
 		Upgrades.UpdateFromDb(Account.Upgrades, DbEvent.None);
 		Currencies.UpdateCurrencies(Account.Currencies);
+		Upgrades.UpdateWorkersFromDb(Account.Workers);
 
 		LoginSettings.PlayerId = player._id;
 

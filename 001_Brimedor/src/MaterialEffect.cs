@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -9,6 +10,7 @@ public class MaterialEffect : BehaviourExt, IAlpha
     private Color color = Color.white;
     private float decolor;
     private float overbright;
+    private readonly List<Material> detached = new List<Material>();
 
     public float Alpha
     {
@@ -48,12 +50,20 @@ public class MaterialEffect : BehaviourExt, IAlpha
         Apply();
     }
 
+    /// <summary>
+    /// The material is no longer driven by this effect (a part dropped from the unit).
+    /// </summary>
+    public void DetachMaterial(Material material)
+    {
+        detached.Add(material);
+    }
+
     private void Apply()
     {
         foreach (Renderer render in GetComponentsInChildren<Renderer>())
         {
             Material material = render.material;
-            if (material == null)
+            if (material == null || detached.Contains(material))
             {
                 continue;
             }

@@ -227,7 +227,7 @@ public class Unit : Entity
 
 	public override Facing DefaultFacing
 	{
-		get{ return Side == UnitSide.Vikings ? Facing.Right : Facing.Left; }
+		get{ return Side == UnitSide.Vikings ? Facing.Left : Facing.Right; }
 	}
 
 	public bool IsImmuneToBuff(string buffName)

@@ -128,7 +128,9 @@ namespace GameServerStandIn
                 throw new InvalidOperationException("No daily gems due");
             account.Give(Currency.Gems, account.DailyGemsAmount);
             account.DailyGemsCollectAt = Now.AddDays(1);
-            return PlayerResponse(account, false, true);
+            var response = PlayerResponse(account, false, true);
+            response["DailyGemsCollectAt"] = account.DailyGemsCollectAt;
+            return response;
         }
 
         /// <summary>

@@ -73,10 +73,12 @@ namespace Brimedor {
 		}
 
 		private void Initialize(GuideContext context) {
-			// Each side is active only for its two positions, so a position maps to exactly one
-			// side and one hint.
-			left.SetActive (context.Position == TutorialRules.GuidePosition.GuideBottomLeft || context.Position == TutorialRules.GuidePosition.GuideTopLeft, context.Position == TutorialRules.GuidePosition.GuideTopLeft);
-			right.SetActive (context.Position == TutorialRules.GuidePosition.GuideBottomRight || context.Position == TutorialRules.GuidePosition.GuideTopRight, context.Position == TutorialRules.GuidePosition.GuideTopRight);
+			// The right side shows for its two positions and the left side for every other one
+			// (TOP, CENTER, LEFT and BOTTOM included); the top positions use the top hint.
+			var isRight = context.Position == TutorialRules.GuidePosition.GuideBottomRight || context.Position == TutorialRules.GuidePosition.GuideTopRight;
+			var isTop = context.Position == TutorialRules.GuidePosition.GuideTopLeft || context.Position == TutorialRules.GuidePosition.GuideTopRight || context.Position == TutorialRules.GuidePosition.TOP;
+			left.SetActive (!isRight, isTop);
+			right.SetActive (isRight, isTop);
 
 			left.UpdateText (context.TextKey);
 			right.UpdateText (context.TextKey);					

@@ -5,13 +5,21 @@ using UnityEngine;
 namespace Brimedor
 {
     /// <summary>
-    /// A content part showing one localized text.
+    /// A content part showing one localized text, with the point a tap hand is placed at.
     /// </summary>
     [Serializable]
     public class TextContent : ContentPanel
     {
         [SerializeField]
         private LocalizedText text;
+
+        [SerializeField]
+        private Transform tapPoint;
+
+        public Transform TapPoint
+        {
+            get { return tapPoint; }
+        }
 
         public string Key
         {

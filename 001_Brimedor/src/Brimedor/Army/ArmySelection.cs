@@ -1,3 +1,4 @@
+using Brimedor.StateMachine;
 using JetBrains.Annotations;
 using Polyglot;
 using System;

@@ -190,7 +190,7 @@ namespace Brimedor.Debug
                 // index is offset by the placeholder at position 0, which matches templateNames.
                 var templateName = "Viking" + templateNames[index];
 
-                Stage.Instance.AddViking(Rules.Units.TryGetValue(templateName), debugSpawnY);
+                Stage.Instance.AddViking(Rules.Units.TryGetValue(templateName), debugSpawnY, Singleton<DebugSettings>.Instance.OverrideVikingLevel);
 
                 // Resets to the placeholder so the same unit can be picked again.
                 vikingDropdown.value = 0;

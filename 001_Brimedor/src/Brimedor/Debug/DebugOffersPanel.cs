@@ -29,6 +29,7 @@ namespace Brimedor.Debug {
 			// The dropdown index is cast straight to the enum, which holds only while LocationType
 			// values run 0, 1, 2... in declaration order.
 			location = (LocationType) locationType;
+			Offers.Instance.Find(location, CreateOffers);
 		}
 
 		private void CreateOffers(IEnumerable<Offer> offers) {

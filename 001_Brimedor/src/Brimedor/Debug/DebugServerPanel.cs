@@ -8,6 +8,16 @@ using UnityEngine.SceneManagement;
 namespace Brimedor.Debug {
 	public class DebugServerPanel : AbstractDebugComponentPanel<DebugServerPanel> {
 		protected override void CreateComponents() {
+			AddInput("Server", OnServerChanged, Singleton<DebugSettings>.Instance.ServerAddress, true);
+			AddInput("Account name", OnAccountNameChanged, LoginServer.AccountName, true);
+			AddButton("Facebook", "Login", OnLoginToFacebook);
+			AddButton("Facebook", "Logout", OnLogoutFromFacebook);
+			AddInput("GameCenter id", OnGameCenterIdChanged, Singleton<DebugSettings>.Instance.GameCenterId, true);
+			AddButton("GameCenter", "Link", OnLoginToGameCenter);
+			AddButton("GameCenter", "Unlink", OnLogoutFromGameCenter);
+			AddInput("PlayGames id", OnPlayGamesIdChanged, Singleton<DebugSettings>.Instance.PlayGamesId, true);
+			AddButton("PlayGames", "Link", OnLoginToPlayGames);
+			AddButton("PlayGames", "Unlink", OnLogoutFromPlayGames);
 		}
 
 		private void OnAccountNameChanged(string accountName) {

@@ -101,8 +101,9 @@ namespace Brimedor.StateMachine
         }
 
         /// <summary>
-        /// Pops the top screen, puts its machine back in its default state unless the screen below
-        /// is on the same machine, and goes to the state of the screen below.
+        /// Pops the top screen, puts its machine back in the state it left (its default state when
+        /// there is none) unless the screen below is on the same machine, and goes to the state of
+        /// the screen below.
         /// </summary>
         public static void GoBackInStack()
         {
@@ -115,7 +116,7 @@ namespace Brimedor.StateMachine
             var fsm = top.FSMState.FSM;
             if (top.FSMState.IsCurrentState && (below == null || below.FSMState.FSM != fsm))
             {
-                Go(fsm, fsm.DefaultState);
+                Leave(fsm);
             }
             if (below != null)
             {
@@ -124,7 +125,8 @@ namespace Brimedor.StateMachine
         }
 
         /// <summary>
-        /// Empties the stack; each screen on it that is still shown goes to its default state.
+        /// Empties the stack, top first; each screen on it that is still shown leaves its state as
+        /// in GoBackInStack.
         /// </summary>
         public static void ClearStack()
         {
@@ -133,9 +135,14 @@ namespace Brimedor.StateMachine
                 var top = FSMStack.Pop();
                 if (top.FSMState.IsCurrentState)
                 {
-                    Go(top.FSMState.FSM, top.FSMState.FSM.DefaultState);
+                    Leave(top.FSMState.FSM);
                 }
             }
+        }
+
+        private static void Leave(FSMDesc fsm)
+        {
+            Go(fsm, fsm.PreviousState ?? fsm.DefaultState);
         }
 
         private static void NotifyFlags(StateDesc state, bool enabled, StateDesc other)

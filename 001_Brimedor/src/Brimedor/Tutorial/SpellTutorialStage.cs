@@ -19,8 +19,8 @@ namespace Brimedor.Tutorial {
     protected override void SetupTutorial() {
       // Sound effects are muted during the welcome guide and restored to this saved volume once it
       // closes.
-      soundVolume = Singleton<global::Sound>.Instance.SfxVolume;
-      Singleton<global::Sound>.Instance.SfxVolume = 0;
+      soundVolume = Singleton<Sound>.Instance.SfxVolume;
+      Singleton<Sound>.Instance.SfxVolume = 0;
       SetSpellButtonActive(spellName, false);
       SetUltimateButtonActive(ultimateName, false);
       SetRecycleButtonActive(false);
@@ -40,7 +40,7 @@ namespace Brimedor.Tutorial {
     private IEnumerator DoTutorial() {
       yield return OpenGuide("TUTORIAL_WELCOME_GUIDE", TrollsModel.TutorialRules.GuidePosition.CENTER);
       yield return WaitForGuideToClose();
-      Singleton<global::Sound>.Instance.SfxVolume = soundVolume;
+      Singleton<Sound>.Instance.SfxVolume = soundVolume;
 
       yield return WaitForSeconds(4f);
 

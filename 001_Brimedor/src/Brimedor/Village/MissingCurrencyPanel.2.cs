@@ -1,4 +1,5 @@
 using System;
+using Brimedor.StateMachine;
 using JetBrains.Annotations;
 using Polyglot;
 using TrollsModel;

@@ -1,5 +1,5 @@
 // Stand-in for BestHTTP.HTTPRequest (BestHTTP plug-in): real HTTP through HttpClient. Send starts the
-// request on a worker; callers poll State, which ends Finished (Response set, any status), Error
+// request on a worker (frames wait for it, as for WWW); callers poll State, which ends Finished (Response set, any status), Error
 // (Exception set), ConnectionTimedOut or TimedOut. A failed connection is retried once unless
 // DisableRetry.
 using System;
@@ -39,7 +39,7 @@ namespace BestHTTP
         public HTTPRequest Send()
         {
             state = HTTPRequestStates.Queued;
-            Task.Run(Run);
+            UnityEngine.EngineLoop.TrackPending(Task.Run(Run));
             return this;
         }
 

@@ -1,0 +1,276 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using Brimedor;
+using Brimedor.Debug;
+using Brimedor.StateMachine;
+using Brimedor.Village;
+using Brimedor.Village.Shop;
+using TrollsModel;
+using TrollsModel.Rules;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Tests
+{
+    public class ScreenHost : MonoBehaviour
+    {
+    }
+
+    /// <summary>
+    /// Screens and their state machine, popups, tutorials, settings and the debug tools. Scenes are
+    /// not written, so the screen objects a test needs are built here as their scenes would hold
+    /// them (serialized fields set as the inspector would).
+    /// </summary>
+    public class ScreensTests
+    {
+        private readonly ScreenHost host;
+
+        public ScreensTests()
+        {
+            EngineLoop.Reset();
+            SceneService.Initilize();
+            FSMService.ClearStack();
+            host = new GameObject("Host").AddComponent<ScreenHost>();
+        }
+
+        /// <summary>
+        /// A component on a new object, its fields set before its Awake runs.
+        /// </summary>
+        private static T Create<T>(params object[] fields) where T : Component
+        {
+            var go = new GameObject(typeof(T).Name);
+            go.SetActive(false);
+            var component = go.AddComponent<T>();
+            for (var i = 0; i < fields.Length; i += 2)
+            {
+                SetField(component, (string)fields[i], fields[i + 1]);
+            }
+            go.SetActive(true);
+            return component;
+        }
+
+        private static void SetField(object target, string name, object value)
+        {
+            for (var type = target.GetType(); type != null; type = type.BaseType)
+            {
+                var field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
+                if (field != null)
+                {
+                    field.SetValue(target, value);
+                    return;
+                }
+            }
+            throw new ArgumentException(name);
+        }
+
+        /// <summary>
+        /// A control prefab: the component on its root, a "Label" and a "Text" child.
+        /// </summary>
+        private static GameObject Template(Type component)
+        {
+            var go = new GameObject(component != null ? component.Name : "Separator");
+            if (component != null)
+            {
+                go.AddComponent(component);
+            }
+            new GameObject("Label").AddComponent<Text>().transform.SetParent(go.transform, false);
+            new GameObject("Text").AddComponent<Text>().transform.SetParent(go.transform, false);
+            return go;
+        }
+
+        private static UGUIComponents Components(Transform content)
+        {
+            var components = new UGUIComponents();
+            SetField(components, "content", content);
+            SetField(components, "buttonPrefab", Template(typeof(Button)));
+            SetField(components, "popupPrefab", Template(typeof(Dropdown)));
+            SetField(components, "inputPrefab", Template(typeof(InputField)));
+            SetField(components, "sliderPrefab", Template(typeof(Slider)));
+            SetField(components, "togglePrefab", Template(typeof(Toggle)));
+            SetField(components, "labelPrefab", Template(null));
+            SetField(components, "separatorPrefab", Template(null));
+            return components;
+        }
+
+        private static T Control<T>(Transform content, string label) where T : Component
+        {
+            return content.GetComponentsInChildren<T>().First(c => c.transform.Find("Label").GetComponent<Text>().text == label);
+        }
+
+        private static void Click(Component target)
+        {
+            ExecuteEvents.Execute(target.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
+        }
+
+        private static FSMState State(string scene)
+        {
+            return SceneService.FindScene("Assets/Scenes/" + scene + ".unity").SceneState.State;
+        }
+
+        private static void LoadRulesAndProgress()
+        {
+            Assert.True(Rules.Instance != null && Rules.IsLoaded);
+            GameProgress.Instance.Load(null);
+        }
+
+        [Fact]
+        public void OpeningAScreenPushesItsStateAndContextAndBackPopsIt()
+        {
+            var main = FSMService.Find("MainFSM");
+            var campaign = new CampaignRule { Name = "Forest" };
+            SceneService.LoadVillage(host);
+            Assert.True(EngineLoop.RunUntil(() => main.CurrentStateName == "Village", 10));
+            Assert.Equal(0, FSMStack.Count);
+
+            SceneService.LoadCampaign(host, campaign);
+            Assert.True(EngineLoop.RunUntil(() => State("Campaign").IsCurrentState, 10));
+            Assert.Equal(1, FSMStack.Count);
+            Assert.Same(campaign, FSMStack.GetContext(State("Campaign")));
+
+            // Army selection shares the main machine with the village.
+            SceneService.LoadArmySelection(host, null);
+            Assert.True(EngineLoop.RunUntil(() => main.CurrentStateName == "ArmySelection", 10));
+            Assert.Equal(2, FSMStack.Count);
+
+            FSMService.GoBackInStack();
+            Assert.Equal("Village", main.CurrentStateName);
+            Assert.True(State("Campaign").IsCurrentState);
+            Assert.Equal(1, FSMStack.Count);
+
+            FSMService.GoBackInStack();
+            Assert.Equal(0, FSMStack.Count);
+            Assert.True(State("Campaign").FSM.IsInDefaultState);
+            Assert.Null(FSMStack.GetContext(State("Campaign")));
+        }
+
+        [Fact]
+        public void PopupOkAndCancelRunTheirActionsAndAGemShortfallOpensTheShopUnpaid()
+        {
+            LoadRulesAndProgress();
+            var dialogScene = SceneService.FindScene("Assets/Scenes/DialogPopup.unity").SceneState;
+            Create<PopupService>("dialogScene", dialogScene, "offState", Resources.Load<StateDesc>("StateMachine/States/Off"));
+            Text Label(string name) { return new GameObject(name).AddComponent<Text>(); }
+            var title = Label("Title");
+            var ok = new GameObject("Ok").AddComponent<Button>();
+            var cancel = new GameObject("Cancel").AddComponent<Button>();
+            var popup = Create<DialogPopup>("scene", dialogScene,
+                "titleLabel", title, "descriptionContent", new GameObject("Description"), "descriptionLabel", Label("Desc"),
+                "okButtonLabel", Label("OkLabel"), "okButton", ok.gameObject, "cancelButtonLabel", Label("CancelLabel"), "cancelButton", cancel.gameObject);
+            ok.onClick.AddListener(popup.OkButton);
+            cancel.onClick.AddListener(popup.CancelButton);
+
+            int oks = 0, cancels = 0;
+            PopupService.Instance.ShowDialogPopup("SETTINGS_TITLE", "FEEDBACK", "OK", () => oks++, "CANCEL", () =>
+            {
+                cancels++;
+                PopupService.Instance.CloseDialogPopup();
+            });
+            Assert.True(EngineLoop.RunUntil(() => popup.IsOpen, 10));
+            Assert.Equal("Settings", title.text);
+            Assert.True(cancel.gameObject.activeSelf);
+
+            Click(ok);
+            Assert.Equal(1, oks);
+            Assert.True(popup.IsOpen);
+            Click(cancel);
+            Assert.Equal(1, cancels);
+            Assert.False(popup.IsOpen);
+            Assert.True(State("DialogPopup").FSM.IsInDefaultState);
+
+            // Gems short: the gem shop opens; the purchase waits for the player, it is not made.
+            var paid = false;
+            PopupService.Instance.ShowCantAffordPopup(new CurrencyValue(Currency.Gem, 50), () => paid = true);
+            Assert.True(EngineLoop.RunUntil(() => State("GemShop").IsCurrentState, 10));
+            Assert.Equal(50, GemShopPanel.Context.MinimumValue);
+            Assert.False(paid);
+        }
+
+        [Fact]
+        public void LocationsFirstPassingTutorialRunsItsGuideAndItsTimeIsSaved()
+        {
+            LoadRulesAndProgress();
+            Assert.Equal("CampaignTutorialStage", Tutorials.FindCurrentTutorial(LocationType.Campaign).Name);
+
+            GameProgress.Instance.Data.LevelsCompleted.Add("Tutorial1_1");
+            var tutorial = Tutorials.FindCurrentTutorial(LocationType.Campaign);
+            Assert.Equal("CampaignAfterTutorialStage", tutorial.Name);
+
+            var before = Clock.UtcNow;
+            Tutorials.Instance.PlayTutorial(LocationType.Campaign);
+            Assert.Same(tutorial, Tutorials.CurrentTutorial);
+            Assert.True(GameProgress.Instance.Data.Tutorial.LastCompletedUtcTimes[tutorial.Name] >= before);
+            Assert.True(EngineLoop.RunUntil(() => State("Guide").IsCurrentState, 10));
+            Assert.Equal("TUTORIAL_USE_SLINGSHOT_GUIDE", Guide.Context.TextKey);
+
+            // Held back until its delay has passed.
+            Assert.Null(Tutorials.FindCurrentTutorial(LocationType.Campaign));
+            Tutorials.FinishTutorialGuide(LocationType.Campaign);
+            Assert.Null(Tutorials.CurrentTutorial);
+            Clock.UtcNow = Clock.UtcNow.AddSeconds(3601);
+            try
+            {
+                Assert.Same(tutorial, Tutorials.FindCurrentTutorial(LocationType.Campaign));
+            }
+            finally
+            {
+                Clock.UtcNow = Clock.UtcNow.AddSeconds(-3601);
+            }
+        }
+
+        [Fact]
+        public void SettingsChangedInThePanelSurviveARestart()
+        {
+            LoadRulesAndProgress();
+            LoginSettings.PlayerId = "player-1";
+            var content = new GameObject("Content").transform;
+            var userId = new GameObject("UserId");
+            new GameObject("Label").AddComponent<Text>().transform.SetParent(userId.transform, false);
+            var background = new GameObject("Background");
+            background.AddComponent<Button>();
+            background.AddComponent<Animator>();
+            background.transform.SetParent(userId.transform, false);
+            new GameObject("Text").AddComponent<Text>().transform.SetParent(background.transform, false);
+            var title = new GameObject("Title");
+            title.AddComponent<Text>();
+            var panel = Create<SettingsPanel>("title", title.AddComponent<Polyglot.LocalizedText>(), "userIdPrefab", userId, "components", Components(content));
+
+            panel.UpdateLayout();
+            Assert.Equal("Settings", title.GetComponent<Text>().text);
+            Assert.Contains("player-1", content.GetComponentsInChildren<Button>().Select(b => b.transform.Find("Text").GetComponent<Text>().text));
+            Assert.True(LocalSettings.Instance.Healthbars);
+            Click(Control<Toggle>(content, "SETTINGS_HEALTH_BARS"));
+            Control<Slider>(content, "MENU_LABEL_SOUND").value = 0.25f;
+            Assert.False(LocalSettings.Instance.Healthbars);
+
+            // Restart: the settings are read again from the player preferences.
+            UnityEngine.Object.DestroyImmediate(LocalSettings.Instance.gameObject);
+            Assert.False(LocalSettings.HasInstance());
+            Assert.False(LocalSettings.Instance.Healthbars);
+            Assert.Equal(0.25f, LocalSettings.Instance.SfxVolume);
+            Assert.True(LocalSettings.Instance.DamageNumbers);
+        }
+
+        [Fact]
+        public void DebugPanelTogglesASettingAndCompletesTheNextCampaignLevel()
+        {
+            LoadRulesAndProgress();
+            var content = new GameObject("Content").transform;
+            Create<DebugGameplayPanel>("components", Components(content));
+            Assert.True(EngineLoop.RunUntil(() => content.childCount > 0, 10));
+
+            var godMode = DebugSettings.Instance.GodMode;
+            Click(Control<Toggle>(content, "DEBUG_GOD_MODE"));
+            Assert.Equal(!godMode, DebugSettings.Instance.GodMode);
+
+            var next = content.GetComponentsInChildren<Button>().First(b => b.transform.Find("Text").GetComponent<Text>().text == "Complete Next Level");
+            Click(next);
+            Assert.True(Levels.IsCompleted("Tutorial1_1"));
+            Assert.False(Levels.IsCompleted("Forest1_1"));
+            Click(next);
+            Assert.True(Levels.IsCompleted("Forest1_1"));
+        }
+    }
+}

@@ -1,0 +1,102 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Brimedor;
+using TrollsModel.Rules;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// The campaign map, army selection, level generation and the battle from Stage.Play to its end,
+    /// against the shipped rules and the game-server stand-in.
+    /// </summary>
+    public class StageTests
+    {
+        public StageTests()
+        {
+            EngineLoop.Reset();
+        }
+
+        private static DbPlayer LogIn(string playerId = null)
+        {
+            Assert.NotNull(Rules.Instance);
+            EngineLoop.Step();
+            LoginSettings.PlayerId = playerId ?? Guid.NewGuid().ToString("N");
+            DbPlayer player = null;
+            LoginServer.Instance.LoggedInEvent += p => player = p;
+            LoginServer.Instance.StartCoroutine(LoginServer.Instance.LoginPlayer());
+            Assert.True(EngineLoop.RunUntil(() => player != null && GameProgress.IsLoaded, 300));
+            return player;
+        }
+
+        [Fact]
+        public void GeneratedLevelHasTheSpawnsOfItsPowerCurve()
+        {
+            LogIn();
+            // Forest1_1 is power level 1 on the Default curve: budgets interpolate a tenth of the way
+            // from level 0 to 10, normal [26, 39] = 65 in all, no special ones. Weights 3:1 buy
+            // round(48 / 10) = 5 warriors and round(16 / 15) = 1 archer.
+            var level = Templates.Instance.GenerateLevel(Levels.Get("Forest1_1"));
+
+            Assert.Equal(new List<float> { 0f, 20f }, level.Milestones);
+            Assert.Equal(35f, level.TotalDuration);
+            Assert.Equal(5, level.Spawns.Count(s => s.EnemyRule.Name == "VikingWarrior"));
+            Assert.Equal(1, level.Spawns.Count(s => s.EnemyRule.Name == "VikingArcher"));
+            Assert.Equal(6, level.Spawns.Count);
+            Assert.All(level.Spawns, s => Assert.Equal(1, s.Level));
+            Assert.All(level.Spawns, s => Assert.True(s.Time >= 0f && s.Time <= 15f || s.Time >= 20f && s.Time <= 35f, s.Time.ToString()));
+            Assert.All(level.Spawns, s => Assert.InRange(s.Lane, 0, 4));
+            Assert.Equal(level.Spawns.Select(s => s.Time).OrderBy(t => t), level.Spawns.Select(s => s.Time));
+            Assert.Equal(100, level.MojoAtStart);
+        }
+
+        /// <summary>
+        /// The battle's own objects (the stage, its layout and overlay), as the game scene holds them.
+        /// </summary>
+        private static Stage CreateStage()
+        {
+            var stage = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Battle/Stage"))).GetComponent<Stage>();
+            Assert.Same(stage, Stage.Instance);
+            return stage;
+        }
+
+        private static LevelEndType? PlayLevel(string levelName, Action<Stage> placeTrolls)
+        {
+            var stage = CreateStage();
+            LevelEndType? ended = null;
+            Action<LevelRule, LevelEndType> onEnded = (level, end) => ended = end;
+            Stage.LevelEndedEvent += onEnded;
+            try
+            {
+                stage.Generate(Levels.Get(levelName));
+                stage.Play();
+                Assert.True(EngineLoop.RunUntil(() => stage.IsPlaying, 100));
+                placeTrolls(stage);
+                EngineLoop.RunUntil(() => ended != null, 3000);
+            }
+            finally
+            {
+                Stage.LevelEndedEvent -= onEnded;
+            }
+            return ended;
+        }
+
+        [Fact]
+        public void BattleWithATrollPlacedEndsInVictory()
+        {
+            LogIn();
+            var ended = PlayLevel("Tutorial1_1", stage => Assert.NotNull(stage.AddTroll(Upgrades.UpgradeRule("TrollSlingshotMulti"), new Grid(0, 2))));
+            Assert.Equal(LevelEndType.Victory, ended);
+        }
+
+        [Fact]
+        public void BattleWithoutTrollsEndsInDefeat()
+        {
+            LogIn();
+            var ended = PlayLevel("Tutorial1_1", stage => { });
+            Assert.Equal(LevelEndType.Defeat, ended);
+        }
+    }
+}
