@@ -136,6 +136,26 @@ namespace Tests
         }
 
         [Fact]
+        public void ChangedProgressIsUploadedAsTheAccountsSaveGame()
+        {
+            Assert.NotNull(Rules.Instance);
+            DbPlayer player = null;
+            LoginServer.Instance.LoggedInEvent += p => player = p;
+            LoginServer.Instance.StartCoroutine(LoginServer.Instance.LoginPlayer());
+            Assert.True(EngineLoop.RunUntil(() => player != null, 300));
+
+            GameProgress.Instance.Data.LevelsCompleted.Add("Forest1_3");
+            GameProgress.Instance.SetDirty();
+            var account = TestGame.Server.Accounts[player._id];
+            Assert.True(EngineLoop.RunUntil(() => !string.IsNullOrEmpty(account.SaveGame)
+                && Protobufs.ToData<GameProgressData>(account.SaveGame).LevelsCompleted.Contains("Forest1_3"), 300));
+
+            GameProgress.Instance.Load(null);
+            GameProgress.Instance.Load(account.SaveGame);
+            Assert.Contains("Forest1_3", GameProgress.Instance.Data.LevelsCompleted);
+        }
+
+        [Fact]
         public void SingletonIsTheRegisteredOneElseFoundElseCreated()
         {
             var registered = new GameObject("Registered").AddComponent<RegisteredSingleton>();

@@ -251,6 +251,17 @@ namespace Tests
             Assert.False(LocalSettings.Instance.Healthbars);
             Assert.Equal(0.25f, LocalSettings.Instance.SfxVolume);
             Assert.True(LocalSettings.Instance.DamageNumbers);
+
+            // The language is chosen by its dropdown index; the panel is laid out again in it.
+            try
+            {
+                Control<Dropdown>(content, "MENU_LABEL_LANGUAGE").value = (int)Polyglot.Language.French;
+                Assert.Equal(Polyglot.Language.French, Polyglot.Localization.Instance.SelectedLanguage);
+            }
+            finally
+            {
+                Polyglot.Localization.Instance.SelectLanguage((int)Polyglot.Language.English);
+            }
         }
 
         [Fact]

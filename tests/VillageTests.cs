@@ -191,6 +191,7 @@ namespace Tests
         [Fact]
         public void OfferBoughtWithGemsChangesTheBalancesAndAnUnaffordableOneAsksForGems()
         {
+            Brimedor.SceneService.Initilize();
             LogIn();
             var offers = new Dictionary<LocationType, Offer>();
             Offers.Instance.Find(LocationType.GoldStore, list => offers[LocationType.GoldStore] = list.Single());

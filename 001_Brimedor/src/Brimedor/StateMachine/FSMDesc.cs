@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using JetBrains.Annotations;
 using UnityEngine;
 
 namespace Brimedor.StateMachine
@@ -54,6 +55,7 @@ namespace Brimedor.StateMachine
             return states.Find(s => s != null && s.Name == stateName);
         }
 
+        [UsedImplicitly]
         public void OnEnable()
         {
             CurrentState = defaultState;

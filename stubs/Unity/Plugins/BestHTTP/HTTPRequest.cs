@@ -1,7 +1,7 @@
 // Stand-in for BestHTTP.HTTPRequest (BestHTTP plug-in): real HTTP through HttpClient. Send starts the
-// request on a worker (frames wait for it, as for WWW); callers poll State, which ends Finished (Response set, any status), Error
-// (Exception set), ConnectionTimedOut or TimedOut. A failed connection is retried once unless
-// DisableRetry.
+// request on a worker (a frame waits for it, as for WWW); callers poll State, which ends Finished
+// (Response set, any status), Error (Exception set), ConnectionTimedOut or TimedOut. A failed
+// connection is retried once unless DisableRetry.
 using System;
 using System.Net.Http;
 using System.Threading.Tasks;
