@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using AssetBundles;
 using Brimedor.Analytic;
 using Brimedor.Storage;
@@ -16,6 +17,7 @@ using UnityEngine;
 using UnityEngine.Purchasing;
 using UnityAnalytics = UnityEngine.Analytics.Analytics;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Tests
@@ -267,21 +269,40 @@ namespace Tests
         }
 
         [Fact]
-        public void PromoCodeGrantsItsGoldOnce()
+        public void PromoCodeFromThePopupGrantsItsGoldOnce()
         {
             LogIn();
-            var gold = GameProgress.Instance.Gold.Value;
-            string error = null;
-            PromoCodeService.Instance.Error += e => error = e;
+            var gold = GameProgress.Instance.Gold.Value + GameServerHost.DefaultPromoCodes["WELCOME"];
+            var label = new GameObject("Label").AddComponent<Text>();
+            label.gameObject.AddComponent<LocalizedText>();
+            var ok = new GameObject("Ok").AddComponent<Button>();
+            var close = new GameObject("Close");
+            close.SetActive(false);
+            var closeButton = close.AddComponent<Brimedor.StateMachine.CloseButton>();
+            closeButton.Selectable = close.AddComponent<Button>();
+            close.SetActive(true);
+            var go = new GameObject("PromoCodePopup");
+            go.SetActive(false);
+            var popup = go.AddComponent<PromoCodePopup>();
+            foreach (var field in new[] { "input", "okButton", "label" })
+            {
+                typeof(PromoCodePopup).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic)
+                    .SetValue(popup, field == "input" ? new GameObject("Input").AddComponent<InputField>() : field == "okButton" ? ok : (object)label);
+            }
+            popup.CloseButton = closeButton;
+            go.SetActive(true);
+            Assert.Equal(Localization.Get("PromoCode.Description"), label.text);
 
-            PromoCodeService.Instance.UnlockPromoCode("WELCOME");
-            Assert.True(EngineLoop.RunUntil(() => !PromoCodeService.Instance.IsBusy, 300));
-            Assert.Equal(gold + GameServerHost.DefaultPromoCodes["WELCOME"], GameProgress.Instance.Gold.Value);
+            popup.Input.text = "WELCOME";
+            popup.OnOkButton();
+            Assert.False(ok.interactable || closeButton.Interactable);
+            Assert.True(EngineLoop.RunUntil(() => ok.interactable, 300));
+            Assert.Equal(gold, GameProgress.Instance.Gold.Value);
 
-            PromoCodeService.Instance.UnlockPromoCode("WELCOME");
-            Assert.True(EngineLoop.RunUntil(() => !PromoCodeService.Instance.IsBusy, 300));
-            Assert.NotNull(error);
-            Assert.Equal(gold + GameServerHost.DefaultPromoCodes["WELCOME"], GameProgress.Instance.Gold.Value);
+            popup.OnOkButton();
+            Assert.True(EngineLoop.RunUntil(() => ok.interactable, 300));
+            Assert.Equal(Localization.Get("PromoCode.Error"), label.text);
+            Assert.Equal(gold, GameProgress.Instance.Gold.Value);
         }
 
         [Fact]

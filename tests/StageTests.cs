@@ -21,6 +21,7 @@ namespace Tests
 
         private static DbPlayer LogIn(string playerId = null)
         {
+            EngineLoop.RunInitializeOnLoadMethods(typeof(Stage).Assembly);
             Assert.NotNull(Rules.Instance);
             EngineLoop.Step();
             LoginSettings.PlayerId = playerId ?? Guid.NewGuid().ToString("N");
