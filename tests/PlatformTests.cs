@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using AssetBundles;
-using Brimedor.Analytic;
 using Brimedor.Storage;
 using ChartboostSDK;
 using Facebook.Unity;
@@ -36,7 +34,7 @@ namespace Tests
         private static DbPlayer LogIn()
         {
             DbPlayer player = null;
-            Assert.True(Rules.IsLoaded || Rules.Instance != null);
+            Assert.NotNull(Rules.Instance);
             LoginServer.Instance.LoggedInEvent += p => player = p;
             LoginServer.Instance.StartCoroutine(LoginServer.Instance.LoginPlayer());
             Assert.True(EngineLoop.RunUntil(() => player != null, 300));
@@ -269,6 +267,31 @@ namespace Tests
         }
 
         [Fact]
+        public void AWatchedVideoAdNotifiesItsGold()
+        {
+            LogIn();
+            Assert.True(EngineLoop.RunUntil(() => NotificationService.Instance.Initialized, 10));
+            var dialogScene = SceneService.FindScene("Assets/Scenes/DialogPopup.unity").SceneState;
+            ScreensTests.Create<PopupService>("dialogScene", dialogScene, "offState", Resources.Load<Brimedor.StateMachine.StateDesc>("StateMachine/States/Off"));
+            var ok = new GameObject("Ok").AddComponent<Button>();
+            var popup = ScreensTests.Create<DialogPopup>("scene", dialogScene, "titleLabel", new GameObject("Title").AddComponent<Text>(),
+                "descriptionContent", new GameObject("Description"), "descriptionLabel", new GameObject("Desc").AddComponent<Text>(),
+                "okButtonLabel", new GameObject("OkLabel").AddComponent<Text>(), "okButton", ok.gameObject,
+                "cancelButtonLabel", new GameObject("CancelLabel").AddComponent<Text>(), "cancelButton", new GameObject("Cancel"));
+            ok.onClick.AddListener(popup.OkButton);
+            var watched = false;
+
+            AdService.Instance.PromptToWatchVideoAd(() => watched = true, null, "Debug", "Ads.ShowAdPrompt.Title", "Ads.ShowAdPrompt.Description");
+            Assert.True(EngineLoop.RunUntil(() => popup.IsOpen, 10));
+            ScreensTests.Click(ok);
+
+            Assert.True(EngineLoop.RunUntil(() => watched, 10));
+            var notification = NotificationService.FirstNotification(NotificationFlag.AdServiceCoinsReceived);
+            Assert.Equal(Chartboost.RewardedVideoReward, notification.GoldReward);
+            NotificationService.RemoveNotification(notification);
+        }
+
+        [Fact]
         public void PromoCodeFromThePopupGrantsItsGoldOnce()
         {
             LogIn();
@@ -281,16 +304,7 @@ namespace Tests
             var closeButton = close.AddComponent<Brimedor.StateMachine.CloseButton>();
             closeButton.Selectable = close.AddComponent<Button>();
             close.SetActive(true);
-            var go = new GameObject("PromoCodePopup");
-            go.SetActive(false);
-            var popup = go.AddComponent<PromoCodePopup>();
-            foreach (var field in new[] { "input", "okButton", "label" })
-            {
-                typeof(PromoCodePopup).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic)
-                    .SetValue(popup, field == "input" ? new GameObject("Input").AddComponent<InputField>() : field == "okButton" ? ok : (object)label);
-            }
-            popup.CloseButton = closeButton;
-            go.SetActive(true);
+            var popup = ScreensTests.Create<PromoCodePopup>("input", new GameObject("Input").AddComponent<InputField>(), "okButton", ok, "label", label, "closeButton", closeButton);
             Assert.Equal(Localization.Get("PromoCode.Description"), label.text);
 
             popup.Input.text = "WELCOME";

@@ -39,7 +39,7 @@ namespace Tests
         /// <summary>
         /// A component on a new object, its fields set before its Awake runs.
         /// </summary>
-        private static T Create<T>(params object[] fields) where T : Component
+        internal static T Create<T>(params object[] fields) where T : Component
         {
             var go = new GameObject(typeof(T).Name);
             go.SetActive(false);
@@ -100,7 +100,7 @@ namespace Tests
             return content.GetComponentsInChildren<T>().First(c => c.transform.Find("Label").GetComponent<Text>().text == label);
         }
 
-        private static void Click(Component target)
+        internal static void Click(Component target)
         {
             ExecuteEvents.Execute(target.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
         }

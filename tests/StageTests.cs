@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Brimedor;
+using Brimedor.Army;
 using TrollsModel.Rules;
 using UnityEngine;
 using Xunit;
@@ -87,17 +88,53 @@ namespace Tests
         [Fact]
         public void BattleWithATrollPlacedEndsInVictory()
         {
-            LogIn();
+            var player = LogIn();
+            int gold = Currencies.Get(Currency.Gold);
+            // The tutorial lane is row 2 alone: a slingshot there meets both of its warriors.
             var ended = PlayLevel("Tutorial1_1", stage => Assert.NotNull(stage.AddTroll(Upgrades.UpgradeRule("TrollSlingshotMulti"), new Grid(0, 2))));
+
             Assert.Equal(LevelEndType.Victory, ended);
+            Assert.Equal(3, LevelVictoryPanel.Context.Stars);
+            Assert.Contains("Tutorial1_1", GameProgress.Instance.Data.LevelsCompleted);
+            Assert.Contains("Forest1_1", GameProgress.Instance.Data.LevelsUnlocked);
+            Assert.True(Levels.AllLevels(Levels.GetAll(new List<string> { "Forest1_1" }))[0].Available);
+            // Stage/End: the server counts the win and pays the default reward table's gold.
+            Assert.True(EngineLoop.RunUntil(() => Currencies.Get(Currency.Gold) == gold + 50, 300));
+            Assert.Equal(1, TestGame.Server.Accounts[player._id].LeagueScore);
         }
 
         [Fact]
         public void BattleWithoutTrollsEndsInDefeat()
         {
-            LogIn();
+            var player = LogIn();
             var ended = PlayLevel("Tutorial1_1", stage => { });
+
             Assert.Equal(LevelEndType.Defeat, ended);
+            Assert.DoesNotContain("Tutorial1_1", GameProgress.Instance.Data.LevelsCompleted);
+            Assert.False(Levels.AllLevels(Levels.GetAll(new List<string> { "Forest1_1" }))[0].Available);
+            Assert.Equal(0, TestGame.Server.Accounts[player._id].LeagueScore);
+        }
+
+        [Fact]
+        public void ArmySavedForARuleComesBackAfterARestart()
+        {
+            var player = LogIn();
+            Stage.Instance.Generate(Levels.Get("Forest1_1"));
+            var army = ArmyService.FindCurrentArmyData;
+            // The unlocked selectable trolls fill the Default army's four unit slots by sort order.
+            Assert.Equal(new List<string> { "TrollSlingshotMulti", "TrollRockShield", "TrollFighterBrute", "" }, army.Units);
+            var account = TestGame.Server.Accounts[player._id];
+            Assert.True(EngineLoop.RunUntil(() => account.SaveGame != null, 300));
+
+            var saved = account.SaveGame;
+            Singleton<ArmyService>.Instance.Select(0, Upgrades.UpgradeRule("TrollFighterBrute"), UpgradeType.Unit);
+            Assert.Equal(new List<string> { "TrollFighterBrute", "TrollRockShield", "TrollSlingshotMulti", "" }, army.Units);
+            Assert.True(EngineLoop.RunUntil(() => account.SaveGame != saved, 300));
+
+            EngineLoop.Reset();
+            LogIn(player._id);
+            Stage.Instance.Generate(Levels.Get("Forest1_2"));
+            Assert.Equal(new List<string> { "TrollFighterBrute", "TrollRockShield", "TrollSlingshotMulti", "" }, ArmyService.FindCurrentArmyData.Units);
         }
     }
 }

@@ -92,6 +92,7 @@ namespace Brimedor.Army
                 FireArmySelectionChanged(type, ruleIndex);
             }
             list[slotIndex] = rule.UpgradedEntityName;
+            Singleton<GameProgress>.Instance.SetDirty();
             FireArmySelectionChanged(type, slotIndex);
         }
 

@@ -1,0 +1,149 @@
+using System;
+using System.Linq;
+using Brimedor;
+using TrollsModel.Rules;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+namespace Tests
+{
+    /// <summary>
+    /// The battle from Stage.Play: units placed, sold and spawned, their abilities, buffs,
+    /// projectiles and AIs, and spells, against the shipped unit, buff and spell rules.
+    /// </summary>
+    public class BattleTests
+    {
+        public BattleTests()
+        {
+            EngineLoop.Reset();
+        }
+
+        private static Stage StartBattle()
+        {
+            Assert.NotNull(Rules.Instance);
+            EngineLoop.Step();
+            LoginSettings.PlayerId = Guid.NewGuid().ToString("N");
+            DbPlayer player = null;
+            LoginServer.Instance.LoggedInEvent += p => player = p;
+            LoginServer.Instance.StartCoroutine(LoginServer.Instance.LoginPlayer());
+            Assert.True(EngineLoop.RunUntil(() => player != null && GameProgress.IsLoaded, 300));
+
+            var stage = ((GameObject)Object.Instantiate(Resources.Load<GameObject>("Battle/Stage"))).GetComponent<Stage>();
+            stage.Generate(Levels.Get("Tutorial1_1"));
+            stage.Play();
+            Assert.True(EngineLoop.RunUntil(() => stage.IsPlaying, 100));
+            return stage;
+        }
+
+        private static Viking AddViking(Stage stage, string name, int column, int lane)
+        {
+            stage.AddViking(Rules.Units[name], stage.Field.ToWorld(new Grid(column, lane)), 1);
+            return stage.Registry.FindVikings().Last();
+        }
+
+        private static Troll AddTroll(Stage stage, string name, int column, int lane)
+        {
+            return stage.AddTroll(Upgrades.UpgradeRule(name), new Grid(column, lane), true);
+        }
+
+        [Fact]
+        public void PlacedTrollKillsAWalkingVikingForItsMojoReward()
+        {
+            var stage = StartBattle();
+            var troll = AddTroll(stage, "TrollFighterBrute", 3, 2);
+            var viking = AddViking(stage, "VikingWarrior", 7, 2);
+
+            int mojoBefore = 0;
+            int mojoAfter = 0;
+            Assert.True(EngineLoop.RunUntil(() =>
+            {
+                mojoBefore = stage.Mojo.Value;
+                EngineLoop.Step();
+                mojoAfter = stage.Mojo.Value;
+                return viking.Dead;
+            }, 900));
+
+            Assert.Equal(Rules.Units["VikingWarrior"].Levels[0].Enemy.MojoReward, mojoAfter - mojoBefore);
+            Assert.False(troll.Dead);
+            Assert.True(troll.HitPoints < troll.MaxHitPoints, "the viking stopped at the troll and hit it");
+            Assert.DoesNotContain(viking, stage.Registry.FindVikings());
+        }
+
+        [Fact]
+        public void ShieldBuffAbsorbsHitsBeforeHealth()
+        {
+            var stage = StartBattle();
+            var troll = AddTroll(stage, "TrollRockShield", 4, 2);
+            AddViking(stage, "VikingWarrior", 6, 2);
+
+            Assert.True(EngineLoop.RunUntil(() => troll.Buffs.HasBuff("Shield"), 300));
+            Assert.Equal(50, troll.Buffs.Shield);
+            Assert.True(EngineLoop.RunUntil(() => troll.HitPoints < troll.MaxHitPoints, 900));
+
+            // Hits of 20 take the shield from 50 to 30 and 10; the third passes 10 and ends it.
+            Assert.Equal(troll.MaxHitPoints - 10, troll.HitPoints);
+            EngineLoop.Step();
+            Assert.False(troll.Buffs.HasBuff("Shield"));
+        }
+
+        [Fact]
+        public void LaneProjectilesHitTheLaneAndTheLanesBesideIt()
+        {
+            var stage = StartBattle();
+            AddTroll(stage, "TrollSlingshotMulti", 0, 2);
+            var above = AddViking(stage, "VikingWarrior", 5, 1);
+            var inLane = AddViking(stage, "VikingWarrior", 5, 2);
+            var below = AddViking(stage, "VikingWarrior", 5, 3);
+
+            Assert.True(EngineLoop.RunUntil(() => stage.Registry.FindProjectiles().Count == 3, 300));
+            Assert.True(EngineLoop.RunUntil(() => new[] { above, inLane, below }.All(v => v.HitPoints < 100), 120));
+            Assert.All(new[] { above, inLane, below }, v => Assert.Equal(80, v.HitPoints));
+        }
+
+        [Fact]
+        public void BossAIStrikesEveryTrollAndSummonsVikings()
+        {
+            var stage = StartBattle();
+            var troll = AddTroll(stage, "TrollRockShield", 0, 1);
+            var boss = AddViking(stage, "VikingThor", 7, 2);
+            Assert.IsType<ThorAI>(boss.AI);
+
+            // Appearance, then the lightning on every troll, then the summons start.
+            Assert.True(EngineLoop.RunUntil(() => troll.HitPoints < troll.MaxHitPoints, 300));
+            Assert.Equal(troll.MaxHitPoints - 30, troll.HitPoints);
+            Assert.True(EngineLoop.RunUntil(() => stage.Registry.FindVikings().Any(v => v.UnitRule.Name == "VikingGoat"), 300));
+        }
+
+        [Fact]
+        public void SpellCostsGemsAndHitsTheVikingsUnderIt()
+        {
+            var stage = StartBattle();
+            var target = AddViking(stage, "VikingWarrior", 6, 2);
+            var other = AddViking(stage, "VikingWarrior", 6, 3);
+            int gems = Currencies.Get(Currency.Gem);
+
+            stage.UseSpell(target.Position, Upgrades.UpgradeRule("TutorialPyroblast"));
+
+            Assert.Equal(gems - 10, Currencies.Get(Currency.Gem));
+            Assert.True(target.Dead);
+            Assert.Equal(100, other.HitPoints);
+        }
+
+        [Fact]
+        public void SellingATrollRefundsItsMojo()
+        {
+            var stage = StartBattle();
+            var rule = Upgrades.UpgradeRule("TrollFighterBrute");
+            int mojo = stage.Mojo.Value;
+            var troll = stage.AddTroll(rule, new Grid(2, 2));
+            Assert.Equal(mojo - 100, stage.Mojo.Value);
+
+            stage.SellTroll(troll);
+
+            // Full health and sell factor 0.5: half the cost of 100 comes back.
+            Assert.Equal(mojo - 50, stage.Mojo.Value);
+            Assert.DoesNotContain(troll, stage.Registry.FindTrolls());
+        }
+    }
+}
