@@ -5,6 +5,7 @@ using System;
 using System.Threading;
 using GameServerStandIn;
 using UnityEngine;
+using Object = UnityEngine.Object;
 
 namespace Player
 {
@@ -47,11 +48,14 @@ namespace Player
 			return 0;
 		}
 
-		/// <summary>What Unity's player does before the first frame: the load methods, then the entry scene's objects.</summary>
+		/// <summary>
+		/// What Unity's player does before the first frame: the load methods, then the entry scene's objects
+		/// (Loading and the services with their settings: Assets/Resources/Scenes/EntryScene.prefab.json).
+		/// </summary>
 		public static void StartEntryScene()
 		{
 			EngineLoop.RunInitializeOnLoadMethods(typeof(Loading).Assembly);
-			new GameObject("Loading").AddComponent<Loading>();
+			Object.Instantiate(Resources.Load<GameObject>("Scenes/EntryScene"));
 		}
 	}
 }

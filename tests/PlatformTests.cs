@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using AssetBundles;
+using Brimedor;
 using Brimedor.Storage;
 using ChartboostSDK;
 using Facebook.Unity;
