@@ -55,16 +55,14 @@ namespace Tests
             var viking = AddViking(stage, "VikingWarrior", 7, 2);
 
             int mojoBefore = 0;
-            int mojoAfter = 0;
-            Assert.True(EngineLoop.RunUntil(() =>
+            for (int frame = 0; frame < 900 && !viking.Dead; frame++)
             {
                 mojoBefore = stage.Mojo.Value;
                 EngineLoop.Step();
-                mojoAfter = stage.Mojo.Value;
-                return viking.Dead;
-            }, 900));
+            }
 
-            Assert.Equal(Rules.Units["VikingWarrior"].Levels[0].Enemy.MojoReward, mojoAfter - mojoBefore);
+            Assert.True(viking.Dead);
+            Assert.Equal(Rules.Units["VikingWarrior"].Levels[0].Enemy.MojoReward, stage.Mojo.Value - mojoBefore);
             Assert.False(troll.Dead);
             Assert.True(troll.HitPoints < troll.MaxHitPoints, "the viking stopped at the troll and hit it");
             Assert.DoesNotContain(viking, stage.Registry.FindVikings());

@@ -272,6 +272,7 @@ namespace Tests
         {
             LogIn();
             Assert.True(EngineLoop.RunUntil(() => NotificationService.Instance.Initialized, 10));
+            SceneService.Initilize();
             var dialogScene = SceneService.FindScene("Assets/Scenes/DialogPopup.unity").SceneState;
             ScreensTests.Create<PopupService>("dialogScene", dialogScene, "offState", Resources.Load<Brimedor.StateMachine.StateDesc>("StateMachine/States/Off"));
             var ok = new GameObject("Ok").AddComponent<Button>();

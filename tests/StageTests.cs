@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Brimedor;
 using Brimedor.Army;
+using Brimedor.Campaign;
 using TrollsModel.Rules;
 using UnityEngine;
 using Xunit;
@@ -52,6 +53,23 @@ namespace Tests
             Assert.All(level.Spawns, s => Assert.InRange(s.Lane, 0, 4));
             Assert.Equal(level.Spawns.Select(s => s.Time).OrderBy(t => t), level.Spawns.Select(s => s.Time));
             Assert.Equal(100, level.MojoAtStart);
+        }
+
+        [Fact]
+        public void BossLevelBuysItsBossFromTheTemplatesSpecialWeightsInTheLastWave()
+        {
+            LogIn();
+            // Forest1_3 is power level 5: normal budgets [50, 75] at weights 1:1 buy round(62 / 10) = 6
+            // warriors and round(62 / 15) = 4 archers; ForestBoss adds the special VikingBoss, which
+            // the special budget [0, 50] buys once although it costs 100, in the last wave only.
+            var level = Templates.Instance.GenerateLevel(Levels.Get("Forest1_3"));
+
+            Assert.Equal(2, level.EnemyLevel);
+            Assert.Equal(6, level.Spawns.Count(s => s.EnemyRule.Name == "VikingWarrior"));
+            Assert.Equal(4, level.Spawns.Count(s => s.EnemyRule.Name == "VikingArcher"));
+            var boss = Assert.Single(level.Spawns, s => s.EnemyRule.Name == "VikingBoss");
+            Assert.InRange(boss.Time, 20f, 35f);
+            Assert.All(level.Spawns, s => Assert.Equal(1, s.Level));
         }
 
         /// <summary>
@@ -135,6 +153,31 @@ namespace Tests
             LogIn(player._id);
             Stage.Instance.Generate(Levels.Get("Forest1_2"));
             Assert.Equal(new List<string> { "TrollFighterBrute", "TrollRockShield", "TrollSlingshotMulti", "" }, ArmyService.FindCurrentArmyData.Units);
+        }
+
+        [Fact]
+        public void CampaignMapShowsCompletedAndLockedLevelsAndOpensTheArmyScreen()
+        {
+            LogIn();
+            Levels.Complete("Tutorial1_1");
+            var map = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Campaigns/CampaignMap"))).GetComponent<CampaignController>();
+            var campaign = Rules.Campaigns["Forest"];
+            map.UpdateLayout(campaign, campaign.Chapters[0]);
+            EngineLoop.Step();
+
+            var buttons = UnityEngine.Object.FindObjectsOfType<LevelButton>().ToDictionary(button => button.Level.LevelRule.Name);
+            Assert.Equal(new[] { "Forest1_1", "Forest1_2", "Forest1_3", "Tutorial1_1" }, buttons.Keys.OrderBy(name => name));
+            Assert.True(buttons["Tutorial1_1"].Level.Completed);
+            Assert.True(buttons["Forest1_1"].Level.Available);
+            Assert.False(buttons["Forest1_1"].Level.Completed);
+            Assert.False(buttons["Forest1_2"].Level.Available);
+            Assert.True(buttons["Forest1_2"].transform.Find("Locked").gameObject.activeSelf);
+            Assert.Equal(new Vector3(6f, 2f, 0f), buttons["Forest1_3"].transform.position);
+
+            buttons["Forest1_2"].GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            buttons["Forest1_1"].GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            Assert.True(EngineLoop.RunUntil(() => Stage.HasInstance() && Stage.Instance.LevelRule != null, 300));
+            Assert.Equal("Forest1_1", Stage.Instance.LevelRule.Name);
         }
     }
 }

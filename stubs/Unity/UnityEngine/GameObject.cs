@@ -89,7 +89,6 @@ namespace UnityEngine
                 return m_Transform;
             }
             var component = (Component)Activator.CreateInstance(componentType, true);
-            Cloner.FillNulls(component, 0);
             Attach(component);
             var mb = component as MonoBehaviour;
             if (mb != null) EngineLoop.Refresh(mb);

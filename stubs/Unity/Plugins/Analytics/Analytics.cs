@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Analytics.Analytics (Unity Analytics): logs the events to the console and
-// keeps them, with the user data, for inspection. An event without a name is answered InvalidData.
+// keeps them for inspection; the user data goes to the console. An event without a name is answered InvalidData.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -9,25 +9,22 @@ namespace UnityEngine.Analytics
     {
         public static readonly List<KeyValuePair<string, Dictionary<string, object>>> CustomEvents = new List<KeyValuePair<string, Dictionary<string, object>>>();
 
-        public static string UserId { get; private set; }
-        public static Gender UserGender { get; private set; } = Gender.Unknown;
-        public static int UserBirthYear { get; private set; }
 
         public static AnalyticsResult SetUserId(string userId)
         {
-            UserId = userId;
+            Debug.Log("Analytics: user " + userId);
             return AnalyticsResult.Ok;
         }
 
         public static AnalyticsResult SetUserGender(Gender gender)
         {
-            UserGender = gender;
+            Debug.Log("Analytics: gender " + gender);
             return AnalyticsResult.Ok;
         }
 
         public static AnalyticsResult SetUserBirthYear(int birthYear)
         {
-            UserBirthYear = birthYear;
+            Debug.Log("Analytics: birth year " + birthYear);
             return AnalyticsResult.Ok;
         }
 

@@ -34,16 +34,10 @@ public static class AudioController
         return item;
     }
 
-    public static AudioCategory GetCategory(string name)
-    {
-        AudioCategory category;
-        return categories.TryGetValue(name, out category) ? category : null;
-    }
-
     public static void SetCategoryVolume(string name, float volume)
     {
-        var category = GetCategory(name);
-        if (category == null)
+        AudioCategory category;
+        if (!categories.TryGetValue(name, out category))
             categories[name] = category = new AudioCategory(name);
         category.Volume = volume;
     }
