@@ -3,8 +3,8 @@ using System.Linq;
 using Brimedor;
 using TrollsModel.Rules;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
-using Object = UnityEngine.Object;
 
 namespace Tests
 {
@@ -19,17 +19,16 @@ namespace Tests
             EngineLoop.Reset();
         }
 
+        /// <summary>
+        /// Starts the game as the player does and plays the tutorial level on the entry scene's stage.
+        /// </summary>
         private static Stage StartBattle()
         {
-            Assert.NotNull(Rules.Instance);
-            EngineLoop.Step();
             LoginSettings.PlayerId = Guid.NewGuid().ToString("N");
-            DbPlayer player = null;
-            LoginServer.Instance.LoggedInEvent += p => player = p;
-            LoginServer.Instance.StartCoroutine(LoginServer.Instance.LoginPlayer());
-            Assert.True(EngineLoop.RunUntil(() => player != null && GameProgress.IsLoaded, 300));
+            Player.Program.StartEntryScene();
+            Assert.True(EngineLoop.RunUntil(() => !Loading.IsLoading && GameProgress.IsLoaded && SceneManager.GetSceneByPath("Assets/Scenes/Village.unity").isLoaded, 900));
 
-            var stage = ((GameObject)Object.Instantiate(Resources.Load<GameObject>("Battle/Stage"))).GetComponent<Stage>();
+            var stage = Stage.Instance;
             stage.Generate(Levels.Get("Tutorial1_1"));
             stage.Play();
             Assert.True(EngineLoop.RunUntil(() => stage.IsPlaying, 100));

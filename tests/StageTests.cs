@@ -6,6 +6,7 @@ using Brimedor.Army;
 using Brimedor.Campaign;
 using TrollsModel.Rules;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 namespace Tests
@@ -21,23 +22,22 @@ namespace Tests
             EngineLoop.Reset();
         }
 
-        private static DbPlayer LogIn(string playerId = null)
+        /// <summary>
+        /// Starts the game as the player does (its entry scene holds the stage) and waits for the
+        /// village, logged in as the given player or a new one.
+        /// </summary>
+        private static string Start(string playerId = null)
         {
-            EngineLoop.RunInitializeOnLoadMethods(typeof(Stage).Assembly);
-            Assert.NotNull(Rules.Instance);
-            EngineLoop.Step();
             LoginSettings.PlayerId = playerId ?? Guid.NewGuid().ToString("N");
-            DbPlayer player = null;
-            LoginServer.Instance.LoggedInEvent += p => player = p;
-            LoginServer.Instance.StartCoroutine(LoginServer.Instance.LoginPlayer());
-            Assert.True(EngineLoop.RunUntil(() => player != null && GameProgress.IsLoaded, 300));
-            return player;
+            Player.Program.StartEntryScene();
+            Assert.True(EngineLoop.RunUntil(() => !Loading.IsLoading && GameProgress.IsLoaded && SceneManager.GetSceneByPath("Assets/Scenes/Village.unity").isLoaded, 900));
+            return LoginSettings.PlayerId;
         }
 
         [Fact]
         public void GeneratedLevelHasTheSpawnsOfItsPowerCurve()
         {
-            LogIn();
+            Start();
             // Forest1_1 is power level 1 on the Default curve: budgets interpolate a tenth of the way
             // from level 0 to 10, normal [26, 39] = 65 in all, no special ones. Weights 3:1 buy
             // round(48 / 10) = 5 warriors and round(16 / 15) = 1 archer.
@@ -58,7 +58,7 @@ namespace Tests
         [Fact]
         public void BossLevelBuysItsBossFromTheTemplatesSpecialWeightsInTheLastWave()
         {
-            LogIn();
+            Start();
             // Forest1_3 is power level 5: normal budgets [50, 75] at weights 1:1 buy round(62 / 10) = 6
             // warriors and round(62 / 15) = 4 archers; ForestBoss adds the special VikingBoss, which
             // the special budget [0, 50] buys once although it costs 100, in the last wave only.
@@ -72,19 +72,28 @@ namespace Tests
             Assert.All(level.Spawns, s => Assert.Equal(1, s.Level));
         }
 
-        /// <summary>
-        /// The battle's own objects (the stage, its layout and overlay), as the game scene holds them.
-        /// </summary>
-        private static Stage CreateStage()
+        [Fact]
+        public void TileMapPreSpawnsItsTrollReservingItsCell()
         {
-            var stage = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Battle/Stage"))).GetComponent<Stage>();
-            Assert.Same(stage, Stage.Instance);
-            return stage;
+            Start();
+            var stage = Stage.Instance;
+            stage.Generate(Levels.Get("Forest1_2"));
+            // ForestRock places one rock troll in column 0, rows 1 to 3, at half health.
+            var setup = Assert.Single(stage.GeneratedLevel.Units);
+            Assert.Equal("TrollRockShield", setup.UnitRule.Name);
+            Assert.Equal(0, setup.Grid.x);
+            Assert.InRange(setup.Grid.y, 1, 3);
+
+            stage.Play();
+            var troll = Assert.Single(stage.Registry.FindTrolls());
+            Assert.Equal(setup.Grid, troll.Grid);
+            Assert.True(stage.Registry.IsReserved(setup.Grid));
+            Assert.Equal(troll.MaxHitPoints / 2, troll.HitPoints);
         }
 
         private static LevelEndType? PlayLevel(string levelName, Action<Stage> placeTrolls)
         {
-            var stage = CreateStage();
+            var stage = Stage.Instance;
             LevelEndType? ended = null;
             Action<LevelRule, LevelEndType> onEnded = (level, end) => ended = end;
             Stage.LevelEndedEvent += onEnded;
@@ -106,7 +115,7 @@ namespace Tests
         [Fact]
         public void BattleWithATrollPlacedEndsInVictory()
         {
-            var player = LogIn();
+            var player = Start();
             int gold = Currencies.Get(Currency.Gold);
             // The tutorial lane is row 2 alone: a slingshot there meets both of its warriors.
             var ended = PlayLevel("Tutorial1_1", stage => Assert.NotNull(stage.AddTroll(Upgrades.UpgradeRule("TrollSlingshotMulti"), new Grid(0, 2))));
@@ -118,30 +127,42 @@ namespace Tests
             Assert.True(Levels.AllLevels(Levels.GetAll(new List<string> { "Forest1_1" }))[0].Available);
             // Stage/End: the server counts the win and pays the default reward table's gold.
             Assert.True(EngineLoop.RunUntil(() => Currencies.Get(Currency.Gold) == gold + 50, 300));
-            Assert.Equal(1, TestGame.Server.Accounts[player._id].LeagueScore);
+            Assert.Equal(1, TestGame.Server.Accounts[player].LeagueScore);
         }
 
         [Fact]
         public void BattleWithoutTrollsEndsInDefeat()
         {
-            var player = LogIn();
+            var player = Start();
             var ended = PlayLevel("Tutorial1_1", stage => { });
 
             Assert.Equal(LevelEndType.Defeat, ended);
             Assert.DoesNotContain("Tutorial1_1", GameProgress.Instance.Data.LevelsCompleted);
             Assert.False(Levels.AllLevels(Levels.GetAll(new List<string> { "Forest1_1" }))[0].Available);
-            Assert.Equal(0, TestGame.Server.Accounts[player._id].LeagueScore);
+            Assert.Equal(0, TestGame.Server.Accounts[player].LeagueScore);
+        }
+
+        [Fact]
+        public void SurrenderEndsTheLevelUncompletedAndReturnsToItsCampaign()
+        {
+            var player = Start();
+            var ended = PlayLevel("Tutorial1_1", stage => stage.Surrender());
+
+            Assert.Equal(LevelEndType.Surrender, ended);
+            Assert.DoesNotContain("Tutorial1_1", GameProgress.Instance.Data.LevelsCompleted);
+            Assert.True(EngineLoop.RunUntil(() => SceneManager.GetSceneByPath("Assets/Scenes/Campaign.unity").isLoaded, 300));
+            Assert.Equal(0, TestGame.Server.Accounts[player].LeagueScore);
         }
 
         [Fact]
         public void ArmySavedForARuleComesBackAfterARestart()
         {
-            var player = LogIn();
+            var player = Start();
             Stage.Instance.Generate(Levels.Get("Forest1_1"));
             var army = ArmyService.FindCurrentArmyData;
             // The unlocked selectable trolls fill the Default army's four unit slots by sort order.
             Assert.Equal(new List<string> { "TrollSlingshotMulti", "TrollRockShield", "TrollFighterBrute", "" }, army.Units);
-            var account = TestGame.Server.Accounts[player._id];
+            var account = TestGame.Server.Accounts[player];
             Assert.True(EngineLoop.RunUntil(() => account.SaveGame != null, 300));
 
             var saved = account.SaveGame;
@@ -150,7 +171,7 @@ namespace Tests
             Assert.True(EngineLoop.RunUntil(() => account.SaveGame != saved, 300));
 
             EngineLoop.Reset();
-            LogIn(player._id);
+            Start(player);
             Stage.Instance.Generate(Levels.Get("Forest1_2"));
             Assert.Equal(new List<string> { "TrollFighterBrute", "TrollRockShield", "TrollSlingshotMulti", "" }, ArmyService.FindCurrentArmyData.Units);
         }
@@ -158,7 +179,7 @@ namespace Tests
         [Fact]
         public void CampaignMapShowsCompletedAndLockedLevelsAndOpensTheArmyScreen()
         {
-            LogIn();
+            Start();
             Levels.Complete("Tutorial1_1");
             var map = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Campaigns/CampaignMap"))).GetComponent<CampaignController>();
             var campaign = Rules.Campaigns["Forest"];

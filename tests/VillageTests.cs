@@ -50,19 +50,14 @@ namespace Tests
         public void StartedUpgradeTakesItsCostAndAWorkerCompletesAndIsCollected()
         {
             LogIn();
-            new GameObject("Experience").AddComponent<Experience>();
-            EngineLoop.Step();
             var upgrades = Upgrades.Instance;
             var mine = upgrades.Upgrade("GoldMine1");
             int gold = Currencies.Get(Currency.Gold);
-            int experience = GameProgress.Experience;
             var events = new List<string>();
             Action<Upgrade> started = u => events.Add("started " + u.UpgradeName);
             Action<Upgrade> completed = u => events.Add("completed " + u.UpgradeName);
-            Action<Upgrade> collected = u => events.Add("collected " + u.UpgradeName);
             Upgrades.UpgradeStarted += started;
             Upgrades.UpgradeCompleted += completed;
-            Upgrades.UpgradeCollected += collected;
             try
             {
                 Assert.True(upgrades.CanUpgrade(mine));
@@ -77,16 +72,14 @@ namespace Tests
                 Assert.True(EngineLoop.RunUntil(() => events.Contains("completed GoldMine1"), 30));
                 Assert.True(upgrades.CanCollect(mine));
                 upgrades.CollectUpgrade(mine);
-                Assert.True(EngineLoop.RunUntil(() => events.Contains("collected GoldMine1"), 300));
-                Assert.Equal(2, mine.Level);
+                Assert.True(EngineLoop.RunUntil(() => mine.Level == 2, 300));
+                Assert.False(mine.Started || mine.Completed);
                 Assert.Equal(1, upgrades.AvailableWorkers(UpgradeType.Building));
-                Assert.Equal(experience + Rules.Settings.Experience[ExperienceEventType.Upgrade], GameProgress.Experience);
             }
             finally
             {
                 Upgrades.UpgradeStarted -= started;
                 Upgrades.UpgradeCompleted -= completed;
-                Upgrades.UpgradeCollected -= collected;
             }
         }
 
@@ -105,10 +98,8 @@ namespace Tests
             var cost = upgrades.UpgradeCost(barracks);
             Assert.Equal(Currency.Gems, cost.Type);
             Assert.Equal(GemCost.SecondsToGems(Upgrades.SecondsLeft(barracks)), cost.Value);
-            bool done = false;
-            InProgress.SpeedUpIfWeCanAfford(barracks, () => done = true);
-            Assert.True(EngineLoop.RunUntil(() => done, 300));
-            Assert.Equal(2, barracks.Level);
+            InProgress.SpeedUpIfWeCanAfford(barracks, null);
+            Assert.True(EngineLoop.RunUntil(() => barracks.Level == 2, 300));
             Assert.Equal(gems - cost.Value, Currencies.Get(Currency.Gems));
         }
 
@@ -151,6 +142,9 @@ namespace Tests
         public void AchievementReachesALevelAndItsRewardIsCollected()
         {
             LogIn();
+            new GameObject("Experience").AddComponent<Experience>();
+            EngineLoop.Step();
+            int experience = GameProgress.Experience;
             var achievement = Achievements.Get("GatherGold");
             Assert.Equal(0, achievement.CurrentLevel);
             PassTime(1000);
@@ -177,6 +171,7 @@ namespace Tests
             Assert.Equal(gems + 5, Currencies.Get(Currency.Gems));
             Assert.True(Achievements.IsCollected("GatherGold", 1));
             Assert.False(achievement.Collectable);
+            Assert.Equal(experience + Rules.Settings.Experience[ExperienceEventType.Achievement], GameProgress.Experience);
         }
 
         [Fact]

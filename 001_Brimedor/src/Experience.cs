@@ -13,11 +13,18 @@ public class Experience : MonoBehaviour
 
     private void Start()
     {
-        // Subscriptions are static handlers and are never removed, so each enabled instance adds
-        // another round of awards.
+        // The handlers are static, so each instance adds one round of awards until it is
+        // destroyed.
         Stage.LevelEndedEvent += OnLevelEndedEvent;
         Upgrades.UpgradeCollected += OnUpgradeCollected;
         Achievements.AchievementCollected += OnAchievementCollected;
+    }
+
+    private void OnDestroy()
+    {
+        Stage.LevelEndedEvent -= OnLevelEndedEvent;
+        Upgrades.UpgradeCollected -= OnUpgradeCollected;
+        Achievements.AchievementCollected -= OnAchievementCollected;
     }
 
     public static int Level

@@ -59,20 +59,9 @@ namespace UnityEngine
 
         public void SetBool(int id, bool value) { SetFloat(id, value ? 1f : 0f); }
 
-        public bool GetBool(string name) { return GetFloat(name) != 0f; }
-
         public void SetInteger(string name, int value) { SetFloat(StringToHash(name), value); }
 
-        public int GetInteger(string name) { return (int)GetFloat(name); }
-
         public void SetFloat(string name, float value) { SetFloat(StringToHash(name), value); }
-
-        public float GetFloat(string name)
-        {
-            float value;
-            m_Parameters.TryGetValue(StringToHash(name), out value);
-            return value;
-        }
 
         private void SetFloat(int id, float value)
         {

@@ -19,7 +19,6 @@ namespace UnityEngine
             public MonoBehaviour Owner;
             public string Method;
             public float Due;
-            public float Repeat;
         }
 
         internal static readonly List<GameObject> s_GameObjects = new List<GameObject>();
@@ -306,9 +305,9 @@ namespace UnityEngine
             }
         }
 
-        internal static void AddInvoke(MonoBehaviour owner, string method, float time, float repeat)
+        internal static void AddInvoke(MonoBehaviour owner, string method, float time)
         {
-            s_Invokes.Add(new InvokeCall { Owner = owner, Method = method, Due = Time.time + time, Repeat = repeat });
+            s_Invokes.Add(new InvokeCall { Owner = owner, Method = method, Due = Time.time + time });
         }
 
         internal static void CancelInvokes(MonoBehaviour owner, string method)
@@ -316,20 +315,13 @@ namespace UnityEngine
             s_Invokes.RemoveAll(c => c.Owner == (object)owner && (method == null || c.Method == method));
         }
 
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            return s_Invokes.Exists(c => c.Owner == (object)owner && (method == null || c.Method == method));
-        }
-
         static void RunInvokes()
         {
             foreach (var call in s_Invokes.ToArray())
             {
                 if (!s_Invokes.Contains(call) || call.Due > Time.time) continue;
-                if (call.Repeat > 0f) call.Due += call.Repeat;
-                else s_Invokes.Remove(call);
+                s_Invokes.Remove(call);
                 if (!call.Owner.m_Destroyed) Messages.Invoke(call.Owner, call.Method, null, false, true);
-                else s_Invokes.Remove(call);
             }
         }
 

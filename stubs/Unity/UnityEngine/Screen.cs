@@ -1,15 +1,9 @@
-// Stand-in for UnityEngine.Screen (Unity engine): a landscape phone screen, resizable with SetResolution.
+// Stand-in for UnityEngine.Screen (Unity engine): a landscape phone screen.
 namespace UnityEngine
 {
     public static class Screen
     {
-        public static int width { get; private set; } = 1280;
-        public static int height { get; private set; } = 720;
-
-        public static void SetResolution(int width, int height, bool fullscreen)
-        {
-            Screen.width = width;
-            Screen.height = height;
-        }
+        public static int width { get { return 1280; } }
+        public static int height { get { return 720; } }
     }
 }

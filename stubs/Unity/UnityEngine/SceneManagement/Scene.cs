@@ -12,9 +12,7 @@ namespace UnityEngine.SceneManagement
         public int handle { get { return m_Handle; } }
         public string name { get { var info = SceneManager.Info(m_Handle); return info != null ? info.Name : null; } }
         public string path { get { var info = SceneManager.Info(m_Handle); return info != null ? info.Path : null; } }
-        public int buildIndex { get { var info = SceneManager.Info(m_Handle); return info != null ? info.BuildIndex : -1; } }
         public bool isLoaded { get { return SceneManager.Info(m_Handle) != null; } }
-        public bool IsValid() { return isLoaded; }
 
         public GameObject[] GetRootGameObjects()
         {

@@ -14,7 +14,6 @@ namespace UnityEngine.SceneManagement
             public int Handle;
             public string Name;
             public string Path;
-            public int BuildIndex;
         }
 
         internal const int DontDestroyOnLoadHandle = -1;
@@ -23,10 +22,6 @@ namespace UnityEngine.SceneManagement
         static int s_Active;
 
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
-        public static event Action<Scene> sceneUnloaded;
-        public static event Action<Scene, Scene> activeSceneChanged;
-
-        public static int sceneCount { get { EnsureScene(); return s_Scenes.Count; } }
 
         internal static SceneInfo Info(int handle) { return s_Scenes.Find(s => s.Handle == handle); }
 
@@ -43,8 +38,7 @@ namespace UnityEngine.SceneManagement
             {
                 Handle = ++s_NextHandle,
                 Name = Path.GetFileNameWithoutExtension(name),
-                Path = index >= 0 ? EngineLoop.BuildScenes[index] : name,
-                BuildIndex = index
+                Path = index >= 0 ? EngineLoop.BuildScenes[index] : name
             };
             s_Scenes.Add(info);
             return info;
@@ -52,42 +46,20 @@ namespace UnityEngine.SceneManagement
 
         public static Scene GetActiveScene() { EnsureScene(); return new Scene(s_Active); }
 
-        public static bool SetActiveScene(Scene scene)
-        {
-            if (!scene.isLoaded) return false;
-            var old = GetActiveScene();
-            s_Active = scene.handle;
-            if (old != scene) activeSceneChanged?.Invoke(old, scene);
-            return true;
-        }
-
-        public static Scene GetSceneByName(string name)
-        {
-            var info = s_Scenes.Find(s => s.Name == name || s.Path == name);
-            return new Scene(info != null ? info.Handle : 0);
-        }
-
         public static Scene GetSceneByPath(string scenePath)
         {
             var info = s_Scenes.Find(s => s.Path == scenePath || s.Name == Path.GetFileNameWithoutExtension(scenePath));
             return new Scene(info != null ? info.Handle : 0);
         }
 
-        public static void LoadScene(string sceneName) { LoadSceneAsync(sceneName, LoadSceneMode.Single); }
-        public static void LoadScene(string sceneName, LoadSceneMode mode) { LoadSceneAsync(sceneName, mode); }
-        public static void LoadScene(int sceneBuildIndex) { LoadSceneAsync(sceneBuildIndex, LoadSceneMode.Single); }
-        public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode) { LoadSceneAsync(sceneBuildIndex, mode); }
         public static AsyncOperation LoadSceneAsync(string sceneName) { return LoadSceneAsync(sceneName, LoadSceneMode.Single); }
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) { return LoadSceneAsync(sceneBuildIndex, LoadSceneMode.Single); }
 
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode)
+        public static void LoadScene(int sceneBuildIndex)
         {
             if (sceneBuildIndex < 0 || sceneBuildIndex >= EngineLoop.BuildScenes.Count)
-            {
                 Debug.LogError("Scene with build index " + sceneBuildIndex + " couldn't be loaded because it has not been added to the build settings.");
-                return null;
-            }
-            return LoadSceneAsync(EngineLoop.BuildScenes[sceneBuildIndex], mode);
+            else
+                LoadSceneAsync(EngineLoop.BuildScenes[sceneBuildIndex], LoadSceneMode.Single);
         }
 
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
@@ -99,23 +71,9 @@ namespace UnityEngine.SceneManagement
                     foreach (var s in s_Scenes.ToArray()) Unload(s);
                 var info = Add(sceneName);
                 var scene = new Scene(info.Handle);
-                if (mode == LoadSceneMode.Single || s_Scenes.Count == 1) SetActiveScene(scene);
+                if (mode == LoadSceneMode.Single || s_Scenes.Count == 1) s_Active = info.Handle;
                 Debug.Log("Scene loaded: " + info.Name + " (" + mode + ")");
                 sceneLoaded?.Invoke(scene, mode);
-            });
-        }
-
-        public static AsyncOperation UnloadSceneAsync(string sceneName) { return UnloadSceneAsync(GetSceneByName(sceneName)); }
-        public static AsyncOperation UnloadSceneAsync(int sceneBuildIndex) { return UnloadSceneAsync(new Scene(s_Scenes.Find(s => s.BuildIndex == sceneBuildIndex)?.Handle ?? 0)); }
-
-        public static AsyncOperation UnloadSceneAsync(Scene scene)
-        {
-            var info = Info(scene.handle);
-            if (info == null || s_Scenes.Count < 2) return null;
-            return new AsyncOperation(() =>
-            {
-                Unload(info);
-                if (s_Active == info.Handle) SetActiveScene(new Scene(s_Scenes[0].Handle));
             });
         }
 
@@ -124,7 +82,6 @@ namespace UnityEngine.SceneManagement
             var scene = new Scene(info.Handle);
             foreach (var go in scene.GetRootGameObjects()) EngineLoop.DestroyNow(go);
             s_Scenes.Remove(info);
-            sceneUnloaded?.Invoke(scene);
         }
 
         internal static void Reset()
