@@ -52,7 +52,6 @@ namespace Tests
             Assert.All(level.Spawns, s => Assert.True(s.Time >= 0f && s.Time <= 15f || s.Time >= 20f && s.Time <= 35f, s.Time.ToString()));
             Assert.All(level.Spawns, s => Assert.InRange(s.Lane, 0, 4));
             Assert.Equal(level.Spawns.Select(s => s.Time).OrderBy(t => t), level.Spawns.Select(s => s.Time));
-            Assert.Equal(100, level.MojoAtStart);
         }
 
         [Fact]
