@@ -137,7 +137,6 @@ namespace Tests
             Assert.Equal(mojo - 100, stage.Mojo.Value);
 
             stage.SellTroll(troll);
-            EngineLoop.RunFrames(200);
 
             // Full health and sell factor 0.5: half the cost of 100 comes back.
             Assert.Equal(mojo - 50, stage.Mojo.Value);

@@ -35,6 +35,22 @@ public sealed partial class TrollsSerializer : TypeModel
 		return value;
 	}
 
+	/// <summary>Writes an enum whose wire values are its numbers 0 to count - 1; any other value throws.</summary>
+	private static void WriteEnum<T>(T value, int count, ProtoWriter writer) where T : struct, Enum
+	{
+		int wire = Convert.ToInt32(value);
+		if (wire < 0 || wire >= count) ProtoWriter.ThrowEnumException(writer, value);
+		else ProtoWriter.WriteInt32(wire, writer);
+	}
+
+	/// <summary>Reads an enum whose wire values are its numbers 0 to count - 1; any other wire value throws.</summary>
+	private static T ReadEnum<T>(int count, ProtoReader reader) where T : struct, Enum
+	{
+		int wire = reader.ReadInt32();
+		if (wire < 0 || wire >= count) reader.ThrowEnumException(typeof(T), wire);
+		return (T)Enum.ToObject(typeof(T), wire);
+	}
+
 	/// <summary>Appends the run of items of the current field to values, made when null.</summary>
 	private static List<T> ReadList<T>(List<T> values, ProtoReader reader, Func<ProtoReader, T> read)
 	{
@@ -2203,20 +2219,8 @@ public sealed partial class TrollsSerializer : TypeModel
 		}
 		return obj;
 	}
-	private static void Write(AchievementData.AchievementState value, ProtoWriter writer) {
-		switch ((int)value) {
-			case 0: case 1: case 2: case 3: ProtoWriter.WriteInt32((int)value, writer); break;
-			default: ProtoWriter.ThrowEnumException(writer, value); break;
-		}
-	}
-	private static AchievementData.AchievementState Read(AchievementData.AchievementState value, ProtoReader reader) {
-		int wire = reader.ReadInt32();
-		switch (wire) {
-			case 0: case 1: case 2: case 3: break;
-			default: reader.ThrowEnumException(typeof(AchievementData.AchievementState), wire); break;
-		}
-		return (AchievementData.AchievementState)wire;
-	}
+	private static void Write(AchievementData.AchievementState value, ProtoWriter writer) { WriteEnum(value, 4, writer); }
+	private static AchievementData.AchievementState Read(AchievementData.AchievementState value, ProtoReader reader) { return ReadEnum<AchievementData.AchievementState>(4, reader); }
 	/// <summary>The numbers of the ConfigurationData writer; other networks throw.</summary>
 	private static void Write(AdNetwork value, ProtoWriter writer) {
 		switch (value) {
@@ -2247,118 +2251,22 @@ public sealed partial class TrollsSerializer : TypeModel
 			default: reader.ThrowEnumException(typeof(AdNetwork), wire); return AdNetwork.Invalid;
 		}
 	}
-	private static void Write(AppRequestData.AppRequestType value, ProtoWriter writer) {
-		switch ((int)value) {
-			case 0: case 1: ProtoWriter.WriteInt32((int)value, writer); break;
-			default: ProtoWriter.ThrowEnumException(writer, value); break;
-		}
-	}
-	private static AppRequestData.AppRequestType Read(AppRequestData.AppRequestType value, ProtoReader reader) {
-		int wire = reader.ReadInt32();
-		switch (wire) {
-			case 0: case 1: break;
-			default: reader.ThrowEnumException(typeof(AppRequestData.AppRequestType), wire); break;
-		}
-		return (AppRequestData.AppRequestType)wire;
-	}
-	private static void Write(LocationType value, ProtoWriter writer) {
-		switch ((int)value) {
-			case 0: case 1: case 2: case 3: case 4: case 5: case 6: case 7: case 8: case 9: case 10: case 11: case 12: case 13: case 14: case 15: case 16: case 17: case 18: case 19: case 20: case 21: case 22: case 23: case 24: case 25: case 26: case 27: case 28: case 29: ProtoWriter.WriteInt32((int)value, writer); break;
-			default: ProtoWriter.ThrowEnumException(writer, value); break;
-		}
-	}
-	private static LocationType Read(LocationType value, ProtoReader reader) {
-		int wire = reader.ReadInt32();
-		switch (wire) {
-			case 0: case 1: case 2: case 3: case 4: case 5: case 6: case 7: case 8: case 9: case 10: case 11: case 12: case 13: case 14: case 15: case 16: case 17: case 18: case 19: case 20: case 21: case 22: case 23: case 24: case 25: case 26: case 27: case 28: case 29: break;
-			default: reader.ThrowEnumException(typeof(LocationType), wire); break;
-		}
-		return (LocationType)wire;
-	}
-	private static void Write(PushType value, ProtoWriter writer) {
-		switch ((int)value) {
-			case 0: case 1: case 2: case 3: ProtoWriter.WriteInt32((int)value, writer); break;
-			default: ProtoWriter.ThrowEnumException(writer, value); break;
-		}
-	}
-	private static PushType Read(PushType value, ProtoReader reader) {
-		int wire = reader.ReadInt32();
-		switch (wire) {
-			case 0: case 1: case 2: case 3: break;
-			default: reader.ThrowEnumException(typeof(PushType), wire); break;
-		}
-		return (PushType)wire;
-	}
-	private static void Write(PushSource value, ProtoWriter writer) {
-		switch ((int)value) {
-			case 0: case 1: ProtoWriter.WriteInt32((int)value, writer); break;
-			default: ProtoWriter.ThrowEnumException(writer, value); break;
-		}
-	}
-	private static PushSource Read(PushSource value, ProtoReader reader) {
-		int wire = reader.ReadInt32();
-		switch (wire) {
-			case 0: case 1: break;
-			default: reader.ThrowEnumException(typeof(PushSource), wire); break;
-		}
-		return (PushSource)wire;
-	}
-	private static void Write(AbilityConditionType value, ProtoWriter writer) {
-		switch ((int)value) {
-			case 0: case 1: case 2: case 3: case 4: ProtoWriter.WriteInt32((int)value, writer); break;
-			default: ProtoWriter.ThrowEnumException(writer, value); break;
-		}
-	}
-	private static AbilityConditionType Read(AbilityConditionType value, ProtoReader reader) {
-		int wire = reader.ReadInt32();
-		switch (wire) {
-			case 0: case 1: case 2: case 3: case 4: break;
-			default: reader.ThrowEnumException(typeof(AbilityConditionType), wire); break;
-		}
-		return (AbilityConditionType)wire;
-	}
-	private static void Write(AbilityParametersSwapLaneRule.AbilityParametersSwapLaneMode value, ProtoWriter writer) {
-		switch ((int)value) {
-			case 0: case 1: case 2: ProtoWriter.WriteInt32((int)value, writer); break;
-			default: ProtoWriter.ThrowEnumException(writer, value); break;
-		}
-	}
-	private static AbilityParametersSwapLaneRule.AbilityParametersSwapLaneMode Read(AbilityParametersSwapLaneRule.AbilityParametersSwapLaneMode value, ProtoReader reader) {
-		int wire = reader.ReadInt32();
-		switch (wire) {
-			case 0: case 1: case 2: break;
-			default: reader.ThrowEnumException(typeof(AbilityParametersSwapLaneRule.AbilityParametersSwapLaneMode), wire); break;
-		}
-		return (AbilityParametersSwapLaneRule.AbilityParametersSwapLaneMode)wire;
-	}
-	private static void Write(Death value, ProtoWriter writer) {
-		switch ((int)value) {
-			case 0: case 1: case 2: case 3: case 4: case 5: case 6: case 7: case 8: case 9: case 10: case 11: case 12: ProtoWriter.WriteInt32((int)value, writer); break;
-			default: ProtoWriter.ThrowEnumException(writer, value); break;
-		}
-	}
-	private static Death Read(Death value, ProtoReader reader) {
-		int wire = reader.ReadInt32();
-		switch (wire) {
-			case 0: case 1: case 2: case 3: case 4: case 5: case 6: case 7: case 8: case 9: case 10: case 11: case 12: break;
-			default: reader.ThrowEnumException(typeof(Death), wire); break;
-		}
-		return (Death)wire;
-	}
-	private static void Write(AchievementType value, ProtoWriter writer) {
-		switch ((int)value) {
-			case 0: case 1: case 2: case 3: case 4: case 5: case 6: case 7: case 8: case 9: case 10: case 11: case 12: case 13: case 14: case 15: case 16: ProtoWriter.WriteInt32((int)value, writer); break;
-			default: ProtoWriter.ThrowEnumException(writer, value); break;
-		}
-	}
-	private static AchievementType Read(AchievementType value, ProtoReader reader) {
-		int wire = reader.ReadInt32();
-		switch (wire) {
-			case 0: case 1: case 2: case 3: case 4: case 5: case 6: case 7: case 8: case 9: case 10: case 11: case 12: case 13: case 14: case 15: case 16: break;
-			default: reader.ThrowEnumException(typeof(AchievementType), wire); break;
-		}
-		return (AchievementType)wire;
-	}
+	private static void Write(AppRequestData.AppRequestType value, ProtoWriter writer) { WriteEnum(value, 2, writer); }
+	private static AppRequestData.AppRequestType Read(AppRequestData.AppRequestType value, ProtoReader reader) { return ReadEnum<AppRequestData.AppRequestType>(2, reader); }
+	private static void Write(LocationType value, ProtoWriter writer) { WriteEnum(value, 30, writer); }
+	private static LocationType Read(LocationType value, ProtoReader reader) { return ReadEnum<LocationType>(30, reader); }
+	private static void Write(PushType value, ProtoWriter writer) { WriteEnum(value, 4, writer); }
+	private static PushType Read(PushType value, ProtoReader reader) { return ReadEnum<PushType>(4, reader); }
+	private static void Write(PushSource value, ProtoWriter writer) { WriteEnum(value, 2, writer); }
+	private static PushSource Read(PushSource value, ProtoReader reader) { return ReadEnum<PushSource>(2, reader); }
+	private static void Write(AbilityConditionType value, ProtoWriter writer) { WriteEnum(value, 5, writer); }
+	private static AbilityConditionType Read(AbilityConditionType value, ProtoReader reader) { return ReadEnum<AbilityConditionType>(5, reader); }
+	private static void Write(AbilityParametersSwapLaneRule.AbilityParametersSwapLaneMode value, ProtoWriter writer) { WriteEnum(value, 3, writer); }
+	private static AbilityParametersSwapLaneRule.AbilityParametersSwapLaneMode Read(AbilityParametersSwapLaneRule.AbilityParametersSwapLaneMode value, ProtoReader reader) { return ReadEnum<AbilityParametersSwapLaneRule.AbilityParametersSwapLaneMode>(3, reader); }
+	private static void Write(Death value, ProtoWriter writer) { WriteEnum(value, 13, writer); }
+	private static Death Read(Death value, ProtoReader reader) { return ReadEnum<Death>(13, reader); }
+	private static void Write(AchievementType value, ProtoWriter writer) { WriteEnum(value, 17, writer); }
+	private static AchievementType Read(AchievementType value, ProtoReader reader) { return ReadEnum<AchievementType>(17, reader); }
 	/// <summary>Flags pass through as their number.</summary>
 	private static void Write(UpgradeType value, ProtoWriter writer) {
 		ProtoWriter.WriteInt32((int)value, writer);
@@ -2366,132 +2274,24 @@ public sealed partial class TrollsSerializer : TypeModel
 	private static UpgradeType Read(UpgradeType value, ProtoReader reader) {
 		return (UpgradeType)reader.ReadInt32();
 	}
-	private static void Write(Currency value, ProtoWriter writer) {
-		switch ((int)value) {
-			case 0: case 1: case 2: case 3: case 4: ProtoWriter.WriteInt32((int)value, writer); break;
-			default: ProtoWriter.ThrowEnumException(writer, value); break;
-		}
-	}
-	private static Currency Read(Currency value, ProtoReader reader) {
-		int wire = reader.ReadInt32();
-		switch (wire) {
-			case 0: case 1: case 2: case 3: case 4: break;
-			default: reader.ThrowEnumException(typeof(Currency), wire); break;
-		}
-		return (Currency)wire;
-	}
-	private static void Write(LevelType value, ProtoWriter writer) {
-		switch ((int)value) {
-			case 0: case 1: case 2: case 3: ProtoWriter.WriteInt32((int)value, writer); break;
-			default: ProtoWriter.ThrowEnumException(writer, value); break;
-		}
-	}
-	private static LevelType Read(LevelType value, ProtoReader reader) {
-		int wire = reader.ReadInt32();
-		switch (wire) {
-			case 0: case 1: case 2: case 3: break;
-			default: reader.ThrowEnumException(typeof(LevelType), wire); break;
-		}
-		return (LevelType)wire;
-	}
-	private static void Write(AttackType value, ProtoWriter writer) {
-		switch ((int)value) {
-			case 0: case 1: case 2: case 3: case 4: ProtoWriter.WriteInt32((int)value, writer); break;
-			default: ProtoWriter.ThrowEnumException(writer, value); break;
-		}
-	}
-	private static AttackType Read(AttackType value, ProtoReader reader) {
-		int wire = reader.ReadInt32();
-		switch (wire) {
-			case 0: case 1: case 2: case 3: case 4: break;
-			default: reader.ThrowEnumException(typeof(AttackType), wire); break;
-		}
-		return (AttackType)wire;
-	}
-	private static void Write(ColumnSpawnType value, ProtoWriter writer) {
-		switch ((int)value) {
-			case 0: case 1: case 2: case 3: ProtoWriter.WriteInt32((int)value, writer); break;
-			default: ProtoWriter.ThrowEnumException(writer, value); break;
-		}
-	}
-	private static ColumnSpawnType Read(ColumnSpawnType value, ProtoReader reader) {
-		int wire = reader.ReadInt32();
-		switch (wire) {
-			case 0: case 1: case 2: case 3: break;
-			default: reader.ThrowEnumException(typeof(ColumnSpawnType), wire); break;
-		}
-		return (ColumnSpawnType)wire;
-	}
-	private static void Write(RowSpawnType value, ProtoWriter writer) {
-		switch ((int)value) {
-			case 0: ProtoWriter.WriteInt32((int)value, writer); break;
-			default: ProtoWriter.ThrowEnumException(writer, value); break;
-		}
-	}
-	private static RowSpawnType Read(RowSpawnType value, ProtoReader reader) {
-		int wire = reader.ReadInt32();
-		switch (wire) {
-			case 0: break;
-			default: reader.ThrowEnumException(typeof(RowSpawnType), wire); break;
-		}
-		return (RowSpawnType)wire;
-	}
-	private static void Write(Facing value, ProtoWriter writer) {
-		switch ((int)value) {
-			case 0: case 1: ProtoWriter.WriteInt32((int)value, writer); break;
-			default: ProtoWriter.ThrowEnumException(writer, value); break;
-		}
-	}
-	private static Facing Read(Facing value, ProtoReader reader) {
-		int wire = reader.ReadInt32();
-		switch (wire) {
-			case 0: case 1: break;
-			default: reader.ThrowEnumException(typeof(Facing), wire); break;
-		}
-		return (Facing)wire;
-	}
-	private static void Write(AttachmentPoint value, ProtoWriter writer) {
-		switch ((int)value) {
-			case 0: case 1: case 2: case 3: case 4: case 5: case 6: case 7: case 8: case 9: ProtoWriter.WriteInt32((int)value, writer); break;
-			default: ProtoWriter.ThrowEnumException(writer, value); break;
-		}
-	}
-	private static AttachmentPoint Read(AttachmentPoint value, ProtoReader reader) {
-		int wire = reader.ReadInt32();
-		switch (wire) {
-			case 0: case 1: case 2: case 3: case 4: case 5: case 6: case 7: case 8: case 9: break;
-			default: reader.ThrowEnumException(typeof(AttachmentPoint), wire); break;
-		}
-		return (AttachmentPoint)wire;
-	}
-	private static void Write(BuffConditionType value, ProtoWriter writer) {
-		switch ((int)value) {
-			case 0: case 1: ProtoWriter.WriteInt32((int)value, writer); break;
-			default: ProtoWriter.ThrowEnumException(writer, value); break;
-		}
-	}
-	private static BuffConditionType Read(BuffConditionType value, ProtoReader reader) {
-		int wire = reader.ReadInt32();
-		switch (wire) {
-			case 0: case 1: break;
-			default: reader.ThrowEnumException(typeof(BuffConditionType), wire); break;
-		}
-		return (BuffConditionType)wire;
-	}
-	private static void Write(BuffEffectType value, ProtoWriter writer) {
-		switch ((int)value) {
-			case 0: case 1: case 2: case 3: case 4: case 5: case 6: case 7: case 8: case 9: case 10: ProtoWriter.WriteInt32((int)value, writer); break;
-			default: ProtoWriter.ThrowEnumException(writer, value); break;
-		}
-	}
-	private static BuffEffectType Read(BuffEffectType value, ProtoReader reader) {
-		int wire = reader.ReadInt32();
-		switch (wire) {
-			case 0: case 1: case 2: case 3: case 4: case 5: case 6: case 7: case 8: case 9: case 10: break;
-			default: reader.ThrowEnumException(typeof(BuffEffectType), wire); break;
-		}
-		return (BuffEffectType)wire;
-	}
+	private static void Write(Currency value, ProtoWriter writer) { WriteEnum(value, 5, writer); }
+	private static Currency Read(Currency value, ProtoReader reader) { return ReadEnum<Currency>(5, reader); }
+	private static void Write(LevelType value, ProtoWriter writer) { WriteEnum(value, 4, writer); }
+	private static LevelType Read(LevelType value, ProtoReader reader) { return ReadEnum<LevelType>(4, reader); }
+	private static void Write(AttackType value, ProtoWriter writer) { WriteEnum(value, 5, writer); }
+	private static AttackType Read(AttackType value, ProtoReader reader) { return ReadEnum<AttackType>(5, reader); }
+	private static void Write(ColumnSpawnType value, ProtoWriter writer) { WriteEnum(value, 4, writer); }
+	private static ColumnSpawnType Read(ColumnSpawnType value, ProtoReader reader) { return ReadEnum<ColumnSpawnType>(4, reader); }
+	private static void Write(RowSpawnType value, ProtoWriter writer) { WriteEnum(value, 1, writer); }
+	private static RowSpawnType Read(RowSpawnType value, ProtoReader reader) { return ReadEnum<RowSpawnType>(1, reader); }
+	private static void Write(Facing value, ProtoWriter writer) { WriteEnum(value, 2, writer); }
+	private static Facing Read(Facing value, ProtoReader reader) { return ReadEnum<Facing>(2, reader); }
+	private static void Write(AttachmentPoint value, ProtoWriter writer) { WriteEnum(value, 10, writer); }
+	private static AttachmentPoint Read(AttachmentPoint value, ProtoReader reader) { return ReadEnum<AttachmentPoint>(10, reader); }
+	private static void Write(BuffConditionType value, ProtoWriter writer) { WriteEnum(value, 2, writer); }
+	private static BuffConditionType Read(BuffConditionType value, ProtoReader reader) { return ReadEnum<BuffConditionType>(2, reader); }
+	private static void Write(BuffEffectType value, ProtoWriter writer) { WriteEnum(value, 11, writer); }
+	private static BuffEffectType Read(BuffEffectType value, ProtoReader reader) { return ReadEnum<BuffEffectType>(11, reader); }
 	/// <summary>Flags pass through as their number.</summary>
 	private static void Write(StatusEffectMask value, ProtoWriter writer) {
 		ProtoWriter.WriteInt32((int)value, writer);
@@ -2499,132 +2299,24 @@ public sealed partial class TrollsSerializer : TypeModel
 	private static StatusEffectMask Read(StatusEffectMask value, ProtoReader reader) {
 		return (StatusEffectMask)reader.ReadInt32();
 	}
-	private static void Write(RelativeTargetingType value, ProtoWriter writer) {
-		switch ((int)value) {
-			case 0: case 1: case 2: ProtoWriter.WriteInt32((int)value, writer); break;
-			default: ProtoWriter.ThrowEnumException(writer, value); break;
-		}
-	}
-	private static RelativeTargetingType Read(RelativeTargetingType value, ProtoReader reader) {
-		int wire = reader.ReadInt32();
-		switch (wire) {
-			case 0: case 1: case 2: break;
-			default: reader.ThrowEnumException(typeof(RelativeTargetingType), wire); break;
-		}
-		return (RelativeTargetingType)wire;
-	}
-	private static void Write(LevelContentType value, ProtoWriter writer) {
-		switch ((int)value) {
-			case 0: case 1: case 2: case 3: ProtoWriter.WriteInt32((int)value, writer); break;
-			default: ProtoWriter.ThrowEnumException(writer, value); break;
-		}
-	}
-	private static LevelContentType Read(LevelContentType value, ProtoReader reader) {
-		int wire = reader.ReadInt32();
-		switch (wire) {
-			case 0: case 1: case 2: case 3: break;
-			default: reader.ThrowEnumException(typeof(LevelContentType), wire); break;
-		}
-		return (LevelContentType)wire;
-	}
-	private static void Write(TemplateLayer value, ProtoWriter writer) {
-		switch ((int)value) {
-			case 0: case 1: case 2: case 3: ProtoWriter.WriteInt32((int)value, writer); break;
-			default: ProtoWriter.ThrowEnumException(writer, value); break;
-		}
-	}
-	private static TemplateLayer Read(TemplateLayer value, ProtoReader reader) {
-		int wire = reader.ReadInt32();
-		switch (wire) {
-			case 0: case 1: case 2: case 3: break;
-			default: reader.ThrowEnumException(typeof(TemplateLayer), wire); break;
-		}
-		return (TemplateLayer)wire;
-	}
-	private static void Write(GameMode value, ProtoWriter writer) {
-		switch ((int)value) {
-			case 0: case 1: ProtoWriter.WriteInt32((int)value, writer); break;
-			default: ProtoWriter.ThrowEnumException(writer, value); break;
-		}
-	}
-	private static GameMode Read(GameMode value, ProtoReader reader) {
-		int wire = reader.ReadInt32();
-		switch (wire) {
-			case 0: case 1: break;
-			default: reader.ThrowEnumException(typeof(GameMode), wire); break;
-		}
-		return (GameMode)wire;
-	}
-	private static void Write(ObjectiveType value, ProtoWriter writer) {
-		switch ((int)value) {
-			case 0: ProtoWriter.WriteInt32((int)value, writer); break;
-			default: ProtoWriter.ThrowEnumException(writer, value); break;
-		}
-	}
-	private static ObjectiveType Read(ObjectiveType value, ProtoReader reader) {
-		int wire = reader.ReadInt32();
-		switch (wire) {
-			case 0: break;
-			default: reader.ThrowEnumException(typeof(ObjectiveType), wire); break;
-		}
-		return (ObjectiveType)wire;
-	}
-	private static void Write(ProjectileType value, ProtoWriter writer) {
-		switch ((int)value) {
-			case 0: case 1: case 2: case 3: case 4: case 5: ProtoWriter.WriteInt32((int)value, writer); break;
-			default: ProtoWriter.ThrowEnumException(writer, value); break;
-		}
-	}
-	private static ProjectileType Read(ProjectileType value, ProtoReader reader) {
-		int wire = reader.ReadInt32();
-		switch (wire) {
-			case 0: case 1: case 2: case 3: case 4: case 5: break;
-			default: reader.ThrowEnumException(typeof(ProjectileType), wire); break;
-		}
-		return (ProjectileType)wire;
-	}
-	private static void Write(UpgradeId value, ProtoWriter writer) {
-		switch ((int)value) {
-			case 0: case 1: case 2: case 3: case 4: case 5: case 6: case 7: case 8: case 9: case 10: case 11: case 12: case 13: case 14: case 15: case 16: case 17: case 18: case 19: case 20: case 21: case 22: case 23: case 24: case 25: case 26: case 27: case 28: case 29: case 30: case 31: case 32: case 33: case 34: case 35: case 36: case 37: case 38: case 39: ProtoWriter.WriteInt32((int)value, writer); break;
-			default: ProtoWriter.ThrowEnumException(writer, value); break;
-		}
-	}
-	private static UpgradeId Read(UpgradeId value, ProtoReader reader) {
-		int wire = reader.ReadInt32();
-		switch (wire) {
-			case 0: case 1: case 2: case 3: case 4: case 5: case 6: case 7: case 8: case 9: case 10: case 11: case 12: case 13: case 14: case 15: case 16: case 17: case 18: case 19: case 20: case 21: case 22: case 23: case 24: case 25: case 26: case 27: case 28: case 29: case 30: case 31: case 32: case 33: case 34: case 35: case 36: case 37: case 38: case 39: break;
-			default: reader.ThrowEnumException(typeof(UpgradeId), wire); break;
-		}
-		return (UpgradeId)wire;
-	}
-	private static void Write(TargetingType value, ProtoWriter writer) {
-		switch ((int)value) {
-			case 0: case 1: case 2: case 3: case 4: case 5: case 6: case 7: case 8: ProtoWriter.WriteInt32((int)value, writer); break;
-			default: ProtoWriter.ThrowEnumException(writer, value); break;
-		}
-	}
-	private static TargetingType Read(TargetingType value, ProtoReader reader) {
-		int wire = reader.ReadInt32();
-		switch (wire) {
-			case 0: case 1: case 2: case 3: case 4: case 5: case 6: case 7: case 8: break;
-			default: reader.ThrowEnumException(typeof(TargetingType), wire); break;
-		}
-		return (TargetingType)wire;
-	}
-	private static void Write(UnitSideTargeting value, ProtoWriter writer) {
-		switch ((int)value) {
-			case 0: case 1: case 2: ProtoWriter.WriteInt32((int)value, writer); break;
-			default: ProtoWriter.ThrowEnumException(writer, value); break;
-		}
-	}
-	private static UnitSideTargeting Read(UnitSideTargeting value, ProtoReader reader) {
-		int wire = reader.ReadInt32();
-		switch (wire) {
-			case 0: case 1: case 2: break;
-			default: reader.ThrowEnumException(typeof(UnitSideTargeting), wire); break;
-		}
-		return (UnitSideTargeting)wire;
-	}
+	private static void Write(RelativeTargetingType value, ProtoWriter writer) { WriteEnum(value, 3, writer); }
+	private static RelativeTargetingType Read(RelativeTargetingType value, ProtoReader reader) { return ReadEnum<RelativeTargetingType>(3, reader); }
+	private static void Write(LevelContentType value, ProtoWriter writer) { WriteEnum(value, 4, writer); }
+	private static LevelContentType Read(LevelContentType value, ProtoReader reader) { return ReadEnum<LevelContentType>(4, reader); }
+	private static void Write(TemplateLayer value, ProtoWriter writer) { WriteEnum(value, 4, writer); }
+	private static TemplateLayer Read(TemplateLayer value, ProtoReader reader) { return ReadEnum<TemplateLayer>(4, reader); }
+	private static void Write(GameMode value, ProtoWriter writer) { WriteEnum(value, 2, writer); }
+	private static GameMode Read(GameMode value, ProtoReader reader) { return ReadEnum<GameMode>(2, reader); }
+	private static void Write(ObjectiveType value, ProtoWriter writer) { WriteEnum(value, 1, writer); }
+	private static ObjectiveType Read(ObjectiveType value, ProtoReader reader) { return ReadEnum<ObjectiveType>(1, reader); }
+	private static void Write(ProjectileType value, ProtoWriter writer) { WriteEnum(value, 6, writer); }
+	private static ProjectileType Read(ProjectileType value, ProtoReader reader) { return ReadEnum<ProjectileType>(6, reader); }
+	private static void Write(UpgradeId value, ProtoWriter writer) { WriteEnum(value, 40, writer); }
+	private static UpgradeId Read(UpgradeId value, ProtoReader reader) { return ReadEnum<UpgradeId>(40, reader); }
+	private static void Write(TargetingType value, ProtoWriter writer) { WriteEnum(value, 9, writer); }
+	private static TargetingType Read(TargetingType value, ProtoReader reader) { return ReadEnum<TargetingType>(9, reader); }
+	private static void Write(UnitSideTargeting value, ProtoWriter writer) { WriteEnum(value, 3, writer); }
+	private static UnitSideTargeting Read(UnitSideTargeting value, ProtoReader reader) { return ReadEnum<UnitSideTargeting>(3, reader); }
 	/// <summary>Flags pass through as their number.</summary>
 	private static void Write(TargetingFlag value, ProtoWriter writer) {
 		ProtoWriter.WriteInt32((int)value, writer);
@@ -2632,62 +2324,14 @@ public sealed partial class TrollsSerializer : TypeModel
 	private static TargetingFlag Read(TargetingFlag value, ProtoReader reader) {
 		return (TargetingFlag)reader.ReadInt32();
 	}
-	private static void Write(TargetingSelectionType value, ProtoWriter writer) {
-		switch ((int)value) {
-			case 0: case 1: case 2: case 3: case 4: case 5: case 6: case 7: case 8: case 9: case 10: case 11: case 12: case 13: ProtoWriter.WriteInt32((int)value, writer); break;
-			default: ProtoWriter.ThrowEnumException(writer, value); break;
-		}
-	}
-	private static TargetingSelectionType Read(TargetingSelectionType value, ProtoReader reader) {
-		int wire = reader.ReadInt32();
-		switch (wire) {
-			case 0: case 1: case 2: case 3: case 4: case 5: case 6: case 7: case 8: case 9: case 10: case 11: case 12: case 13: break;
-			default: reader.ThrowEnumException(typeof(TargetingSelectionType), wire); break;
-		}
-		return (TargetingSelectionType)wire;
-	}
-	private static void Write(TimedEventType value, ProtoWriter writer) {
-		switch ((int)value) {
-			case 0: case 1: case 2: case 3: ProtoWriter.WriteInt32((int)value, writer); break;
-			default: ProtoWriter.ThrowEnumException(writer, value); break;
-		}
-	}
-	private static TimedEventType Read(TimedEventType value, ProtoReader reader) {
-		int wire = reader.ReadInt32();
-		switch (wire) {
-			case 0: case 1: case 2: case 3: break;
-			default: reader.ThrowEnumException(typeof(TimedEventType), wire); break;
-		}
-		return (TimedEventType)wire;
-	}
-	private static void Write(UnitEffectTriggerType value, ProtoWriter writer) {
-		switch ((int)value) {
-			case 0: case 1: case 2: case 3: ProtoWriter.WriteInt32((int)value, writer); break;
-			default: ProtoWriter.ThrowEnumException(writer, value); break;
-		}
-	}
-	private static UnitEffectTriggerType Read(UnitEffectTriggerType value, ProtoReader reader) {
-		int wire = reader.ReadInt32();
-		switch (wire) {
-			case 0: case 1: case 2: case 3: break;
-			default: reader.ThrowEnumException(typeof(UnitEffectTriggerType), wire); break;
-		}
-		return (UnitEffectTriggerType)wire;
-	}
-	private static void Write(UnitSide value, ProtoWriter writer) {
-		switch ((int)value) {
-			case 0: case 1: case 2: ProtoWriter.WriteInt32((int)value, writer); break;
-			default: ProtoWriter.ThrowEnumException(writer, value); break;
-		}
-	}
-	private static UnitSide Read(UnitSide value, ProtoReader reader) {
-		int wire = reader.ReadInt32();
-		switch (wire) {
-			case 0: case 1: case 2: break;
-			default: reader.ThrowEnumException(typeof(UnitSide), wire); break;
-		}
-		return (UnitSide)wire;
-	}
+	private static void Write(TargetingSelectionType value, ProtoWriter writer) { WriteEnum(value, 14, writer); }
+	private static TargetingSelectionType Read(TargetingSelectionType value, ProtoReader reader) { return ReadEnum<TargetingSelectionType>(14, reader); }
+	private static void Write(TimedEventType value, ProtoWriter writer) { WriteEnum(value, 4, writer); }
+	private static TimedEventType Read(TimedEventType value, ProtoReader reader) { return ReadEnum<TimedEventType>(4, reader); }
+	private static void Write(UnitEffectTriggerType value, ProtoWriter writer) { WriteEnum(value, 4, writer); }
+	private static UnitEffectTriggerType Read(UnitEffectTriggerType value, ProtoReader reader) { return ReadEnum<UnitEffectTriggerType>(4, reader); }
+	private static void Write(UnitSide value, ProtoWriter writer) { WriteEnum(value, 3, writer); }
+	private static UnitSide Read(UnitSide value, ProtoReader reader) { return ReadEnum<UnitSide>(3, reader); }
 	/// <summary>Flags pass through as their number.</summary>
 	private static void Write(UnitClass value, ProtoWriter writer) {
 		ProtoWriter.WriteInt32((int)value, writer);
@@ -2695,48 +2339,12 @@ public sealed partial class TrollsSerializer : TypeModel
 	private static UnitClass Read(UnitClass value, ProtoReader reader) {
 		return (UnitClass)reader.ReadInt32();
 	}
-	private static void Write(GuidePosition value, ProtoWriter writer) {
-		switch ((int)value) {
-			case 0: case 1: case 2: case 3: case 4: case 5: case 6: case 7: ProtoWriter.WriteInt32((int)value, writer); break;
-			default: ProtoWriter.ThrowEnumException(writer, value); break;
-		}
-	}
-	private static GuidePosition Read(GuidePosition value, ProtoReader reader) {
-		int wire = reader.ReadInt32();
-		switch (wire) {
-			case 0: case 1: case 2: case 3: case 4: case 5: case 6: case 7: break;
-			default: reader.ThrowEnumException(typeof(GuidePosition), wire); break;
-		}
-		return (GuidePosition)wire;
-	}
-	private static void Write(ActionId value, ProtoWriter writer) {
-		switch ((int)value) {
-			case 0: case 1: case 2: case 3: case 4: case 5: case 6: case 7: case 8: case 9: case 10: case 11: case 12: case 13: case 14: case 15: case 16: case 17: case 18: case 19: case 20: case 21: case 22: case 23: case 24: case 25: case 26: case 27: case 28: case 29: case 30: case 31: case 32: case 33: case 34: case 35: case 36: case 37: case 38: case 39: case 40: case 41: case 42: case 43: case 44: case 45: case 46: case 47: case 48: case 49: case 50: case 51: case 52: case 53: case 54: case 55: case 56: ProtoWriter.WriteInt32((int)value, writer); break;
-			default: ProtoWriter.ThrowEnumException(writer, value); break;
-		}
-	}
-	private static ActionId Read(ActionId value, ProtoReader reader) {
-		int wire = reader.ReadInt32();
-		switch (wire) {
-			case 0: case 1: case 2: case 3: case 4: case 5: case 6: case 7: case 8: case 9: case 10: case 11: case 12: case 13: case 14: case 15: case 16: case 17: case 18: case 19: case 20: case 21: case 22: case 23: case 24: case 25: case 26: case 27: case 28: case 29: case 30: case 31: case 32: case 33: case 34: case 35: case 36: case 37: case 38: case 39: case 40: case 41: case 42: case 43: case 44: case 45: case 46: case 47: case 48: case 49: case 50: case 51: case 52: case 53: case 54: case 55: case 56: break;
-			default: reader.ThrowEnumException(typeof(ActionId), wire); break;
-		}
-		return (ActionId)wire;
-	}
-	private static void Write(TutorialConditionType value, ProtoWriter writer) {
-		switch ((int)value) {
-			case 0: case 1: case 2: case 3: case 4: case 5: case 6: case 7: case 8: case 9: case 10: case 11: case 12: case 13: case 14: case 15: case 16: case 17: case 18: case 19: case 20: case 21: case 22: case 23: case 24: case 25: case 26: ProtoWriter.WriteInt32((int)value, writer); break;
-			default: ProtoWriter.ThrowEnumException(writer, value); break;
-		}
-	}
-	private static TutorialConditionType Read(TutorialConditionType value, ProtoReader reader) {
-		int wire = reader.ReadInt32();
-		switch (wire) {
-			case 0: case 1: case 2: case 3: case 4: case 5: case 6: case 7: case 8: case 9: case 10: case 11: case 12: case 13: case 14: case 15: case 16: case 17: case 18: case 19: case 20: case 21: case 22: case 23: case 24: case 25: case 26: break;
-			default: reader.ThrowEnumException(typeof(TutorialConditionType), wire); break;
-		}
-		return (TutorialConditionType)wire;
-	}
+	private static void Write(GuidePosition value, ProtoWriter writer) { WriteEnum(value, 8, writer); }
+	private static GuidePosition Read(GuidePosition value, ProtoReader reader) { return ReadEnum<GuidePosition>(8, reader); }
+	private static void Write(ActionId value, ProtoWriter writer) { WriteEnum(value, 57, writer); }
+	private static ActionId Read(ActionId value, ProtoReader reader) { return ReadEnum<ActionId>(57, reader); }
+	private static void Write(TutorialConditionType value, ProtoWriter writer) { WriteEnum(value, 27, writer); }
+	private static TutorialConditionType Read(TutorialConditionType value, ProtoReader reader) { return ReadEnum<TutorialConditionType>(27, reader); }
 	/// <summary>Flags pass through as their number.</summary>
 	private static void Write(ShopType value, ProtoWriter writer) {
 		ProtoWriter.WriteInt32((int)value, writer);
@@ -2744,48 +2352,12 @@ public sealed partial class TrollsSerializer : TypeModel
 	private static ShopType Read(ShopType value, ProtoReader reader) {
 		return (ShopType)reader.ReadInt32();
 	}
-	private static void Write(DeploymentType value, ProtoWriter writer) {
-		switch ((int)value) {
-			case 0: case 1: case 2: ProtoWriter.WriteInt32((int)value, writer); break;
-			default: ProtoWriter.ThrowEnumException(writer, value); break;
-		}
-	}
-	private static DeploymentType Read(DeploymentType value, ProtoReader reader) {
-		int wire = reader.ReadInt32();
-		switch (wire) {
-			case 0: case 1: case 2: break;
-			default: reader.ThrowEnumException(typeof(DeploymentType), wire); break;
-		}
-		return (DeploymentType)wire;
-	}
-	private static void Write(BudgetType value, ProtoWriter writer) {
-		switch ((int)value) {
-			case 0: case 1: ProtoWriter.WriteInt32((int)value, writer); break;
-			default: ProtoWriter.ThrowEnumException(writer, value); break;
-		}
-	}
-	private static BudgetType Read(BudgetType value, ProtoReader reader) {
-		int wire = reader.ReadInt32();
-		switch (wire) {
-			case 0: case 1: break;
-			default: reader.ThrowEnumException(typeof(BudgetType), wire); break;
-		}
-		return (BudgetType)wire;
-	}
-	private static void Write(ExperienceEventType value, ProtoWriter writer) {
-		switch ((int)value) {
-			case 0: case 1: case 2: ProtoWriter.WriteInt32((int)value, writer); break;
-			default: ProtoWriter.ThrowEnumException(writer, value); break;
-		}
-	}
-	private static ExperienceEventType Read(ExperienceEventType value, ProtoReader reader) {
-		int wire = reader.ReadInt32();
-		switch (wire) {
-			case 0: case 1: case 2: break;
-			default: reader.ThrowEnumException(typeof(ExperienceEventType), wire); break;
-		}
-		return (ExperienceEventType)wire;
-	}
+	private static void Write(DeploymentType value, ProtoWriter writer) { WriteEnum(value, 3, writer); }
+	private static DeploymentType Read(DeploymentType value, ProtoReader reader) { return ReadEnum<DeploymentType>(3, reader); }
+	private static void Write(BudgetType value, ProtoWriter writer) { WriteEnum(value, 2, writer); }
+	private static BudgetType Read(BudgetType value, ProtoReader reader) { return ReadEnum<BudgetType>(2, reader); }
+	private static void Write(ExperienceEventType value, ProtoWriter writer) { WriteEnum(value, 3, writer); }
+	private static ExperienceEventType Read(ExperienceEventType value, ProtoReader reader) { return ReadEnum<ExperienceEventType>(3, reader); }
 	private static void Write(KeyValuePair<AdNetwork, int> obj, ProtoWriter writer) {
 		{ ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer); Write(obj.Key, writer); }
 		{ ProtoWriter.WriteFieldHeader(2, WireType.Variant, writer); ProtoWriter.WriteInt32(obj.Value, writer); }
