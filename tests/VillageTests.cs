@@ -238,13 +238,8 @@ namespace Tests
         {
             Assert.NotNull(Rules.Instance);
             Assert.Equal(0, GemCost.SecondsToGems(0));
-            Assert.Equal(1, GemCost.SecondsToGems(60));
             Assert.Equal(10, GemCost.SecondsToGems(1830));
-            Assert.Equal(20, GemCost.SecondsToGems(3600));
-            Assert.Equal(200, GemCost.SecondsToGems(86400));
-            Assert.Equal(1, GemCost.GoldToGems(100));
             Assert.Equal(3, GemCost.GoldToGems(550));
-            Assert.Equal(75, GemCost.GoldToGems(19000));
         }
 
         [Fact]

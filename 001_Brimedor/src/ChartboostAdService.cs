@@ -1,6 +1,5 @@
 using System;
 using ChartboostSDK;
-using TrollsModel.Ads;
 
 /// <summary>
 /// Chartboost ads: interstitials and rewarded videos, no offerwall. A video watched to the end pays
@@ -10,10 +9,6 @@ public class ChartboostAdService : IAd {
   private const string DefaultLocation = "Default";
 
   public static event Action<int> GoldAwardedEvent;
-
-  public AdNetwork AdNetwork {
-    get { return AdNetwork.Chartboost; }
-  }
 
   public bool IsSupported {
     get { return true; }
@@ -46,14 +41,6 @@ public class ChartboostAdService : IAd {
   public bool IsInitialized {
     get;
     private set;
-  }
-
-  public bool HasManagerComponent {
-    get { return false; }
-  }
-
-  public string ManagerComponentName {
-    get { return null; }
   }
 
   public void Initialize() {

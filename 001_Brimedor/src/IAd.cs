@@ -1,13 +1,9 @@
-using TrollsModel.Ads;
-
 /// <summary>
 /// One ad network as AdService uses it: what it can show, what is loaded now, and the calls to show
 /// ads and ask for the gold its offers earned. The network reports back through AdService.
 /// </summary>
 public interface IAd
 {
-  AdNetwork AdNetwork { get; }
-
   bool IsSupported { get; }
 
   bool HasInterstitialCapability { get; }
@@ -23,10 +19,6 @@ public interface IAd
   bool IsOfferwallAvailable { get; }
 
   bool IsInitialized { get; }
-
-  bool HasManagerComponent { get; }
-
-  string ManagerComponentName { get; }
 
   void Initialize();
 

@@ -12,19 +12,9 @@ public class LevelSurrender : Singleton<LevelSurrender>
         Stage.NotifyLevelGameplayEnded(LevelEndType.Surrender);
         Stage.NotifyLevelEnded(LevelEndType.Surrender);
 
-        if (skipScreen)
+        if (!skipScreen)
         {
-            yield break;
-        }
-
-        var campaign = Levels.IsCampaignLevel(Stage.Instance.LevelRule) ? Levels.GetCampaign(Stage.Instance.LevelRule) : null;
-        if (campaign != null)
-        {
-            yield return SceneService.LoadCampaign(this, campaign);
-        }
-        else
-        {
-            yield return SceneService.LoadVillage(this);
+            yield return LevelVictoryPanel.LoadMap(this);
         }
     }
 }

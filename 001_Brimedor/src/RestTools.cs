@@ -73,7 +73,7 @@ public class RestTools
     /// </summary>
     private static void Init()
     {
-        int ruleVersion = Rules.Settings != null ? Rules.Settings.RuleVersion : 0;
+        int ruleVersion = Rules.Settings.RuleVersion;
         if (ruleVersion <= 0)
         {
             return;

@@ -1,6 +1,5 @@
 using JetBrains.Annotations;
 
-
 /// <summary>
 /// Record of one store purchase; only the item name is fixed at construction.
 /// </summary>

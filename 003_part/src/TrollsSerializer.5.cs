@@ -11,8 +11,8 @@ using TrollsModel.TutorialRules;
 
 /// <summary>
 /// The Write/Read pairs of the remaining known types, in the wire format of the other parts:
-/// defaults are not written, lists are unpacked (one header per item), enums go through a switch
-/// of their wire values, dictionaries are repeated {1: key, 2: value} entries, unknown fields are
+/// defaults are not written, lists are unpacked (one header per item), enums are checked against
+/// their wire values, dictionaries are repeated {1: key, 2: value} entries, unknown fields are
 /// skipped, and readers merge into the object (and the lists and dictionaries) they are given.
 /// </summary>
 public sealed partial class TrollsSerializer : TypeModel

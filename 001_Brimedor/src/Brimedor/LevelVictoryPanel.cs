@@ -36,22 +36,23 @@ namespace Brimedor
 		}
 
 		/// <summary>
-		/// Closes the panel's machine and loads the campaign map of the level just played, or the
-		/// village.
+		/// Closes the panel's machine and loads the map.
 		/// </summary>
 		public static void ReturnToMap(MonoBehaviour behaviour, FSMDesc fsm, StateDesc off)
 		{
 			FSMService.Go(fsm, off);
+			LoadMap(behaviour);
+		}
+
+		/// <summary>
+		/// Loads the campaign map of the level just played, or the village for a level outside a
+		/// campaign.
+		/// </summary>
+		public static Coroutine LoadMap(MonoBehaviour behaviour)
+		{
 			var level = Stage.Instance.LevelRule;
 			var campaign = level != null && Levels.IsCampaignLevel(level) ? Levels.GetCampaign(level) : null;
-			if (campaign != null)
-			{
-				SceneService.LoadCampaign(behaviour, campaign);
-			}
-			else
-			{
-				SceneService.LoadVillage(behaviour);
-			}
+			return campaign != null ? SceneService.LoadCampaign(behaviour, campaign) : SceneService.LoadVillage(behaviour);
 		}
 
 		public class VictoryContext

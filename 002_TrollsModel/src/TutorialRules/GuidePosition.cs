@@ -14,7 +14,6 @@ namespace TrollsModel.TutorialRules
 				LEFT,
 				BOTTOM,
 				Middle = CENTER,
-				GuideBottomLeft = BottomLeft,
 				GuideTopLeft = TopLeft,
 				GuideBottomRight = BottomRight,
 				GuideTopRight = TopRight,

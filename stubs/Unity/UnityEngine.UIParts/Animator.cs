@@ -28,16 +28,6 @@ namespace UnityEngine
             }
         }
 
-        public float speed
-        {
-            get { return m_Speed; }
-            set
-            {
-                Advance();
-                m_Speed = value;
-            }
-        }
-
         // FNV-1a, so a name always gives the same id.
         public static int StringToHash(string name)
         {
@@ -60,8 +50,6 @@ namespace UnityEngine
         public void SetBool(int id, bool value) { SetFloat(id, value ? 1f : 0f); }
 
         public void SetInteger(string name, int value) { SetFloat(StringToHash(name), value); }
-
-        public void SetFloat(string name, float value) { SetFloat(StringToHash(name), value); }
 
         private void SetFloat(int id, float value)
         {

@@ -4,16 +4,10 @@ namespace UnityEngine
 {
     public sealed class Camera : Behaviour
     {
-        float m_Aspect = -1f;
-
         public bool orthographic { get; set; }
         public float orthographicSize { get; set; } = 5f;
 
-        public float aspect
-        {
-            get { return m_Aspect > 0f ? m_Aspect : (float)Screen.width / Screen.height; }
-            set { m_Aspect = value; }
-        }
+        static float Aspect { get { return (float)Screen.width / Screen.height; } }
 
         // The enabled camera tagged MainCamera.
         public static Camera main
@@ -34,13 +28,13 @@ namespace UnityEngine
         {
             var local = Quaternion.Inverse(transform.rotation) * (position - transform.position);
             var h = orthographicSize;
-            return new Vector3(local.x / (2f * h * aspect) + 0.5f, local.y / (2f * h) + 0.5f, local.z);
+            return new Vector3(local.x / (2f * h * Aspect) + 0.5f, local.y / (2f * h) + 0.5f, local.z);
         }
 
         public Vector3 ViewportToWorldPoint(Vector3 position)
         {
             var h = orthographicSize;
-            var local = new Vector3((position.x - 0.5f) * 2f * h * aspect, (position.y - 0.5f) * 2f * h, position.z);
+            var local = new Vector3((position.x - 0.5f) * 2f * h * Aspect, (position.y - 0.5f) * 2f * h, position.z);
             return transform.position + transform.rotation * local;
         }
 

@@ -32,12 +32,10 @@ namespace UnityEngine
             foreach (var type in components) AddComponent(type);
         }
 
-        public GameObject gameObject { get { return this; } }
         public Transform transform { get { return m_Transform; } }
         public bool activeSelf { get { return m_ActiveSelf; } }
         public bool activeInHierarchy { get { return !m_IsAsset && ActiveChain; } }
         public int layer { get; set; }
-        public SceneManagement.Scene scene { get { return new SceneManagement.Scene(m_IsAsset ? 0 : m_Transform.root.gameObject.m_Scene); } }
 
         internal bool ActiveChain
         {
@@ -119,15 +117,9 @@ namespace UnityEngine
         public T[] GetComponents<T>()
         {
             var list = new List<T>();
-            GetComponents(list);
-            return list.ToArray();
-        }
-
-        public void GetComponents<T>(List<T> results)
-        {
-            results.Clear();
             foreach (var c in m_Components)
-                if (c is T) results.Add((T)(object)c);
+                if (c is T) list.Add((T)(object)c);
+            return list.ToArray();
         }
 
         public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
@@ -157,26 +149,6 @@ namespace UnityEngine
                 CollectInChildren(child.m_GameObject, includeInactive, list);
         }
 
-        public T GetComponentInParent<T>()
-        {
-            var all = GetComponentsInParent<T>(false);
-            return all.Length > 0 ? all[0] : default(T);
-        }
-
-        public T[] GetComponentsInParent<T>() { return GetComponentsInParent<T>(false); }
-
-        public T[] GetComponentsInParent<T>(bool includeInactive)
-        {
-            var list = new List<T>();
-            for (var t = m_Transform; t != null; t = t.m_Parent)
-            {
-                if (!includeInactive && !t.m_GameObject.ActiveChain) continue;
-                foreach (var c in t.m_GameObject.m_Components)
-                    if (c is T) list.Add((T)(object)c);
-            }
-            return list.ToArray();
-        }
-
         public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
@@ -196,15 +168,11 @@ namespace UnityEngine
                 Debug.LogError("SendMessage " + methodName + " has no receiver!", this);
         }
 
-        public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
-
         // SendMessage to this object and every active child.
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
+        public void BroadcastMessage(string methodName)
         {
             foreach (var go in GetComponentsInChildren<Transform>(false))
-                go.m_GameObject.SendMessage(methodName, parameter, SendMessageOptions.DontRequireReceiver);
+                go.m_GameObject.SendMessage(methodName, null, SendMessageOptions.DontRequireReceiver);
         }
 
         // By name or by path ("a/b", "/root/child"); active objects only.

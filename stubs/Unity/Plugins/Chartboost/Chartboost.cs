@@ -16,21 +16,21 @@ namespace ChartboostSDK
         public static event Action<string> InterstitialClosed;
         public static event Action<string, int> RewardedVideoCompleted;
 
-        public static bool IsStarted { get; private set; }
+        static bool started;
 
         public static void Start()
         {
-            IsStarted = true;
+            started = true;
         }
 
         public static bool HasInterstitial(string location)
         {
-            return IsStarted;
+            return started;
         }
 
         public static bool HasRewardedVideo(string location)
         {
-            return IsStarted;
+            return started;
         }
 
         public static void ShowInterstitial(string location)
@@ -46,7 +46,7 @@ namespace ChartboostSDK
 
         static void Show(string ad, Action closed)
         {
-            if (!IsStarted)
+            if (!started)
                 return;
             ShownAds.Add(ad);
             Debug.Log("Chartboost: showing " + ad);
