@@ -82,6 +82,7 @@ namespace Tests
             TestGame.Server.RequiredClientVersion = "99.0";
             try
             {
+                Assert.NotNull(Rules.Instance);
                 var loggedIn = false;
                 LoginServer.Instance.LoggedInEvent += p => loggedIn = true;
                 LoginServer.Instance.StartCoroutine(LoginServer.Instance.LoginPlayer());
@@ -203,18 +204,11 @@ namespace Tests
             AzureWebServiceClient.ResourceFolderUrl = server.Start(0);
             try
             {
-                CustomAssetBundleManifest fetched = null;
-                AssetBundleService.Instance.LoadManifest((ok, manifest) => fetched = manifest);
-                Assert.True(EngineLoop.RunUntil(() => fetched != null, 300));
-                Assert.False(AssetBundleService.IsCacheUpToDate(fetched));
-                AssetBundleResponseState? state = null;
-                AssetBundleService.LoadBundle(fetched.BundleConfigs["rules"], (result, bundle, config) => state = result);
-                Assert.True(EngineLoop.RunUntil(() => state != null, 300));
-                Assert.Equal(AssetBundleResponseState.Complete, state);
-                Assert.True(AssetBundleService.IsCacheUpToDate(fetched));
+                Player.Program.StartEntryScene();
+                EngineLoop.Step();
+                Assert.True(EngineLoop.RunUntil(() => !Loading.IsLoading, 900));
 
-                AssetBundleService.Instance.IsReady = true;
-                Rules.LoadAllRules();
+                Assert.True(AssetBundleService.IsCacheUpToDate(Loading.AssetBundleManifest));
                 Assert.Equal(new[] { "BundledTroll" }, Rules.Units.Keys);
             }
             finally
@@ -296,8 +290,9 @@ namespace Tests
         [Fact]
         public void PromoCodeFromThePopupGrantsItsGoldOnce()
         {
-            LogIn();
+            var account = TestGame.Server.Accounts[LogIn()._id];
             var gold = GameProgress.Instance.Gold.Value + GameServerHost.DefaultPromoCodes["WELCOME"];
+            var accountGold = account.Currency(Currency.Gold).Amount + GameServerHost.DefaultPromoCodes["WELCOME"];
             var label = new GameObject("Label").AddComponent<Text>();
             label.gameObject.AddComponent<LocalizedText>();
             var ok = new GameObject("Ok").AddComponent<Button>();
@@ -314,6 +309,7 @@ namespace Tests
             Assert.False(ok.interactable || closeButton.Interactable);
             Assert.True(EngineLoop.RunUntil(() => ok.interactable, 300));
             Assert.Equal(gold, GameProgress.Instance.Gold.Value);
+            Assert.Equal(accountGold, account.Currency(Currency.Gold).Amount);
 
             popup.OnOkButton();
             Assert.True(EngineLoop.RunUntil(() => ok.interactable, 300));

@@ -41,7 +41,7 @@ public class FightButton : BehaviourExt
         {
             SceneService.LoadMissingCurrency(this, new CurrencyValue()
             {
-                Value = supplyCount - LoginServer.Stage.SupplyCost,
+                Value = LoginServer.Stage.SupplyCost - supplyCount,
                 Type = TrollsModel.Rules.Currency.Mojo
             }, StartPlaying);
         }

@@ -2,12 +2,14 @@ using System.Collections;
 using System.Linq;
 using AssetBundles;
 using Brimedor;
+using Facebook.Unity;
 using UnityEngine;
 
 /// <summary>
-/// The entry scene's object: loads the rules, fetches the asset bundle manifest and downloads the
-/// bundles not cached yet, logs the player in (selecting the account loads the progress from its
-/// save game) and then opens the village.
+/// The entry scene's object: starts the Facebook SDK, loads the rules, fetches the asset bundle
+/// manifest and downloads the bundles not cached yet (a cached rules bundle then replaces the
+/// rules), logs the player in (selecting the account loads the progress from its save game) and
+/// then opens the village.
 /// </summary>
 public class Loading : MonoBehaviour
 {
@@ -23,6 +25,7 @@ public class Loading : MonoBehaviour
 	{
 		IsLoading = true;
 		DontDestroyOnLoad(gameObject);
+		FB.Init();
 
 		Rules.AddRulesChangedListener(() => Debug.Log("Loading: rules loaded"));
 
@@ -50,6 +53,13 @@ public class Loading : MonoBehaviour
 					yield return null;
 				}
 			}
+		}
+		AssetBundleConfig rulesBundle;
+		if (AssetBundleManifest != null && AssetBundleManifest.BundleConfigs.TryGetValue("rules", out rulesBundle) && rulesBundle.IsCached)
+		{
+			// The rules read from Resources at Awake give way to the cached rules bundle.
+			AssetBundleService.Instance.IsReady = true;
+			Rules.LoadAllRules();
 		}
 
 		LoginServer.Instance.LoginFailedEvent += () => Debug.LogError("Loading: login failed");

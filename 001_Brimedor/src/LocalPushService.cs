@@ -20,6 +20,7 @@ public class LocalPushService : ServiceSingleton<LocalPushService>
     protected override void InitializeService()
 	{
         current = new AndroidLocalPushClient();
+        current.Initialize();
 		CancelAll();
 	}
 

@@ -110,7 +110,8 @@ public class Tutorials : Singleton<Tutorials>
         default:
             switch (location)
             {
-            case LocationType.Village: VillageController.DoAction(tutorial, tutorial.Action); break;
+            case LocationType.Village:
+            case LocationType.UGVillage: VillageController.DoAction(tutorial, tutorial.Action); break;
             case LocationType.EntityUpgradePanel: EntityUpgradePanel.Instance.DoAction(tutorial, tutorial.Action); break;
             case LocationType.Unlock: UnlockPanel.Instance.DoAction(tutorial, tutorial.Action); break;
             case LocationType.UpgradePanel: UpgradePanel.Instance.DoAction(tutorial, tutorial.Action); break;
@@ -145,6 +146,7 @@ public class Tutorials : Singleton<Tutorials>
         if (tutorialRule.MinDelayTime > 0)
         {
             GameProgress.Instance.Data.Tutorial.LastCompletedUtcTimes[tutorialRule.Name] = Clock.UtcNow;
+            GameProgress.Instance.SetDirty();
         }
     }
 

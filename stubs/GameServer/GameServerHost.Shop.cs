@@ -62,7 +62,7 @@ namespace GameServerStandIn
                 throw new InvalidOperationException("Offer " + offer["_id"] + " is sold for real money");
             var price = CurrencyOf(offer["Currency"]);
             if (price != Currency.None)
-                account.Take((price, (int?)offer["Amount"] ?? 0));
+                account.Take(price == Currency.Gold ? GoldCoveredByGems(account, (int?)offer["Amount"] ?? 0) : new[] { (price, (int?)offer["Amount"] ?? 0) });
             var content = offer["Content"] as JObject ?? new JObject();
             var currency = CurrencyOf(content["Currency"]);
             if (currency != Currency.None)
@@ -106,15 +106,18 @@ namespace GameServerStandIn
         }
 
         /// <summary>
-        /// GET ClaimCode?Code=: the code's gold, once per player. The request names no player, so
-        /// it is the PlayerId query value if given, else the player last seen.
+        /// GET ClaimCode?Code=: the code's gold, once per player, added to the account. The request
+        /// names no player, so it is the PlayerId query value if given, else the player last seen.
         /// </summary>
         private JToken ClaimCode(JObject request, HttpListenerRequest http)
         {
             var code = PromoCodes.Keys.FirstOrDefault(c => string.Equals(c, http.QueryString["Code"], StringComparison.OrdinalIgnoreCase))
                 ?? throw new KeyNotFoundException("Unknown code " + http.QueryString["Code"]);
-            if (!claimedCodes.Add((http.QueryString["PlayerId"] ?? lastPlayerId) + "/" + code))
+            var playerId = http.QueryString["PlayerId"] ?? lastPlayerId;
+            if (!claimedCodes.Add(playerId + "/" + code))
                 throw new InvalidOperationException("Code " + code + " already claimed");
+            if (playerId != null && Accounts.TryGetValue(playerId, out var account))
+                account.Give(Currency.Gold, PromoCodes[code]);
             return new JObject { ["Gold"] = PromoCodes[code] };
         }
 

@@ -51,7 +51,7 @@ namespace GameServerStandIn
                 throw new InvalidOperationException(upgrade._id + " requires " + next.RequiresUpgrade + " level " + next.RequiresLevel);
             if (BuiltByWorkers(upgrade) && account.Upgrades.Count(u => u.Started && BuiltByWorkers(u)) >= account.Workers)
                 throw new InvalidOperationException("No free worker");
-            account.Take(next.GemCost > 0 ? (Currency.Gems, next.GemCost) : (Currency.Gold, next.GoldCost));
+            account.Take(next.GemCost > 0 ? new[] { (Currency.Gems, next.GemCost) } : GoldCoveredByGems(account, next.GoldCost));
             upgrade.CurrencyAmount = Accrued(upgrade);
             upgrade.HarvestedAt = Now;
             upgrade.Started = true;
@@ -134,6 +134,31 @@ namespace GameServerStandIn
             return account.Upgrades.Select(rules.BuildingLevel)
                 .Where(level => level != null && level.Storage != null && level.Storage.ContainsKey(currency))
                 .Sum(level => level.Storage[currency]);
+        }
+
+        /// <summary>
+        /// Gold the player lacks is paid in gems at the client's GemCost.GoldToGems price: its
+        /// missing-currency panel shows that price and then repeats the action without a purchase.
+        /// </summary>
+        private (Currency, int)[] GoldCoveredByGems(Account account, int gold)
+        {
+            var missing = gold - account.Currency(Currency.Gold).Amount;
+            return missing <= 0 ? new[] { (Currency.Gold, gold) } : new[] { (Currency.Gold, gold - missing), (Currency.Gems, GoldToGems(missing)) };
+        }
+
+        /// <summary>
+        /// The client's GemCost.GoldToGems: a flat price up to the first limit, then linear between
+        /// the limits, the last segment going on past the highest.
+        /// </summary>
+        private int GoldToGems(int gold)
+        {
+            var limits = rules.Settings?.GoldConversion?.PriceLimits ?? throw new InvalidOperationException("No GoldConversion in GameRules");
+            if (gold <= limits[0].Limit)
+                return limits[0].Price;
+            for (var i = 1; i < limits.Count; i++)
+                if (gold <= limits[i].Limit || i == limits.Count - 1)
+                    return (limits[i].Price - limits[i - 1].Price) * (gold - limits[i - 1].Limit) / (limits[i].Limit - limits[i - 1].Limit) + limits[i - 1].Price;
+            return 0;
         }
 
         /// <summary>

@@ -29,6 +29,7 @@ namespace Brimedor
 		private void Retry()
 		{
 			FSMService.Go(Scene.State.FSM, offState);
+			Stage.Instance.DestroyAll();
 			SceneService.LoadGame(this, Stage.Instance.LevelRule, null, Stage.Instance.Play);
 		}
 	}

@@ -74,7 +74,8 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
-        // Adds required components first; a RectTransform replaces the plain Transform. Awake/OnEnable run now when active.
+        // Adds required components first; a RectTransform replaces the plain Transform. Serialized fields get Unity's
+        // non-null defaults. Awake/OnEnable run now when active.
         public Component AddComponent(Type componentType)
         {
             foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
@@ -87,6 +88,7 @@ namespace UnityEngine
                 return m_Transform;
             }
             var component = (Component)Activator.CreateInstance(componentType, true);
+            Cloner.FillNulls(component, 0);
             Attach(component);
             var mb = component as MonoBehaviour;
             if (mb != null) EngineLoop.Refresh(mb);

@@ -26,9 +26,8 @@ namespace Brimedor.Debug {
 		}
 
 		private void OnLocationTypeChanged(int locationType) {
-			// The dropdown index is cast straight to the enum, which holds only while LocationType
-			// values run 0, 1, 2... in declaration order.
-			location = (LocationType) locationType;
+			// The dropdown lists the enum names, aliases included, so the index is read by name.
+			location = (LocationType) System.Enum.Parse(typeof(LocationType), locationNames[locationType]);
 			Offers.Instance.Find(location, CreateOffers);
 		}
 

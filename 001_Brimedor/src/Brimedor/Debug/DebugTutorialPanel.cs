@@ -9,13 +9,13 @@ namespace Brimedor.Debug {
 			AddLabel(string.Empty);
 
 			var typeNames = System.Enum.GetNames(typeof(LocationType));
-			// The loop index is cast to LocationType, which assumes the enum values are 0..n-1 in
-			// declaration order.
+			// The names include aliases, so each location is read by its name.
 			for (int locationIndex = 0; locationIndex < typeNames.Length; locationIndex++) {
-				TutorialRule rule = Tutorials.FindCurrentTutorial((LocationType)locationIndex);
+				var location = (LocationType)System.Enum.Parse(typeof(LocationType), typeNames[locationIndex]);
+				TutorialRule rule = Tutorials.FindCurrentTutorial(location);
 				AddLabel(typeNames[locationIndex], rule != null ? rule.Name : "(null)");
 
-				bool viewed = Singleton<GameProgress>.Instance.IsLocationViewed((LocationType)locationIndex);
+				bool viewed = Singleton<GameProgress>.Instance.IsLocationViewed(location);
 				AddLabel("Viewed", viewed ? "true" : "false");
 			}
 		}

@@ -7,9 +7,9 @@ namespace Brimedor.Tutorial
 {
 	/// <summary>
 	/// Points the tutorial visuals (arrow, focus, tap hand, text, hand drag, tips, prefab move) at
-	/// elements once they are shown. A visual whose object does not exist is skipped. A forced
-	/// hint makes the registered buttons other than the pointed one non-interactable until the
-	/// arrow is hidden.
+	/// elements; a hand drag waits until its element is shown. A visual whose object does not
+	/// exist is skipped. A forced hint makes the registered buttons other than the pointed one
+	/// non-interactable until the arrow is hidden.
 	/// </summary>
 	public static class TutorialController
 	{
@@ -45,9 +45,12 @@ namespace Brimedor.Tutorial
 			return Singleton<TutorialPanel>.Instance.StartCoroutine(DoShowTutorial(element, pointCamera, force, arrow, focus, tap, textKey));
 		}
 
+		/// <summary>
+		/// Shown at once, also at an element still hidden: a lesson points at a slot before it
+		/// turns the slot on.
+		/// </summary>
 		private static IEnumerator DoShowTutorial(TutorialElement element, Camera pointCamera, bool force, bool arrow, bool focus, bool tap, string textKey)
 		{
-			yield return WaitUntilShown(element);
 			var point = element.ArrowPoint;
 			if (force)
 			{
@@ -69,6 +72,7 @@ namespace Brimedor.Tutorial
 			{
 				Singleton<TutorialText>.Instance.Show(point, pointCamera, textKey);
 			}
+			yield break;
 		}
 
 		/// <summary>
