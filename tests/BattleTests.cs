@@ -65,6 +65,7 @@ namespace Tests
             Assert.False(troll.Dead);
             Assert.True(troll.HitPoints < troll.MaxHitPoints, "the viking stopped at the troll and hit it");
             Assert.DoesNotContain(viking, stage.Registry.FindVikings());
+            Assert.Equal(1, GameProgress.Instance.Data.VikingKillCounts["VikingWarrior"]);
         }
 
         [Fact]

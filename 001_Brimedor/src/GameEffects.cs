@@ -106,7 +106,9 @@ public class GameEffects : PausableSingleton<GameEffects>
         {
             DurationEffects.Instance.Add(new DurationEffect(source, target, effectRule));
             if (effectRule.Duration.InitialDelay > 0)
+            {
                 return;
+            }
         }
 
         if (effectRule.Fx != null)

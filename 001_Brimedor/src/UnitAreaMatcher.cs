@@ -24,9 +24,4 @@ public class UnitAreaMatcher : UnitSideMatcher
     {
         area.center = position;
     }
-
-    public override string ToString()
-    {
-        return area.ToString();
-    }
 }
