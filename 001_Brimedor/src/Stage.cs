@@ -860,8 +860,8 @@ public class Stage : PausableSingleton<Stage>
         // to a multiple of 5. With cost 100, 60% health and factor 0.5: 100*0.6*0.5/5 = 6, times 5
         // gives 30. Any value in this expression can be zero, and then the refund is zero.
         int gainMojo = 5 * Mathf.RoundToInt(troll.MojoCost * healthPercent * Rules.Settings.Battle.MojoSellFactor / 5);
-        // A healthier troll takes more off its type's recharge timer when sold. With factor 0.5 and
-        // 60% health, 0.3 of the full recharge is taken off.
+        // A healthier troll takes more off its type's recharge timer when sold. With factor 10 and
+        // 60% health, 6 is taken off.
         float lostRecharge = Rules.Settings.Battle.CooldownSellFactor * healthPercent;
 
         string name = troll.UnitRule.Name;
