@@ -21,15 +21,15 @@ namespace Tests
         }
 
         /// <summary>
-        /// Logs a new account in, with the achievement list built from the rules first.
+        /// Logs a new account in (or the given one again), with the achievement list built from the rules first.
         /// </summary>
-        private static DbPlayer LogIn()
+        private static DbPlayer LogIn(string playerId = null)
         {
             Assert.NotNull(Rules.Instance);
             Achievements.CurrentAchievements.Clear();
             Assert.NotNull(Achievements.Instance);
             EngineLoop.Step();
-            LoginSettings.PlayerId = Guid.NewGuid().ToString("N");
+            LoginSettings.PlayerId = playerId ?? Guid.NewGuid().ToString("N");
             DbPlayer player = null;
             LoginServer.Instance.LoggedInEvent += p => player = p;
             LoginServer.Instance.StartCoroutine(LoginServer.Instance.LoginPlayer());
@@ -210,27 +210,47 @@ namespace Tests
             Assert.Equal(gems - 10, Currencies.Get(Currency.Gems));
         }
 
+        /// <summary>
+        /// A new account has no daily gems (they are bought for real money): the collect is refused. Once the
+        /// test's own call gives the stand-in's account its daily gems, they are collected once when due.
+        /// </summary>
         [Fact]
         public void DailyGemsAreCollectedOnceWhenDue()
         {
             LogIn();
             PassTime(1);
-            Assert.True(DailyGems.CanCollect());
-            int gems = Currencies.Get(Currency.Gems);
-            bool collected = false;
-            Action onCollected = () => collected = true;
+            Assert.False(DailyGems.CanCollect());
+            int collected = 0;
+            Action onCollected = () => collected++;
             DailyGems.DailyGemsCollected += onCollected;
             try
             {
                 DailyGems.Collect();
-                Assert.True(EngineLoop.RunUntil(() => collected, 300));
+                EngineLoop.RunFrames(60);
+                Assert.Equal(0, collected);
+
+                var account = TestGame.Server.Accounts[LoginSettings.PlayerId];
+                account.DailyGemsAmount = 5;
+                account.DailyGemsCollectAt = TestGame.Server.Now;
+                account.DailyGemsUntil = TestGame.Server.Now.AddDays(7);
+                LogIn(LoginSettings.PlayerId);
+                PassTime(1);
+                Assert.True(DailyGems.CanCollect());
+                int gems = Currencies.Get(Currency.Gems);
+                DailyGems.Collect();
+                Assert.True(EngineLoop.RunUntil(() => collected == 1, 300));
+                Assert.Equal(gems + 5, Currencies.Get(Currency.Gems));
+                Assert.False(DailyGems.CanCollect());
+
+                DailyGems.Collect();
+                EngineLoop.RunFrames(60);
+                Assert.Equal(1, collected);
+                Assert.Equal(gems + 5, Currencies.Get(Currency.Gems));
             }
             finally
             {
                 DailyGems.DailyGemsCollected -= onCollected;
             }
-            Assert.Equal(gems + DailyGems.Amount, Currencies.Get(Currency.Gems));
-            Assert.False(DailyGems.CanCollect());
         }
 
         [Fact]

@@ -55,9 +55,6 @@ namespace GameServerStandIn
                 _id = id,
                 AccountName = "Player " + id.Substring(0, Math.Min(6, id.Length)),
                 Workers = StartingWorkers,
-                DailyGemsAmount = StartingDailyGems,
-                DailyGemsCollectAt = now,
-                DailyGemsUntil = now.AddDays(StartingDailyGemsDays),
                 Created = now,
                 Updated = now,
             };

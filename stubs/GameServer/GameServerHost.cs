@@ -20,9 +20,6 @@ namespace GameServerStandIn
         public const int StartingSupply = 100;
         public const int StartingGems = 50;
         public const int StartingWorkers = 1;
-        // Daily gems a new account gets, to be collected once a day for so many days.
-        public const int StartingDailyGems = 5;
-        public const int StartingDailyGemsDays = 7;
         public const int LeagueGroupSize = 50;
         public const int LeagueDays = 7;
         public static readonly Dictionary<string, int> DefaultPromoCodes = new Dictionary<string, int> { { "WELCOME", 500 } };
