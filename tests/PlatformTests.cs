@@ -261,17 +261,25 @@ namespace Tests
             Assert.True(EngineLoop.RunUntil(() => finished, 5));
         }
 
+        /// <summary>
+        /// From the start: a rewarded video watched in the village queues its gold, and the entry scene's
+        /// NotificationPopupService shows it there through PopupService's dialog.
+        /// </summary>
         [Fact]
-        public void AWatchedVideoAdNotifiesItsGold()
+        public void AWatchedVideoAdNotifiesItsGoldInTheVillage()
         {
-            LogIn();
-            Assert.True(EngineLoop.RunUntil(() => NotificationService.Instance.Initialized, 10));
-            SceneService.Initilize();
-            var dialogScene = SceneService.FindScene("Assets/Scenes/DialogPopup.unity").SceneState;
-            ScreensTests.Create<PopupService>("dialogScene", dialogScene, "offState", Resources.Load<Brimedor.StateMachine.StateDesc>("StateMachine/States/Off"));
+            var village = false;
+            Action<Scene, LoadSceneMode> onLoaded = (scene, mode) => village |= scene.name == "Village";
+            SceneManager.sceneLoaded += onLoaded;
+            Player.Program.StartEntryScene();
+            EngineLoop.Step();
+            Assert.True(EngineLoop.RunUntil(() => !Loading.IsLoading && village, 900));
+            SceneManager.sceneLoaded -= onLoaded;
+            var title = new GameObject("Title").AddComponent<Text>();
+            var description = new GameObject("Desc").AddComponent<Text>();
             var ok = new GameObject("Ok").AddComponent<Button>();
-            var popup = ScreensTests.Create<DialogPopup>("scene", dialogScene, "titleLabel", new GameObject("Title").AddComponent<Text>(),
-                "descriptionContent", new GameObject("Description"), "descriptionLabel", new GameObject("Desc").AddComponent<Text>(),
+            var popup = ScreensTests.Create<DialogPopup>("scene", SceneService.FindScene("Assets/Scenes/DialogPopup.unity").SceneState, "titleLabel", title,
+                "descriptionContent", new GameObject("Description"), "descriptionLabel", description,
                 "okButtonLabel", new GameObject("OkLabel").AddComponent<Text>(), "okButton", ok.gameObject,
                 "cancelButtonLabel", new GameObject("CancelLabel").AddComponent<Text>(), "cancelButton", new GameObject("Cancel"));
             ok.onClick.AddListener(popup.OkButton);
@@ -280,11 +288,17 @@ namespace Tests
             AdService.Instance.PromptToWatchVideoAd(() => watched = true, null, "Debug", "Ads.ShowAdPrompt.Title", "Ads.ShowAdPrompt.Description");
             Assert.True(EngineLoop.RunUntil(() => popup.IsOpen, 10));
             ScreensTests.Click(ok);
-
             Assert.True(EngineLoop.RunUntil(() => watched, 10));
-            var notification = NotificationService.FirstNotification(NotificationFlag.AdServiceCoinsReceived);
-            Assert.Equal(Chartboost.RewardedVideoReward, notification.GoldReward);
-            NotificationService.RemoveNotification(notification);
+
+            var gold = Localization.Get("Notification.AdServiceCoinsReceived.Title");
+            Assert.True(EngineLoop.RunUntil(() => popup.IsOpen && title.text == gold, 30));
+            Assert.Contains(Chartboost.RewardedVideoReward.ToString(), description.text);
+            // Every NotificationService the tests' entry scenes made hears the award (a static event), so each queued copy is closed.
+            Assert.True(EngineLoop.RunUntil(() =>
+            {
+                if (popup.IsOpen) ScreensTests.Click(ok);
+                return !popup.IsOpen && NotificationService.FirstNotification(NotificationFlag.AdServiceCoinsReceived) == null;
+            }, 60));
         }
 
         [Fact]
@@ -309,6 +323,7 @@ namespace Tests
             Assert.False(ok.interactable || closeButton.Interactable);
             Assert.True(EngineLoop.RunUntil(() => ok.interactable, 300));
             Assert.Equal(gold, GameProgress.Instance.Gold.Value);
+            Assert.Equal(gold, Currencies.Get(Currency.Gold));
             Assert.Equal(accountGold, account.Currency(Currency.Gold).Amount);
 
             popup.OnOkButton();

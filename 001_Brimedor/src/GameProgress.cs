@@ -7,7 +7,7 @@ using TrollsModel.Rules;
 /// placements, casts and kills, locations viewed and the last played stage. Load reads it from the
 /// account's save game (empty for a new account); every change marked with SetDirty is uploaded
 /// through LoginServer.UploadSaveGame at the end of the frame, or when the application pauses.
-/// Gold shows the account's gold.
+/// Gold shows the account's gold; a value set through it is the balance Currencies holds.
 /// </summary>
 public class GameProgress : Singleton<GameProgress>
 {
@@ -123,6 +123,7 @@ public class GameProgress : Singleton<GameProgress>
 
     protected override void Initialize()
     {
+        gold.ValueChanged += OnGoldValueChanged;
         Currencies.CurrencyChanged += OnCurrencyChanged;
         Stage.LevelStartedEvent += OnLevelStarted;
         Stage.LevelEndedEvent += OnLevelEnded;
@@ -187,6 +188,15 @@ public class GameProgress : Singleton<GameProgress>
         if (currency == Currency.Gold)
         {
             gold.UpdateValueAndApparent(amount, false);
+        }
+    }
+
+    private static void OnGoldValueChanged(int value)
+    {
+        int balance = Currencies.Get(Currency.Gold);
+        if (value != balance)
+        {
+            Currencies.Remove(Currency.Gold, balance - value);
         }
     }
 

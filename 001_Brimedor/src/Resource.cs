@@ -3,7 +3,7 @@ using System;
 /// <summary>
 /// An amount with the value shown to the player beside it. The shown (apparent) value follows the
 /// real one, or moves on its own when an effect delivers the amount later; ApparentChanged tells
-/// the new apparent value and whether to show it at once.
+/// the new apparent value and whether to show it at once; ValueChanged tells a new real value.
 /// </summary>
 public class Resource
 {
@@ -13,9 +13,15 @@ public class Resource
 
     public event Action<int, bool> ApparentChanged;
 
+    public event Action<int> ValueChanged;
+
     public void UpdateValueAndApparent(int value, bool immediate)
     {
         Value = value;
+        if (ValueChanged != null)
+        {
+            ValueChanged(value);
+        }
         SetApparent(value, immediate);
     }
 
