@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Reflection;
 using Brimedor;
+using Brimedor.Campaign;
 using Brimedor.Debug;
 using Brimedor.StateMachine;
 using Brimedor.Village;
@@ -144,6 +145,39 @@ namespace Tests
             Assert.Equal(0, FSMStack.Count);
             Assert.True(State("Campaign").FSM.IsInDefaultState);
             Assert.Null(FSMStack.GetContext(State("Campaign")));
+        }
+
+        [Fact]
+        public void WinningALevelAndContinuingShowsItCompletedAndTheNextUnlockedOnTheMap()
+        {
+            LoadRulesAndProgress();
+            UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Campaigns/CampaignMap"));
+            Create<Layout>("sprite", new GameObject("Background").AddComponent<SpriteRenderer>());
+            ButtonContent Arrow() { return new ButtonContent { Button = new GameObject("Arrow").AddComponent<Button>() }; }
+            Create<CampaignPanel>("scene", SceneService.FindScene("Assets/Scenes/Campaign.unity").SceneState, "content", new GameObject("Content"),
+                "title", new GameObject("Title").AddComponent<Polyglot.LocalizedText>(), "leftButton", Arrow(), "rightButton", Arrow(),
+                "chapterCounterPrefab", new GameObject("Counter"), "chapterCounterContent", new GameObject("Counters").AddComponent<RectTransform>(),
+                "chapterCounterSelection", new GameObject("Selection").AddComponent<RectTransform>());
+            GameObject Mark(string level, string mark) { return UnityEngine.Object.FindObjectsOfType<LevelButton>().Single(b => b.Level.LevelRule.Name == level).transform.Find(mark).gameObject; }
+
+            var level = Levels.Get("Tutorial1_1");
+            SceneService.LoadCampaign(host, Levels.GetCampaign(level));
+            Assert.True(EngineLoop.RunUntil(() => State("Campaign").IsCurrentState, 10));
+            Assert.False(Mark("Tutorial1_1", "Completed").activeSelf);
+            Assert.True(Mark("Forest1_1", "Locked").activeSelf);
+
+            // Played as the army screen's fight does (its screen popped, the game loaded) and won
+            // as the stage marks it; continuing goes back as the victory panel does.
+            SceneService.LoadArmySelection(host, level);
+            Assert.True(EngineLoop.RunUntil(() => FSMService.Find("MainFSM").CurrentStateName == "ArmySelection", 10));
+            FSMStack.Pop();
+            SceneService.LoadGame(host);
+            Assert.True(EngineLoop.RunUntil(() => FSMService.Find("MainFSM").CurrentStateName == "Play", 10));
+            Levels.Complete(level.Name);
+            LevelVictoryPanel.LoadMap(host);
+            Assert.True(EngineLoop.RunUntil(() => Mark("Tutorial1_1", "Completed").activeSelf, 10));
+            Assert.False(Mark("Forest1_1", "Locked").activeSelf);
+            Assert.Equal(1, FSMStack.Count);
         }
 
         [Fact]

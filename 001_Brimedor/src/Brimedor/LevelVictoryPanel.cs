@@ -45,12 +45,14 @@ namespace Brimedor
 		}
 
 		/// <summary>
-		/// Clears the level's units and background, then loads the campaign map of the level just
-		/// played, or the village for a level outside a campaign.
+		/// Clears the level's units and background and the screen stack (the map the level was
+		/// started from leaves its state), then loads the campaign map of the level just played, or
+		/// the village for a level outside a campaign.
 		/// </summary>
 		public static Coroutine LoadMap(MonoBehaviour behaviour)
 		{
 			Stage.Instance.DestroyAll();
+			FSMService.ClearStack();
 			var level = Stage.Instance.LevelRule;
 			var campaign = level != null && Levels.IsCampaignLevel(level) ? Levels.GetCampaign(level) : null;
 			return campaign != null ? SceneService.LoadCampaign(behaviour, campaign) : SceneService.LoadVillage(behaviour);
