@@ -257,6 +257,7 @@ namespace Tests
             {
                 Control<Dropdown>(content, "MENU_LABEL_LANGUAGE").value = (int)Polyglot.Language.French;
                 Assert.Equal(Polyglot.Language.French, Polyglot.Localization.Instance.SelectedLanguage);
+                Assert.Equal("Paramètres", title.GetComponent<Text>().text);
             }
             finally
             {
