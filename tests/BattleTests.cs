@@ -20,16 +20,16 @@ namespace Tests
         }
 
         /// <summary>
-        /// Starts the game as the player does and plays the tutorial level on the entry scene's stage.
+        /// Starts the game as the player does and plays a level (the tutorial level unless named) on the entry scene's stage.
         /// </summary>
-        private static Stage StartBattle()
+        private static Stage StartBattle(string levelName = "Tutorial1_1")
         {
             LoginSettings.PlayerId = Guid.NewGuid().ToString("N");
             Player.Program.StartEntryScene();
             Assert.True(EngineLoop.RunUntil(() => !Loading.IsLoading && GameProgress.IsLoaded && SceneManager.GetSceneByPath("Assets/Scenes/Village.unity").isLoaded, 900));
 
             var stage = Stage.Instance;
-            stage.Generate(Levels.Get("Tutorial1_1"));
+            stage.Generate(Levels.Get(levelName));
             stage.Play();
             Assert.True(EngineLoop.RunUntil(() => stage.IsPlaying, 100));
             return stage;
@@ -99,18 +99,28 @@ namespace Tests
             Assert.All(new[] { above, inLane, below }, v => Assert.Equal(80, v.HitPoints));
         }
 
+        /// <summary>
+        /// The shipped boss level, generated and played by frames, spawns Thor and Odin with their AIs: Thor's
+        /// lightning strikes every troll, and Odin's intro raises his ice wall and summons his einherjar.
+        /// </summary>
         [Fact]
-        public void BossAIStrikesEveryTrollAndSummonsVikings()
+        public void BossLevelSpawnsThorAndOdinWhoseAIsAct()
         {
-            var stage = StartBattle();
-            var troll = AddTroll(stage, "TrollRockShield", 0, 1);
-            var boss = AddViking(stage, "VikingThor", 7, 2);
-            Assert.IsType<ThorAI>(boss.AI);
+            var stage = StartBattle("Forest1_3");
+            var trolls = Enumerable.Range(0, 5).Select(lane => AddTroll(stage, "TrollFighterBrute", 0, lane)).ToList();
+            Viking Boss(string name) => stage.Registry.FindVikings().FirstOrDefault(v => v.UnitRule.Name == name);
+            Assert.True(EngineLoop.RunUntil(() => Boss("VikingThor") != null && Boss("VikingOdin") != null, 300));
+            var thor = Boss("VikingThor");
+            var odin = Boss("VikingOdin");
+            Assert.IsType<ThorAI>(thor.AI);
+            Assert.IsType<OdinAI>(odin.AI);
 
-            // Appearance, then the lightning on every troll, then the summons start.
-            Assert.True(EngineLoop.RunUntil(() => troll.HitPoints < troll.MaxHitPoints, 300));
-            Assert.Equal(troll.MaxHitPoints - 30, troll.HitPoints);
-            Assert.True(EngineLoop.RunUntil(() => stage.Registry.FindVikings().Any(v => v.UnitRule.Name == "VikingGoat"), 300));
+            Assert.True(EngineLoop.RunUntil(() => thor.AI.GetAbility("LightningMass").Used, 300));
+            Assert.All(trolls, troll => Assert.True(troll.HitPoints < troll.MaxHitPoints));
+            int vikings = stage.Registry.FindVikings().Count;
+            Assert.True(EngineLoop.RunUntil(() => odin.AI.GetAbility("SummonEinherjars0").Used, 300));
+            Assert.True(odin.AI.GetAbility("IceWall").Used);
+            Assert.True(stage.Registry.FindVikings().Count > vikings);
         }
 
         [Fact]

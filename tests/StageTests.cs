@@ -55,20 +55,21 @@ namespace Tests
         }
 
         [Fact]
-        public void BossLevelBuysItsBossFromTheTemplatesSpecialWeightsInTheLastWave()
+        public void BossLevelBuysThorAndOdinFromTheTemplatesSpecialWeightsInTheFirstBlock()
         {
             Start();
-            // Forest1_3 is power level 5: normal budgets [50, 75] at weights 1:1 buy round(62 / 10) = 6
-            // warriors and round(62 / 15) = 4 archers; ForestBoss adds the special VikingBoss, which
-            // the special budget [0, 50] buys once although it costs 100, in the last wave only.
+            // Forest1_3 takes the Boss curve of its ForestBoss template: the special budget [500, 0] buys both
+            // special types, Thor (200) and Odin (300), in the first block of 4 seconds; the normal budget
+            // [0, 60] at weights 3:1 buys round(45 / 10) = 4 warriors and round(15 / 15) = 1 archer for the second.
             var level = Templates.Instance.GenerateLevel(Levels.Get("Forest1_3"));
 
-            Assert.Equal(2, level.EnemyLevel);
-            Assert.Equal(6, level.Spawns.Count(s => s.EnemyRule.Name == "VikingWarrior"));
-            Assert.Equal(4, level.Spawns.Count(s => s.EnemyRule.Name == "VikingArcher"));
-            var boss = Assert.Single(level.Spawns, s => s.EnemyRule.Name == "VikingBoss");
-            Assert.InRange(boss.Time, 20f, 35f);
-            Assert.All(level.Spawns, s => Assert.Equal(1, s.Level));
+            Assert.Equal(44f, level.TotalDuration);
+            var bosses = level.Spawns.Where(s => s.EnemyRule.Class == UnitClass.Boss).ToList();
+            Assert.Equal(new[] { "VikingOdin", "VikingThor" }, bosses.Select(s => s.EnemyRule.Name).OrderBy(n => n));
+            Assert.All(bosses, s => Assert.InRange(s.Time, 0f, 4f));
+            Assert.Equal(4, level.Spawns.Count(s => s.EnemyRule.Name == "VikingWarrior"));
+            Assert.Equal(1, level.Spawns.Count(s => s.EnemyRule.Name == "VikingArcher"));
+            Assert.All(level.Spawns.Except(bosses), s => Assert.InRange(s.Time, 4f, 44f));
         }
 
         [Fact]

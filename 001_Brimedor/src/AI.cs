@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using TrollsModel.Rules;
 using UnityEngine;
 
@@ -16,9 +17,32 @@ public class AI : PausableCoroutineBehaviour
     protected List<Ability> abilities = new List<Ability>();
     private string activeAIName;
     private bool started;
+    private UnitSettings settings;
 
     public Unit Unit { get; set; }
-    public UnitSettings Settings { get; set; }
+
+    /// <summary>
+    /// A boss AI's inspector fields (its spear, its hat) stand on a disabled AI of the same class in
+    /// the unit's prefab; they are taken from there when the unit gets its settings.
+    /// </summary>
+    public UnitSettings Settings
+    {
+        get { return settings; }
+        set
+        {
+            settings = value;
+            Component inspector = value != null ? value.GetComponent(GetType()) : null;
+            if (inspector == null)
+            {
+                return;
+            }
+
+            foreach (FieldInfo inspectorField in GetType().GetFields(BindingFlags.Instance | BindingFlags.Public).Where(f => f.DeclaringType.IsSubclassOf(typeof(AI))))
+            {
+                inspectorField.SetValue(this, inspectorField.GetValue(inspector));
+            }
+        }
+    }
     public bool AbilityDisabled { get; set; }
 
     /// <summary>

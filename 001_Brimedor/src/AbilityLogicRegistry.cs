@@ -13,13 +13,21 @@ public class AbilityLogicRegistry
         abilities = new Dictionary<string, Type>
         {
             {"ActiveCast", typeof(ActiveCastAbility)},
+            {"Appearance", typeof(AppearanceAbility)},
             {"Attack", typeof(AttackAbility)},
             {"Default", typeof(DefaultAbility)},
             {"DropUnit", typeof(DropUnitAbility)},
+            {"HideBehind", typeof(HideBehindAbility)},
             {"Leap", typeof(LeapAbility)},
             {"MoveToPoint", typeof(MoveToPointAbility)},
             {"MoveAhead", typeof(MoveAheadAbility)},
             {"MoveKnockback", typeof(MoveKnockbackAbility)},
+            {"MoveTeleportation", typeof(MoveTeleportationAbility)},
+            {"OdinFreeze", typeof(OdinFreezeAbility)},
+            {"OdinGungnir", typeof(OdinGungnirAbility)},
+            {"OdinMuninFreeze", typeof(OdinMuninFreezeAbility)},
+            {"OdinSendRaven", typeof(OdinSendRavenAbility)},
+            {"OdinThrowSpear", typeof(OdinThrowSpearAbility)},
             {"PlayAnimation", typeof(PlayAnimationAbility)},
             {"SwapLane", typeof(SwapLaneAbility)},
             {"SpawnUnit", typeof(SpawnUnitAbility)}
