@@ -5,12 +5,14 @@ using Brimedor;
 using Brimedor.Campaign;
 using Brimedor.Debug;
 using Brimedor.StateMachine;
+using Brimedor.Tutorial;
 using Brimedor.Village;
 using Brimedor.Village.Shop;
 using TrollsModel;
 using TrollsModel.Rules;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -316,6 +318,74 @@ namespace Tests
             Assert.False(Levels.IsCompleted("Forest1_1"));
             Click(next);
             Assert.True(Levels.IsCompleted("Forest1_1"));
+        }
+
+        [Fact]
+        public void SlingshotLessonOnForest1_1GetsPastItsVikingsDeathToTheMojoGuide()
+        {
+            LoginSettings.PlayerId = Guid.NewGuid().ToString("N");
+            Player.Program.StartEntryScene();
+            Assert.True(EngineLoop.RunUntil(() => !Loading.IsLoading && GameProgress.IsLoaded && SceneManager.GetSceneByPath("Assets/Scenes/Village.unity").isLoaded, 900));
+            var stage = Stage.Instance;
+            stage.Generate(Levels.Get("Forest1_1"));
+
+            // The Game scene's lesson objects: the HUD the lesson points at (slot panels filled from
+            // the level's army, pause button, mojo label), the focus and the guide.
+            GameObject Go(string name) { return new GameObject(name); }
+            FSMState State(string fsm, string state) { return new FSMState { FSM = Resources.Load<FSMDesc>("StateMachine/" + fsm), State = Resources.Load<StateDesc>("StateMachine/States/" + state) }; }
+            T Part<T>(T part, params object[] fields) { for (var i = 0; i < fields.Length; i += 2) SetField(part, (string)fields[i], fields[i + 1]); return part; }
+            TextContent Text() { var text = Go("Text"); text.AddComponent<Text>(); return Part(new TextContent { Content = text }, "text", text.AddComponent<Polyglot.LocalizedText>(), "tapPoint", text.transform); }
+            HorizontalGuidePosition Side() { return Part(new HorizontalGuidePosition(), "bottom", Text(), "top", Text(), "unit", new ContentPanel { Content = Go("Unit") }, "settings", Go("Settings").AddComponent<UnitSettings>()); }
+            EntitySlotPanel Panel(UpgradeType type)
+            {
+                var slot = Go("SlotButton");
+                slot.SetActive(false);
+                var cost = Go("Cost");
+                cost.transform.SetParent(slot.transform, false);
+                Part(slot.AddComponent<SlotButton>(), "button", new ButtonContent { Button = slot.AddComponent<Button>(), TutorialElement = slot.AddComponent<TutorialElement>() },
+                    "cost", new CurrencyContent { Label = cost.AddComponent<IntLabel>() });
+                return Create<EntitySlotPanel>("gridFSM", Resources.Load<FSMDesc>("StateMachine/GridFSM"), "buttonPrefab", slot, "buttonContent", Go("Slots").transform, "entityType", type);
+            }
+            var camera = Go("TutorialCamera").AddComponent<Camera>();
+            var pauseContent = Go("PauseContent");
+            var counter = Go("MojoCounter");
+            counter.SetActive(false);
+            Part(counter.AddComponent<LabelCounter>(), "scaleObj", counter, "label", counter.AddComponent<IntLabel>(), "fadeObjects", new[] { counter });
+            counter.AddComponent<Text>();
+            counter.SetActive(true);
+            Create<GameTutorial>("tutorialCamera", camera, "trollSlotPanel", Panel(UpgradeType.Unit), "spellSlotPanel", Panel(UpgradeType.Spell), "ultimateSlotPanel", Panel(UpgradeType.Ultimate),
+                "pauseButton", Create<PauseButton>("selectable", Go("Pause").AddComponent<Button>(), "play", State("PlayFSM", "GamePlay"), "pause", State("LevelPauseFSM", "On"), "content", pauseContent),
+                "mojo", Create<MojoLabel>("labelCounter", counter.GetComponent<LabelCounter>(), "tutorialElement", Go("Mojo").AddComponent<TutorialElement>(), "effectPoint", Go("MojoEffect").transform));
+            RectTransform Rect(string name) { return Go(name).AddComponent<RectTransform>(); }
+            var curve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1));
+            Create<TutorialFocus>("openSize", curve, "openAlpha", curve, "closeAlpha", curve, "circle", Rect("Circle"), "top", Rect("Top"), "bottom", Rect("Bottom"),
+                "left", Rect("Left"), "right", Rect("Right"), "tutorialCamera", camera, "content", new ContentPanel { Content = Go("Focus") }, "canvasGroup", Go("Canvas").AddComponent<CanvasGroup>(), "focus", Go("FocusPoint").transform);
+            var close = Go("GuideClose").AddComponent<Button>();
+            Create<Guide>("scene", SceneService.FindScene("Assets/Scenes/Guide.unity").SceneState, "left", Side(), "right", Side(),
+                "guideCloseButton", new ButtonContent { Content = close.gameObject, Button = close }, "offState", State("GuideFSM", "Off"), "handTap", Go("HandTap"));
+            Create<SlingshotTutorialStage>();
+
+            stage.Play();
+            Assert.True(EngineLoop.RunUntil(() => stage.IsPlaying, 100));
+
+            // The lesson waits for the slingshot placed on its marked cell; the slingshot kills the
+            // viking the lesson watches, and the mojo lesson follows.
+            Assert.True(EngineLoop.RunUntil(() => Guide.Instance.IsOpen && Guide.Context.TextKey == "TUTORIAL_USE_SLINGSHOT_GUIDE", 300));
+            Assert.False(counter.activeSelf);
+            Assert.NotNull(stage.AddTroll(Upgrades.UpgradeRule("TrollSlingshotMulti"), new Grid(0, 2)));
+            Assert.True(EngineLoop.RunUntil(() => Guide.Instance.IsOpen && Guide.Context.TextKey == "TUTORIAL_MOJO_GUIDE", 1800));
+            Assert.True(counter.activeSelf);
+            Assert.False(pauseContent.activeSelf);
+
+            // Closed by the player, the mojo lesson ends its pause and gives the pause button back.
+            Click(close);
+            Assert.True(EngineLoop.RunUntil(() => pauseContent.activeSelf, 10));
+            Assert.Equal(0, Pause.Instance.PauseCount);
+
+            // Left by surrender, as the game leaves a level: the lesson stops with the gameplay (it
+            // stays subscribed to the stage's static events after this test).
+            stage.Surrender();
+            Assert.True(EngineLoop.RunUntil(() => SceneManager.GetSceneByPath("Assets/Scenes/Campaign.unity").isLoaded, 300));
         }
     }
 }
