@@ -43,6 +43,7 @@ public class AI : PausableCoroutineBehaviour
             }
         }
     }
+
     public bool AbilityDisabled { get; set; }
 
     /// <summary>
