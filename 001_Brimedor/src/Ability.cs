@@ -343,7 +343,7 @@ public abstract class Ability : PausableCoroutineBehaviour
                 // Actions are spread over Duration: with 3 actions and a Duration of 1, each waits
                 // 0.5.
                 var actionDuration = MultiAction == 1 ? Duration : Duration / (MultiAction - 1);
-                if (i <= MultiAction - 1 && actionDuration > Epsilon)
+                if ((MultiAction == 1 || i < MultiAction - 1) && actionDuration > Epsilon)
                     yield return WaitForSeconds(actionDuration);
                 OnFinishedAction();
             }
@@ -378,7 +378,7 @@ public abstract class Ability : PausableCoroutineBehaviour
     {
         // For non-continuous abilities the finish time is whatever is left of the cast time after
         // charge-up and duration.
-        get { return (Continuous ? Rule.FinishTime : CastTime - (ChargeUp + Duration)) * AttackTimeFactor; }
+        get { return Continuous ? Rule.FinishTime * AttackTimeFactor : CastTime - (ChargeUp + Duration); }
     }
 
     public void PausableUpdate()
