@@ -105,7 +105,7 @@ namespace AssetBundles
             }
             else if (pathType == PathType.AbsoluteRemote)
             {
-                resourceAddress = GetRemotePath(AzureWebServiceClient.GetAzureResourceFolderUrl(), buildFolder, filename);
+                resourceAddress = GetRemotePath(AzureWebServiceClient.GetAzureResourceFolderUrl(), ContainingFolder + "/" + buildFolder, filename);
             }
             else if (pathType == PathType.RelativeRemote)
             {
@@ -137,7 +137,7 @@ namespace AssetBundles
             }
             else if (pathType == PathType.AbsoluteRemote)
             {
-                resourceAddress = GetRemotePath(AzureWebServiceClient.GetAzureResourceFolderUrl(), forcedBuildFolder, filename);
+                resourceAddress = GetRemotePath(AzureWebServiceClient.GetAzureResourceFolderUrl(), ContainingFolder + "/" + forcedBuildFolder, filename);
             }
             else if (pathType == PathType.RelativeRemote)
             {
