@@ -40,7 +40,7 @@ public class AttackAbility : Ability
         {
             // A unit target is always searched again; a point target is replaced only when the new
             // search finds something.
-            if (target.Unit != null)
+            if (target == null || target.Unit != null)
             {
                 target = FindTarget();
             }
