@@ -47,6 +47,7 @@ namespace Brimedor.Army
             get { return unitRule; }
             set
             {
+                PutUnit();
                 unitRule = value;
                 UpdateUnit();
             }
