@@ -39,7 +39,7 @@ namespace Brimedor.CSV.CSVLoaders {
 			return new EnemyPowerLevelRule() {
 				PowerLevel = powerLevel,
 				EnemyPowerLevel = table.Value<int>(l, table.IndexOfValue<string>("Power Level", "Normal")),
-				BossPowerLevel = table.Value<int>(l, table.IndexOfValue<string>("Power Level", "Normal"))
+				BossPowerLevel = table.Value<int>(l, table.IndexOfValue<string>("Power Level", "Boss"))
 			};
 		}
 
