@@ -94,12 +94,16 @@ namespace Brimedor.Tutorial
 		}
 
 		/// <summary>
-		/// Assumes a timer exists for the name. FindRechargeTime can return null, for example
+		/// Returns true (ready) when no timer exists for the name. FindRechargeTime can return null, for example
 		/// before StartPlay has filled the list.
 		/// </summary>
 		public bool IsReady(string entityName)
 		{
 			GameState.RechargeTimer timer = GameState.FindRechargeTime(entityName);
+			if(timer == null)
+			{
+				return true;
+			}
 			return timer.RechargeTimeLeft <= 0;
 		}
 
