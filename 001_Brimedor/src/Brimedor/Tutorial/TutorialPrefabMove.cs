@@ -96,12 +96,18 @@ namespace Brimedor.Tutorial {
 				StartViewPoint = startCamera.WorldToViewportPoint(startPosition);
 				StartViewPoint = new Vector3(StartViewPoint.x, StartViewPoint.y, 0);
 				startPosition = tutorialCamera.ViewportToWorldPoint(StartViewPoint);
+			} else {
+				StartViewPoint = tutorialCamera.WorldToViewportPoint(startPosition);
+				StartViewPoint = new Vector3(StartViewPoint.x, StartViewPoint.y, 0);
 			}
 
 			if (endCamera != null) {
 				EndViewPoint = endCamera.WorldToViewportPoint(endPosition);
 				EndViewPoint = new Vector3(EndViewPoint.x, EndViewPoint.y, 0);
 				endPosition = tutorialCamera.ViewportToWorldPoint(EndViewPoint);
+			} else {
+				EndViewPoint = tutorialCamera.WorldToViewportPoint(endPosition);
+				EndViewPoint = new Vector3(EndViewPoint.x, EndViewPoint.y, 0);
 			}
 
 			StartPosition = startPosition;
@@ -152,6 +158,7 @@ namespace Brimedor.Tutorial {
 		}
 
 		public void Hide() {
+			IsActive = false;
 			StartPosition = Vector3.zero;
 			EndPosition = Vector3.zero;
 			StartCamera = null;
