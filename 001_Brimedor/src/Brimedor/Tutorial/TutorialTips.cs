@@ -11,10 +11,15 @@ namespace Brimedor.Tutorial {
 		private TextContent textContent;
 		[SerializeField]
 		private Animator animator;
+		private Coroutine closing;
 
 		public bool IsOpen { get { return textContent.IsActive; } }
 
 		public void Show(string text) {
+			if (closing != null) {
+				StopCoroutine(closing);
+				closing = null;
+			}
 			textContent.Key = text;
 			textContent.SetActive(true);
 			animator.SetBool("IsOpen", true);
@@ -23,15 +28,18 @@ namespace Brimedor.Tutorial {
 		public void Hide() {
 			if (!textContent.IsActive)
 				return;
-			// Calling this again while closing starts a second coroutine; calling Show in the
-			// meantime gets undone when the coroutine deactivates the text.
-			StartCoroutine(Close());
+			// Calling this again while closing restarts the close; calling Show in the meantime
+			// stops the pending close.
+			if (closing != null)
+				StopCoroutine(closing);
+			closing = StartCoroutine(Close());
 		}
 
 		private IEnumerator Close() {
 			animator.SetBool("IsOpen", false);
 			yield return new WaitForSeconds(0.5f);
 			textContent.SetActive(false);
+			closing = null;
 		}
 	}
 }
