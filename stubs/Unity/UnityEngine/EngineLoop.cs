@@ -315,6 +315,11 @@ namespace UnityEngine
             s_Invokes.RemoveAll(c => c.Owner == (object)owner && (method == null || c.Method == method));
         }
 
+        internal static bool IsInvoking(MonoBehaviour owner, string method)
+        {
+            return s_Invokes.Exists(c => c.Owner == (object)owner && c.Method == method);
+        }
+
         static void RunInvokes()
         {
             foreach (var call in s_Invokes.ToArray())

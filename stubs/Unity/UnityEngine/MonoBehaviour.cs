@@ -30,5 +30,7 @@ namespace UnityEngine
         public void Invoke(string methodName, float time) { EngineLoop.AddInvoke(this, methodName, time); }
 
         public void CancelInvoke(string methodName) { EngineLoop.CancelInvokes(this, methodName); }
+
+        public bool IsInvoking(string methodName) { return EngineLoop.IsInvoking(this, methodName); }
     }
 }

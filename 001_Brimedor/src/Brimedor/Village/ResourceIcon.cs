@@ -27,7 +27,7 @@ namespace Brimedor.Village
         {
             // A random delay of 0 to 1 seconds staggers icons so they don't all open on the same
             // frame.
-            if (!content.activeSelf)
+            if (!content.activeSelf && !IsInvoking("Play"))
                 Invoke("Play", Random.Range(0f, 1f));
         }
 
