@@ -202,9 +202,10 @@ namespace Brimedor.Village
 					return this.UpgradeRule.ComingSoon;
 				if (this.IsCampaign)
 				{
-					// Assumes the campaign resolves and has at least one chapter; a null first
-					// chapter counts as not coming soon.
-					var firstChapter = this.CampaignRule.Chapters[0];
+					// Assumes an available campaign has at least one chapter; an unavailable
+					// campaign or a null first chapter counts as not coming soon.
+					var campaignRule = this.CampaignRule;
+					var firstChapter = campaignRule != null ? campaignRule.Chapters[0] : null;
 					return firstChapter != null && firstChapter.ComingSoon;
 				}
 				return this.VillageEntityRule != null && this.VillageEntityRule.ComingSoon;
