@@ -264,6 +264,8 @@ public class BuffSet
             {
                 visualEffect.Stop();
             }
+
+            visualEffects.Remove(expiredBuff);
         }
     }
 
@@ -680,7 +682,7 @@ public class BuffSet
         // Shields are consumed shortest remaining time first. The comparer maps the time
         // difference to -1, 0 or 1, since rounding the raw difference would turn gaps under 0.5
         // into ties.
-        var buffsToExpire = ShieldBuffsSorted((l, r) => Mathf.RoundToInt(Mathf.Sign(l.TimeLeft - r.TimeLeft)));
+        var buffsToExpire = ShieldBuffsSorted((l, r) => l.TimeLeft.CompareTo(r.TimeLeft));
         foreach (Buff buff in buffsToExpire)
         {
             // A shield exactly equal to the damage is used up and expired, and 0 passes on. For
@@ -693,6 +695,7 @@ public class BuffSet
             }
 
             damage -= buff.Shield;
+            buff.Shield = 0;
             // The buff is only queued here, so it stays in the list and keeps its status until the
             // next RemoveExpiredBuffs.
             ExpireBuff(buff.Name);
