@@ -53,7 +53,7 @@ public class BuildTargetFSM : MonoBehaviour
         target = test;
         #endif
         
-        if (target == null) return;
+        if (target == null || fsm == null) return;
         if (fsm.CurrentState == target) return;
         
         FSMService.Go(fsm, target);
