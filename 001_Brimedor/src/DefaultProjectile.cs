@@ -280,6 +280,7 @@ public class DefaultProjectile : Projectile
     private void HitEnemies(List<Unit> enemies)
     {
         enemies.Sort(SortUnitFacing);
+        enemies.RemoveAll(u => unitsHit.Contains(u));
         // Only the nearest enemies in the direction of travel are kept, up to the remaining
         // charges.
         if (enemies.Count > chargesLeft)
@@ -287,7 +288,7 @@ public class DefaultProjectile : Projectile
             enemies.RemoveRange(chargesLeft, enemies.Count - chargesLeft);
         }
 
-        // Charges are counted before the already-hit check, so a unit hit earlier still uses up a
+        // Units hit earlier are removed before charges are counted, so they do not use up a
         // charge.
         chargesLeft -= enemies.Count;
 
