@@ -81,7 +81,7 @@ public class GameState
 	/// </summary>
 	public SpawnTime PopSpawn()
 	{
-		SpawnTime spawnTime = this.GeneratedLevel.Spawns.ElementAt<SpawnTime>(this.nextSpawnIndex);
+		SpawnTime spawnTime = this.GeneratedLevel.Spawns.ElementAtOrDefault<SpawnTime>(this.nextSpawnIndex);
 		if (spawnTime == null)
 			return null;
 		if (this.Time < spawnTime.Time)
@@ -163,7 +163,7 @@ public class GameState
 		{
 			if (this.AllVikingsSpawned)
 				return null;
-			return this.GeneratedLevel.Spawns.ElementAt<SpawnTime>(this.nextSpawnIndex);
+			return this.GeneratedLevel.Spawns.ElementAtOrDefault<SpawnTime>(this.nextSpawnIndex);
 		}
 	}
 
