@@ -69,15 +69,18 @@ public class GridClick : Singleton<GridClick>
 	}
 
 	/// <summary>
-	/// pressing is set before the guard below, so a release while input is blocked still stops drag
+	/// pressing is cleared before the guard below, so a release while input is blocked still stops drag
 	/// events.
 	/// </summary>
 	private void OnPress(bool isDown)
 	{
-		pressing = isDown;
+		if (!isDown)
+			pressing = false;
 		
 		if (!GameObject.activeInHierarchy || !enabled || !inputStateNames.IsCurrent)
 			return;
+
+		pressing = isDown;
 
 		if (Singleton<Layout>.Instance.ContainsMouse())
 		{
