@@ -173,7 +173,7 @@ public class Layout : Singleton<Layout>
 		var field = FieldSize;
 		// Returns the cell centre in a bottom-left screen origin, for use with Input or UI
 		// positions.
-		screen.x = (grid.x - 0.5f - Stage.Instance.Field.Min.x) * screenArea.width / field.x + screenArea.xMin;
+		screen.x = (grid.x + 0.5f - Stage.Instance.Field.Min.x) * screenArea.width / field.x + screenArea.xMin;
 		screen.y = Screen.height - (((grid.y + 0.5f) * screenArea.height) / field.y + screenArea.yMin);
 
 		return screen;
@@ -205,7 +205,7 @@ public class Layout : Singleton<Layout>
 
 
 		var field = FieldSize;
-		screen.x = (grid.x - 0.5f - Stage.Instance.Field.Min.x) * screenArea.width / field.x + screenArea.xMin;
+		screen.x = (grid.x + 0.5f - Stage.Instance.Field.Min.x) * screenArea.width / field.x + screenArea.xMin;
 		screen.y = Screen.height - (((grid.y + 0.5f) * screenArea.height) / field.y + screenArea.yMin);
 
 		return screen;
