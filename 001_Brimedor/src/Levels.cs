@@ -461,8 +461,8 @@ public class Levels : Singleton<Levels> {
                 break;
             default:
                 // Outside campaigns the shown number is the count of previous levels plus one, and
-                // PrevLevels must not be null.
-                text.UpdateLayout(levelRule.NameLocalizationKey, (levelRule.PrevLevels.Count + 1));
+                // a null PrevLevels counts as none.
+                text.UpdateLayout(levelRule.NameLocalizationKey, ((levelRule.PrevLevels == null ? 0 : levelRule.PrevLevels.Count) + 1));
                 break;
         }
     }
