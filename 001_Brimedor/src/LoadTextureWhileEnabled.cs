@@ -16,6 +16,7 @@ public class LoadTextureWhileEnabled : MonoBehaviour
 	private RawImage image;
 	private bool     initialized;
 	private Material material;
+	private bool     textureCounted;
 
 	/// <summary>
 	/// Shared reference counts per base resourcePath across all instances, also counted for failed
@@ -78,6 +79,7 @@ public class LoadTextureWhileEnabled : MonoBehaviour
 			resourcesLoaded[resourcePath]++;
 		else
 			resourcesLoaded.Add(resourcePath, 1);
+		textureCounted = true;
 
 		if (resource != null)
 		{
@@ -117,8 +119,9 @@ public class LoadTextureWhileEnabled : MonoBehaviour
 
 	private void UnloadTexture()
 	{
-		if (resourcesLoaded.ContainsKey(resourcePath))
+		if (textureCounted && resourcesLoaded.ContainsKey(resourcePath))
 		{
+			textureCounted = false;
 			resourcesLoaded[resourcePath]--;
 			// Only the last release unloads the asset. Other instances still using it keep their
 			// reference until then.
