@@ -439,6 +439,11 @@ public class MainGuiConnect : PausableSingleton<MainGuiConnect>
     {      
 		// Without a targeted ability there is nothing to aim, so a drag drops back to the normal
 		// state.
+		if (gridFSM.CurrentState == placeTroll || gridFSM.CurrentState == targetSpell)
+		{
+			return;
+		}
+
 		if (!SelectedTrollIsDraggable)
 		{
 			Drag.Instance.StopDrag();
