@@ -12,6 +12,7 @@ public class PatrolAbility : Ability
 	{
 		if (!base.IsValid(args))
 		{
+			return false;
 		}
 		bool result = true;
 		return result;
