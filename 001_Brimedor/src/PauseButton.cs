@@ -39,7 +39,7 @@ public class PauseButton : AbstractButton
 
 		if (Input.GetKeyDown(KeyCode.Escape) && play.IsCurrentState)
 		{
-			if (pause.IsCurrentState)
+			if (!pause.IsCurrentState)
 			{
 				SceneService.LoadPause(this);
 			}
