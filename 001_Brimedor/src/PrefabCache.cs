@@ -9,11 +9,8 @@ public class PrefabCache : ServiceSingleton<PrefabCache>
 
     public void ClearAll()
     {
-        foreach (var kpv in cache)
-        {
-            Resources.UnloadAsset(kpv.Value);
-        }
         cache.Clear();
+        Resources.UnloadUnusedAssets();
     }
 
     /// <summary>
