@@ -139,18 +139,19 @@ public class RestTools
         }
         else
         {
-            // A body that fails to parse still counts as success, with a default response and a
-            // null error.
-            var responseObj = JsonToObject<TResponseType>(www.text);
+            // A body that fails to parse counts as failure, with a default response and the parse
+            // error.
+            TResponseType responseObj;
+            string parseError = ParseResponse(www.text, out responseObj);
 
             if (callback != null)
             {
-                callback(null, responseObj);
+                callback(parseError, responseObj);
             }
 
             if (ServerResponseEvent != null)
             {
-                ServerResponseEvent(requestId, true);
+                ServerResponseEvent(requestId, parseError == null);
             }
         }
     }
@@ -205,16 +206,17 @@ public class RestTools
         }
         else
         {
-            var responseObj = JsonToObject<TResponseType>(www.text);
+            TResponseType responseObj;
+            string parseError = ParseResponse(www.text, out responseObj);
 
             if (callback != null)
             {
-                callback(null, responseObj);
+                callback(parseError, responseObj);
             }
 
             if (ServerResponseEvent != null)
             {
-                ServerResponseEvent(requestId, true);
+                ServerResponseEvent(requestId, parseError == null);
             }
         }
     }
@@ -340,16 +342,17 @@ public class RestTools
         }
         else
         {
-            var obj = JsonToObject<TResponseType>(www.text);
+            TResponseType obj;
+            string parseError = ParseResponse(www.text, out obj);
 
             if (callback != null)
             {
-                callback(null, obj);
+                callback(parseError, obj);
             }
 
             if (ServerResponseEvent != null)
             {
-                ServerResponseEvent(requestId, true);
+                ServerResponseEvent(requestId, parseError == null);
             }
         }
     }
@@ -374,6 +377,21 @@ public class RestTools
         {
             Log.Error("Net", ErrorCode.Serialization, e + ": " + json, null);
             return default(TResponseType);
+        }
+    }
+
+    private static string ParseResponse<TResponseType>(string json, out TResponseType result)
+    {
+        try
+        {
+            result = JsonConvert.DeserializeObject<TResponseType>(json, DefaultJsonSerializationSettings);
+            return null;
+        }
+        catch (Exception e)
+        {
+            Log.Error("Net", ErrorCode.Serialization, e + ": " + json, null);
+            result = default(TResponseType);
+            return e.Message;
         }
     }
 }
