@@ -917,6 +917,7 @@ public class Stage : PausableSingleton<Stage>
         int level = Upgrades.Instance.UpgradeLevel(rule.UpgradedEntityName);
 
         Troll troll = this.CreateUnit<TrollAI, Troll>(trollRule, grid, Facing.Right, level);
+        this.trollCounts[trollRule] = this.trollCounts.TryGetValue(trollRule) + 1;
         troll.OnSpawn(idleTime, false);
         this.registry.Reserve(grid, troll);
         
