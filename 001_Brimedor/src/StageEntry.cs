@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// A weighted entry that names a stage. It counts as valid only outside play mode.
+/// A weighted entry that names a stage. It counts as valid when a stage name is set.
 /// </summary>
 [Serializable]
 public class StageEntry : WeightedEntry
@@ -15,9 +15,8 @@ public class StageEntry : WeightedEntry
 	{
 		get
 		{
-			// Valid only while not playing, so play-time weighted picks treat every entry as
-			// invalid.
-			return !Application.isPlaying;
+			// Valid when a stage name is set.
+			return !string.IsNullOrEmpty(stageName);
 		}
 	}
 
