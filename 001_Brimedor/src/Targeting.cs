@@ -196,8 +196,8 @@ public static class Targeting {
 				position.x = center.x + i;
 				position.y = center.y + j;
 
-				// Clamp's result is discarded here, so only AlignToGrid changes the position.
-				PausableSingleton<Stage>.Instance.Field.Clamp(position);
+				// The grid position is clamped to the field, then aligned to the grid.
+				position = PausableSingleton<Stage>.Instance.Field.Clamp(PausableSingleton<Stage>.Instance.Field.ToWorld(position.x, position.y));
 				position = PausableSingleton<Stage>.Instance.Field.AlignToGrid(position, true, true);
 				// Cells with x below 0.2 after alignment are skipped.
 				if (position.x < 0.2f) {
