@@ -179,6 +179,7 @@ public class ThorAI : AI
                 {
                     isCentered = true;
                     AddAbility(lightningMass);
+                    lightningMass.Clear();
                 }
 
                 if (isCentered && lightningMass.Used)
