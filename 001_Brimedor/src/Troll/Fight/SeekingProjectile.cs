@@ -77,7 +77,7 @@ public class SeekingProjectile : Projectile {
         this.CriticalChance = caster.Unit.CriticalChance;
       }
 
-      this.mode = Mode.Ahead;
+      this.SetMode(Mode.Ahead);
       // Stays zero unless the attacker has a projectile point, in which case the spawn height is
       // kept and only x moves to that point.
       this.initPosition = Vector2.zero;
