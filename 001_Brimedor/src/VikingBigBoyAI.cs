@@ -156,7 +156,7 @@ public class VikingBigBoyAI : VikingAI
 
     /// <summary>
     /// Returns the lane of the viking nearest in lane distance, or the unit's own lane if there are
-    /// none. The list may include this unit itself.
+    /// none. The unit itself is skipped.
     /// </summary>
     private int FindClosestLaneWithFriends()
     {
@@ -167,12 +167,14 @@ public class VikingBigBoyAI : VikingAI
             for (var index = 0; index < friends.Count; index++)
             {
                 var friend = friends[index];
+                if (ReferenceEquals(friend, Unit))
+                    continue;
                 // Strict less-than keeps the first of equally close lanes.
                 if (Mathf.Abs(friend.Grid.y - Unit.Grid.y) < Mathf.Abs(closest - Unit.Grid.y))
                     closest = friend.Grid.y;
             }
 
-            return closest;
+            return closest == int.MaxValue ? Unit.Grid.y : closest;
         }
 
         return Unit.Grid.y;
