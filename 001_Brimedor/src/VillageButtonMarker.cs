@@ -31,6 +31,7 @@ public class VillageButtonMarker : BehaviourExt
     FSMService.AddStateChangedListener(OnStateChanged);
     // Any currency change recomputes the achievement marker; here it forces the first update.
     CurrencyChanged(Currency.Gold, 0);
+    UpgradesChanged(null);
   }
 
   [UsedImplicitly]
@@ -51,6 +52,7 @@ public class VillageButtonMarker : BehaviourExt
       return;
     }
     CurrencyChanged(Currency.Gold, 0);
+    UpgradesChanged(null);
   }
 
   private void UpgradesChanged(Upgrade obj)
@@ -61,9 +63,10 @@ public class VillageButtonMarker : BehaviourExt
   [UsedImplicitly]
   public void OnDisable()
   {
-    // Only the currency handler is removed here; the upgrade handlers stay subscribed while
-    // disabled, and OnEnable removes them before adding.
+    // The currency and upgrade handlers are removed here; OnEnable removes them before adding.
     Currencies.CurrencyChanged -= CurrencyChanged;
+    Upgrades.UpgradeCompleted -= UpgradesChanged;
+    Upgrades.UpgradeCollected -= UpgradesChanged;
   }
 
   private void OnStateChanged(Brimedor.StateMachine.FSMDesc fsm, StateDesc state)
