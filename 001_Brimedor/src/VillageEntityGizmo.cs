@@ -137,10 +137,13 @@ public class VillageEntityGizmo : BehaviourExt
 			return;
 
 		var upgradeData = this.VillageEntity.Upgrade;
-		// Non-building entities have no upgrade, so their buttons keep whatever state they last
-		// had.
+		// Non-building entities have no upgrade, so their info and upgrade buttons are hidden.
 		if (upgradeData == null)
+		{
+			this.infoButton.SetActive(false);
+			this.upgradeButton.SetActive(false);
 			return;
+		}
 		bool inProgress = upgradeData.Started;
 		this.speedupButton.SetActive(inProgress);
 		this.speedupButton.UpdateButton(upgradeData);
@@ -182,8 +185,7 @@ public class VillageEntityGizmo : BehaviourExt
 			return;
 		if (this.VillageEntity == null)
 			return;
-		// Only this handler null-checks the entity's Upgrade. Started and collected compare names
-		// directly and assume the entity is a building.
+		// Each upgrade handler null-checks the entity's Upgrade before comparing names.
 		if (this.VillageEntity.Upgrade != null && this.VillageEntity.Upgrade.UpgradeName == upgrade.UpgradeName)
 		{
 			UpdateBuildingLevelText();
@@ -197,7 +199,7 @@ public class VillageEntityGizmo : BehaviourExt
 			return;
 		if (this.VillageEntity == null)
 			return;
-		if (this.VillageEntity.Upgrade.UpgradeName == upgrade.UpgradeName)
+		if (this.VillageEntity.Upgrade != null && this.VillageEntity.Upgrade.UpgradeName == upgrade.UpgradeName)
 		{
 			UpdateBuildingLevelText();
 			UpdateButtons();
@@ -210,7 +212,7 @@ public class VillageEntityGizmo : BehaviourExt
 			return;
 		if (this.VillageEntity == null)
 			return;
-		if (this.VillageEntity.Upgrade.UpgradeName == upgrade.UpgradeName)
+		if (this.VillageEntity.Upgrade != null && this.VillageEntity.Upgrade.UpgradeName == upgrade.UpgradeName)
 		{
 			UpdateBuildingLevelText();
 			UpdateButtons();
