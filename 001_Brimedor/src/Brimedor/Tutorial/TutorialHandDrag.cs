@@ -83,8 +83,8 @@ namespace Brimedor.Tutorial {
 		}
 
 		/// <summary>
-		/// The view points are set only when a camera is given. With a null camera the previous
-		/// view point stays, while the position is used as a raw world point.
+		/// With a null camera the position is used as a tutorial-camera world point, and its view
+		/// point is taken from the tutorial camera.
 		/// </summary>
 		private void ComputeRelativePositions(Vector3 startPosition, Vector3 endPosition, Camera startCamera, Camera endCamera) {
 			StartCamera = startCamera;
@@ -93,12 +93,18 @@ namespace Brimedor.Tutorial {
 				StartViewPoint = startCamera.WorldToViewportPoint(startPosition);
 				StartViewPoint = new Vector3(StartViewPoint.x, StartViewPoint.y, 0);
 				startPosition = tutorialCamera.ViewportToWorldPoint(StartViewPoint);
+			} else {
+				StartViewPoint = tutorialCamera.WorldToViewportPoint(startPosition);
+				StartViewPoint = new Vector3(StartViewPoint.x, StartViewPoint.y, 0);
 			}
 
 			if (endCamera != null) {
 				EndViewPoint = endCamera.WorldToViewportPoint(endPosition);
 				EndViewPoint = new Vector3(EndViewPoint.x, EndViewPoint.y, 0);
 				endPosition = tutorialCamera.ViewportToWorldPoint(EndViewPoint);
+			} else {
+				EndViewPoint = tutorialCamera.WorldToViewportPoint(endPosition);
+				EndViewPoint = new Vector3(EndViewPoint.x, EndViewPoint.y, 0);
 			}
 
 			StartPosition = startPosition;
