@@ -577,7 +577,7 @@ public class Templates : Singleton<Templates>
 
 	private static int SpawnTimeComparison(SpawnTime left, SpawnTime right)
     {
-        return Mathf.RoundToInt(Mathf.Sign(left.Time - right.Time));
+        return left.Time.CompareTo(right.Time);
     }
 
     /// <summary>
