@@ -8,9 +8,9 @@ public class RagnarokAbility : Ability
 
 	public override bool IsValid(AbilityArgs args)
 	{
-		// The base check's result is ignored, so this is always valid.
 		if (!base.IsValid(args))
 		{
+			return false;
 		}
 		bool result = true;
 		return result;
