@@ -79,10 +79,23 @@ namespace Tests
             Assert.Equal(50, troll.Buffs.Shield);
             Assert.True(EngineLoop.RunUntil(() => troll.HitPoints < troll.MaxHitPoints, 900));
 
-            // Hits of 20 take the shield from 50 to 30 and 10; the third passes 10 and ends it.
+            // Hits of 20 take the shield from 50 to 30 and 10; the third passes 10 and ends it, and a
+            // second hit in that frame passes whole.
             Assert.Equal(troll.MaxHitPoints - 10, troll.HitPoints);
+            Assert.Equal(20, troll.Buffs.HitShield(20));
             EngineLoop.Step();
             Assert.False(troll.Buffs.HasBuff("Shield"));
+        }
+
+        [Fact]
+        public void HasteScalesAnAttacksFinishTimeOnce()
+        {
+            var stage = StartBattle();
+            var troll = AddTroll(stage, "TrollFighterBrute", 3, 2);
+            troll.Buffs.ApplyBuff("Haste", 30);
+
+            // Haste's bonus of 0.5 scales times by 1 / 1.5: the cast time 1 less the charge-up 0.3 leaves 0.7 / 1.5.
+            Assert.Equal(0.7f / 1.5f, troll.AI.GetAbility("Attack").FinishTime, 3);
         }
 
         [Fact]
