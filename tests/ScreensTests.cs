@@ -322,6 +322,23 @@ namespace Tests
         }
 
         [Fact]
+        public void ArmySlotGivesItsOldUnitBackToThatUnitsPoolWhenChangedOrEmptied()
+        {
+            LoadRulesAndProgress();
+            var content = new GameObject("Content").transform;
+            var slot = Create<Brimedor.Army.SelectionUnitSlot>("content", content, "empty", new GameObject("Empty"));
+            var brute = Rules.Units["TrollFighterBrute"];
+            slot.UnitRule = brute;
+            var bruteModel = content.GetComponentInChildren<UnitSettings>();
+
+            slot.UnitRule = Rules.Units["TrollRockShield"];
+            Assert.Same(bruteModel, PoolService.Get(brute, new GameObject("Parent").transform));
+
+            slot.UnitRule = null;
+            Assert.Null(content.GetComponentInChildren<UnitSettings>());
+        }
+
+        [Fact]
         public void SlingshotLessonOnForest1_1GetsPastItsVikingsDeathToTheMojoGuide()
         {
             LoginSettings.PlayerId = Guid.NewGuid().ToString("N");
@@ -354,7 +371,8 @@ namespace Tests
             Part(counter.AddComponent<LabelCounter>(), "scaleObj", counter, "label", counter.AddComponent<IntLabel>(), "fadeObjects", new[] { counter });
             counter.AddComponent<Text>();
             counter.SetActive(true);
-            Create<GameTutorial>("tutorialCamera", camera, "trollSlotPanel", Panel(UpgradeType.Unit), "spellSlotPanel", Panel(UpgradeType.Spell), "ultimateSlotPanel", Panel(UpgradeType.Ultimate),
+            EntitySlotPanel trolls = Panel(UpgradeType.Unit), spells = Panel(UpgradeType.Spell), ultimates = Panel(UpgradeType.Ultimate);
+            Create<GameTutorial>("tutorialCamera", camera, "trollSlotPanel", trolls, "spellSlotPanel", spells, "ultimateSlotPanel", ultimates,
                 "pauseButton", Create<PauseButton>("selectable", Go("Pause").AddComponent<Button>(), "play", State("PlayFSM", "GamePlay"), "pause", State("LevelPauseFSM", "On"), "content", pauseContent),
                 "mojo", Create<MojoLabel>("labelCounter", counter.GetComponent<LabelCounter>(), "tutorialElement", Go("Mojo").AddComponent<TutorialElement>(), "effectPoint", Go("MojoEffect").transform));
             RectTransform Rect(string name) { return Go(name).AddComponent<RectTransform>(); }
@@ -365,6 +383,12 @@ namespace Tests
             Create<Guide>("scene", SceneService.FindScene("Assets/Scenes/Guide.unity").SceneState, "left", Side(), "right", Side(),
                 "guideCloseButton", new ButtonContent { Content = close.gameObject, Button = close }, "offState", State("GuideFSM", "Off"), "handTap", Go("HandTap"));
             Create<SlingshotTutorialStage>();
+            // The grid's input: cards and cells drive the grid machine.
+            var gridFSM = Resources.Load<FSMDesc>("StateMachine/GridFSM");
+            StateDesc Desc(string name) { return Resources.Load<StateDesc>("StateMachine/States/" + name); }
+            Create<Drag>("gridFSM", gridFSM);
+            Create<MainGuiConnect>("gridFSM", gridFSM, "playFSM", State("PlayFSM", "GamePlay"), "trollSlotPanel", trolls, "spellSlotPanel", spells, "ultimateSlotPanel", ultimates, "normal", Desc("Normal"),
+                "placeTroll", Desc("PlaceTroll"), "targetSpell", Desc("TargetSpell"), "targetAbility", Desc("TargetAbility"), "sellTroll", Desc("SellTroll"), "trollPressed", Desc("TrollPressed"));
 
             stage.Play();
             Assert.True(EngineLoop.RunUntil(() => stage.IsPlaying, 100));
@@ -373,7 +397,14 @@ namespace Tests
             // viking the lesson watches, and the mojo lesson follows.
             Assert.True(EngineLoop.RunUntil(() => Guide.Instance.IsOpen && Guide.Context.TextKey == "TUTORIAL_USE_SLINGSHOT_GUIDE", 300));
             Assert.False(counter.activeSelf);
-            Assert.NotNull(stage.AddTroll(Upgrades.UpgradeRule("TrollSlingshotMulti"), new Grid(0, 2)));
+            // The player presses the slingshot card the lesson shows, drags it over the field and lets go on the marked cell.
+            var card = trolls.FindSlotButton("TrollSlingshotMulti");
+            Assert.True(EngineLoop.RunUntil(() => card.gameObject.activeSelf, 300));
+            card.OnPress(null);
+            MainGuiConnect.Instance.OnGridDragged(new Grid(1, 2));
+            MainGuiConnect.Instance.OnGridDragged(new Grid(0, 2));
+            MainGuiConnect.Instance.OnGridReleased(new Grid(0, 2));
+            Assert.NotNull(stage.Registry.FindTroll(Matchers.CreateGridMatcher(new Grid(0, 2), UnitSide.Trolls, TargetingSelectionType.LivingTroll)));
             Assert.True(EngineLoop.RunUntil(() => Guide.Instance.IsOpen && Guide.Context.TextKey == "TUTORIAL_MOJO_GUIDE", 1800));
             Assert.True(counter.activeSelf);
             Assert.False(pauseContent.activeSelf);
@@ -382,6 +413,12 @@ namespace Tests
             Click(close);
             Assert.True(EngineLoop.RunUntil(() => pauseContent.activeSelf, 10));
             Assert.Equal(0, Pause.Instance.PauseCount);
+
+            // Escape during play opens the pause screen.
+            Input.SetKey(KeyCode.Escape, true);
+            EngineLoop.Step();
+            Input.SetKey(KeyCode.Escape, false);
+            Assert.True(EngineLoop.RunUntil(() => State("LevelPauseFSM", "On").IsCurrentState, 60));
 
             // Left by surrender, as the game leaves a level: the lesson stops with the gameplay (it
             // stays subscribed to the stage's static events after this test).
