@@ -70,28 +70,28 @@ public class PopupService : ServiceSingleton<PopupService>
 
 	private void ShowCantAffordSupplyPopup(CurrencyValue cost, System.Action finishSuccess)
 	{
-		int num = Currencies.Get(Currency.Supply);
+		int held = Currencies.Get(Currency.Supply);
 		// Asks only for the shortfall. For example, a cost of 500 with 320 held asks for 180. If
 		// the player already holds enough, the value is zero or negative.
-		int num2 = cost.Value - num;
-		CurrencyValue cost2 = new CurrencyValue
+		int shortfall = cost.Value - held;
+		CurrencyValue missing = new CurrencyValue
 		{
-			Value = num2,
+			Value = shortfall,
 			Type = Currency.Supply
 		};
-		SceneService.LoadMissingCurrency(this, cost2, finishSuccess, null, null);
+		SceneService.LoadMissingCurrency(this, missing, finishSuccess, null, null);
 	}
 
 	private void ShowCantAffordGoldPopup(CurrencyValue cost, System.Action finishSuccess = null)
 	{
-		int num = Currencies.Get(Currency.Gold);
-		int num2 = cost.Value - num;
-		CurrencyValue cost2 = new CurrencyValue
+		int held = Currencies.Get(Currency.Gold);
+		int shortfall = cost.Value - held;
+		CurrencyValue missing = new CurrencyValue
 		{
-			Value = num2,
+			Value = shortfall,
 			Type = Currency.Gold
 		};
-		SceneService.LoadMissingCurrency(this, cost2, finishSuccess, null, null);
+		SceneService.LoadMissingCurrency(this, missing, finishSuccess, null, null);
 	}
 
 	private void ShowCantAffordGemsPopup(CurrencyValue cost, System.Action finishSuccess = null)
