@@ -54,8 +54,8 @@ public class MoveAheadAbility : Ability
 			if (!this.lastGrid.Equals(grid))
 			{
 				this.lastGrid = grid;
-				bool flag = PausableSingleton<Stage>.Instance.Registry.FindVikings(Matchers.AllUnitsInGridMatcher).Any((Viking entry) => entry.Grid.Equals(grid) && entry.UnitRule.Tile != null && entry.UnitRule.Tile.BlockVikings);
-				if (flag)
+				bool blocked = PausableSingleton<Stage>.Instance.Registry.FindVikings(Matchers.AllUnitsInGridMatcher).Any((Viking entry) => entry.Grid.Equals(grid) && entry.UnitRule.Tile != null && entry.UnitRule.Tile.BlockVikings);
+				if (blocked)
 				{
 					this.State = MoveAheadAbility.SwapLaneState.Waiting;
 					// The unit pauses for one second of ability time before it starts moving
@@ -78,8 +78,8 @@ public class MoveAheadAbility : Ability
 					else
 					{
 						// Middle lanes pick up or down with equal chance.
-						int num = (UnityEngine.Random.value <= 0.5f) ? -1 : 1;
-						this.targetLaneSwapPosition.y = PausableSingleton<Stage>.Instance.Field.ToWorld(new Grid(0, grid.y + num)).y;
+						int laneStep = (UnityEngine.Random.value <= 0.5f) ? -1 : 1;
+						this.targetLaneSwapPosition.y = PausableSingleton<Stage>.Instance.Field.ToWorld(new Grid(0, grid.y + laneStep)).y;
 					}
 					this.Unit.Settings.PausableAnimation.Stop();
 				}
@@ -103,11 +103,11 @@ public class MoveAheadAbility : Ability
 		}
 		if (this.State == MoveAheadAbility.SwapLaneState.Swapping)
 		{
-			float num2 = this.targetLaneSwapPosition.y - this.Unit.Position.y;
-			float num3 = this.Speed * this.deltaTime;
+			float gap = this.targetLaneSwapPosition.y - this.Unit.Position.y;
+			float step = this.Speed * this.deltaTime;
 			// When the remaining gap is smaller than one frame's step, the unit snaps to the lane
 			// so it cannot overshoot and oscillate.
-			if (Mathf.Abs(num2) < num3)
+			if (Mathf.Abs(gap) < step)
 			{
 				this.Unit.Position = new Vector2(this.Unit.Position.x, this.targetLaneSwapPosition.y);
 				this.State = MoveAheadAbility.SwapLaneState.Advancing;
@@ -115,7 +115,7 @@ public class MoveAheadAbility : Ability
 			}
 			else
 			{
-				this.Unit.Position = new Vector2(this.Unit.Position.x, this.Unit.Position.y + num3 * Mathf.Sign(num2));
+				this.Unit.Position = new Vector2(this.Unit.Position.x, this.Unit.Position.y + step * Mathf.Sign(gap));
 			}
 		}
 		if (this.State == MoveAheadAbility.SwapLaneState.Swapping || this.State == MoveAheadAbility.SwapLaneState.Advancing)
