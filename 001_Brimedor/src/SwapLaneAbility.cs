@@ -63,8 +63,7 @@ public class SwapLaneAbility : Ability
 		}
 		case AbilityParametersSwapLaneRule.AbilityParametersSwapLaneMode.FindTarget:
 		{
-			Grid grid2 = this.target.Unit.Grid;
-			toLane = grid2.y;
+			toLane = this.target.Unit.Grid.y;
 			break;
 		}
 		default:
@@ -83,9 +82,8 @@ public class SwapLaneAbility : Ability
 			}
 			break;
 		}
-		Grid grid3 = this.Unit.Grid;
 		// When the chosen lane equals the current one, no move is cast and effects still apply.
-		if (toLane != grid3.y)
+		if (toLane != this.Unit.Grid.y)
 		{
 			Vector2 toPos = this.Unit.Position;
 			// A non-negative TargetColumn sends the unit to that exact column; otherwise it moves
@@ -96,11 +94,8 @@ public class SwapLaneAbility : Ability
 			}
 			else
 			{
-				float num = toPos.x;
-				int num2 = (this.Unit.Facing != TrollsModel.Facing.Right) ? -1 : 1;
-				toPos.x = num + (float)num2;
-				Vector2 vector = PausableSingleton<Stage>.Instance.Field.ToWorld(new Grid(0, toLane));
-				toPos.y = vector.y;
+				toPos.x += (this.Unit.Facing != TrollsModel.Facing.Right) ? -1 : 1;
+				toPos.y = PausableSingleton<Stage>.Instance.Field.ToWorld(new Grid(0, toLane)).y;
 			}
 			// Requires a MoveToPointAbility on the same unit.
 			this.move = this.Unit.GetComponent<MoveToPointAbility>();
