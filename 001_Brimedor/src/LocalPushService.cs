@@ -110,19 +110,19 @@ public class LocalPushService : ServiceSingleton<LocalPushService>
 		{
 			return;
 		}
-		string text = upgrade.UpgradeName.ToUpperInvariant();
-		string key = $"PUSH_LOCAL_{text}_COLLECT_UPGRADE_TITLE";
-		string text2 = Localization.Get(key);
+		string upgradeName = upgrade.UpgradeName.ToUpperInvariant();
+		string titleKey = $"PUSH_LOCAL_{upgradeName}_COLLECT_UPGRADE_TITLE";
+		string title = Localization.Get(titleKey);
 		// Falls back to the generic text when no per-upgrade key exists.
-		if (!Localization.KeyExist(key))
+		if (!Localization.KeyExist(titleKey))
 		{
-			text2 = Localization.Get("PUSH_LOCAL_GENERIC_COLLECT_UPGRADE_TITLE");
+			title = Localization.Get("PUSH_LOCAL_GENERIC_COLLECT_UPGRADE_TITLE");
 		}
-		string key2 = $"PUSH_LOCAL_{text}_COLLECT_UPGRADE_DESC";
-		string text3 = Localization.Get(key2);
-		if (!Localization.KeyExist(key2))
+		string descriptionKey = $"PUSH_LOCAL_{upgradeName}_COLLECT_UPGRADE_DESC";
+		string description = Localization.Get(descriptionKey);
+		if (!Localization.KeyExist(descriptionKey))
 		{
-			text3 = Localization.Get("PUSH_LOCAL_GENERIC_COLLECT_UPGRADE_DESC");
+			description = Localization.Get("PUSH_LOCAL_GENERIC_COLLECT_UPGRADE_DESC");
 		}
 		PushData pushData = new PushData
 		{
@@ -130,7 +130,7 @@ public class LocalPushService : ServiceSingleton<LocalPushService>
 			Type = PushType.Upgrade,
 			UpgradeName = upgrade.UpgradeName
 		};
-		Schedule(upgrade.NextLevelEndTime, text2, text3, pushData, debugImmediate);
+		Schedule(upgrade.NextLevelEndTime, title, description, pushData, debugImmediate);
 	}
 
 	private void ScheduleNextFullMine(bool debugImmediate)
@@ -141,18 +141,18 @@ public class LocalPushService : ServiceSingleton<LocalPushService>
 		{
 			return;
 		}
-		string text = upgrade.UpgradeName.ToUpperInvariant();
-		string key = $"PUSH_LOCAL_{text}_COLLECT_CURRENCY_TITLE";
-		string text2 = Localization.Get(key);
-		if (!Localization.KeyExist(key))
+		string upgradeName = upgrade.UpgradeName.ToUpperInvariant();
+		string titleKey = $"PUSH_LOCAL_{upgradeName}_COLLECT_CURRENCY_TITLE";
+		string title = Localization.Get(titleKey);
+		if (!Localization.KeyExist(titleKey))
 		{
-			text2 = Localization.Get("PUSH_LOCAL_GENERIC_COLLECT_CURRENCY_TITLE");
+			title = Localization.Get("PUSH_LOCAL_GENERIC_COLLECT_CURRENCY_TITLE");
 		}
-		string key2 = $"PUSH_LOCAL_{text}_COLLECT_CURRENCY_DESC";
-		string text3 = Localization.Get(key2);
-		if (!Localization.KeyExist(key2))
+		string descriptionKey = $"PUSH_LOCAL_{upgradeName}_COLLECT_CURRENCY_DESC";
+		string description = Localization.Get(descriptionKey);
+		if (!Localization.KeyExist(descriptionKey))
 		{
-			text3 = Localization.Get("PUSH_LOCAL_GENERIC_COLLECT_CURRENCY_DESC");
+			description = Localization.Get("PUSH_LOCAL_GENERIC_COLLECT_CURRENCY_DESC");
 		}
 		PushData pushData = new PushData
 		{
@@ -160,7 +160,7 @@ public class LocalPushService : ServiceSingleton<LocalPushService>
 			Type = PushType.Upgrade,
 			UpgradeName = upgrade.UpgradeName
 		};
-		Schedule(time, text2, text3, pushData, debugImmediate);
+		Schedule(time, title, description, pushData, debugImmediate);
 	}
 
 	private void ScheduleTimed(bool debugImmediate)
