@@ -81,10 +81,10 @@ public class FadeInOut : PausableCoroutineBehaviour
 
 	private IEnumerator DoFadeOut()
 	{
-		float time2 = 0f;
-		while (time2 < Delay)
+		float delayTime = 0f;
+		while (delayTime < Delay)
 		{
-			time2 += Time.deltaTime;
+			delayTime += Time.deltaTime;
 			yield return null;
 		}
 		float time = 0f;

@@ -69,10 +69,10 @@ public class GameState
 		SpawnTime nextSpawn = this.NextSpawn;
 		if (nextSpawn == null)
 			return;
-		float num = nextSpawn.Time - 2f;
-		if (this.Time >= num)
+		float speedUpTime = nextSpawn.Time - 2f;
+		if (this.Time >= speedUpTime)
 			return;
-		this.Time = num;
+		this.Time = speedUpTime;
 	}
 
 	/// <summary>
@@ -99,8 +99,8 @@ public class GameState
 		List<float> milestones = this.GeneratedLevel.Milestones;
 		if (this.nextMilestoneIndex >= milestones.Count)
 			return false;
-		float num = milestones.ElementAt<float>(this.nextMilestoneIndex);
-		if (this.Time < num)
+		float milestone = milestones.ElementAt<float>(this.nextMilestoneIndex);
+		if (this.Time < milestone)
 			return false;
 		++this.nextMilestoneIndex;
 		return true;
@@ -205,14 +205,13 @@ public class GameState
 		if (rechargeTime == null)
 			return Progress.Full;
 		float rechargeTimeLeft = rechargeTime.RechargeTimeLeft;
-		int rechargeTime1 = GameState.GetRechargeTime(rule);
+		int fullRechargeTime = GameState.GetRechargeTime(rule);
 		if (rechargeTimeLeft > 0f)
 		{
 			Progress progress = new Progress();
 			progress.Done = false;
-			progress.Percent = 1f - Mathf.Clamp01(rechargeTimeLeft / rechargeTime1);
-			Progress gamer = progress;
-			return gamer;
+			progress.Percent = 1f - Mathf.Clamp01(rechargeTimeLeft / fullRechargeTime);
+			return progress;
 		}
 		return Progress.Full;
 	}
@@ -270,10 +269,10 @@ public class GameState
 	public static void ReduceRechargeTime(string entityName, float factor)
 	{
 		GameState.RechargeTimer rechargeTime = GameState.FindRechargeTime(entityName);
-		int rechargeTime1 = Brimedor.UnitService.GetRechargeTime(entityName);
+		int fullRechargeTime = Brimedor.UnitService.GetRechargeTime(entityName);
 		if (rechargeTime == null)
 			return;
-		rechargeTime.RechargeTimeLeft = Mathf.Max(0f, rechargeTime.RechargeTimeLeft - rechargeTime1 * factor);
+		rechargeTime.RechargeTimeLeft = Mathf.Max(0f, rechargeTime.RechargeTimeLeft - fullRechargeTime * factor);
 	}
 
 	/// <summary>
