@@ -116,7 +116,7 @@ public sealed partial class TrollsSerializer : ProtoBuf.Meta.TypeModel {
                 global::System.Collections.Generic.List<TrollsModel.Rules.LevelRewardEntryRule> list = obj.Entries;
                 global::System.Collections.Generic.List<TrollsModel.Rules.LevelRewardEntryRule> oldList = list;
                 if (list == null) list = new global::System.Collections.Generic.List<TrollsModel.Rules.LevelRewardEntryRule>();
-                int num = reader.FieldNumber;
+                int fieldNumber = reader.FieldNumber;
                 // The loop consumes a run of consecutive tag-5 records in one pass. A later,
                 // separate run lands in this same case again and keeps appending to the same list.
                 do {
@@ -126,7 +126,7 @@ public sealed partial class TrollsSerializer : ProtoBuf.Meta.TypeModel {
                     TrollsModel.Rules.LevelRewardEntryRule item = Read((TrollsModel.Rules.LevelRewardEntryRule)null, reader);
                     ProtoBuf.ProtoReader.EndSubItem(subItem, reader);
                     list.Add(item);
-                } while (reader.TryReadFieldHeader(num));
+                } while (reader.TryReadFieldHeader(fieldNumber));
                 // The property is assigned only when a new list was created, which leaves an
                 // existing list instance in place.
                 if ((object)oldList != (object)list) obj.Entries = list;
@@ -304,10 +304,10 @@ public sealed partial class TrollsSerializer : ProtoBuf.Meta.TypeModel {
                 global::System.Collections.Generic.List<string> list = obj.Templates;
                 global::System.Collections.Generic.List<string> oldList = list;
                 if (list == null) list = new global::System.Collections.Generic.List<string>();
-                int num = reader.FieldNumber;
+                int fieldNumber = reader.FieldNumber;
                 // Strings are appended to any existing Templates list, so repeated reads into the
                 // same object accumulate duplicates.
-                do list.Add(reader.ReadString()); while (reader.TryReadFieldHeader(num));
+                do list.Add(reader.ReadString()); while (reader.TryReadFieldHeader(fieldNumber));
                 if ((object)oldList != (object)list) obj.Templates = list;
                 continue;
             case 6:

@@ -7,10 +7,10 @@ public sealed partial class TrollsSerializer : global::ProtoBuf.Meta.TypeModel {
     /// </summary>
     static global::TrollsModel.Rules.RulesExportHack Read(global::TrollsModel.Rules.RulesExportHack value, global::ProtoBuf.ProtoReader source)
     {
-        int num;
+        int fieldNumber;
         // ReadFieldHeader returns zero at the end of the current message or stream, which ends the
         // loop. Protocol Buffers never uses zero as a field number, so zero can only mean the end.
-        while((num = source.ReadFieldHeader()) > 0) {
+        while((fieldNumber = source.ReadFieldHeader()) > 0) {
             // The object is created only after a field header has been read, so an instance
             // supplied by the caller is never replaced. An empty message is handled after the
             // loop.
@@ -26,7 +26,7 @@ public sealed partial class TrollsSerializer : global::ProtoBuf.Meta.TypeModel {
             }
             // These numbers are the wire contract. Renumbering or reusing a case breaks reading of
             // data that has already been exported.
-            switch (num) {
+            switch (fieldNumber) {
                 case 1: {
                     global::TrollsModel.Rules.RuleDictionary<global::TrollsModel.Rules.AchievementRule> values;
                     // Keep the table already on value, so that entries from a merged instance or

@@ -1309,8 +1309,7 @@ public sealed partial class TrollsSerializer : TypeModel
 			foreach (AdNetwork adNetwork in videoAdPriorities)
 			{
 				ProtoWriter.WriteFieldHeader(2, WireType.Variant, writer);
-				AdNetwork adNetwork1 = adNetwork;
-				switch (adNetwork1)
+				switch (adNetwork)
 				{
 				// Invalid is still written, as 0. Inside a list no value is treated as a default
 				// to skip, so a list of [Invalid, Tapjoy] writes 0 then 8.
@@ -1342,7 +1341,7 @@ public sealed partial class TrollsSerializer : TypeModel
 					ProtoWriter.WriteInt32(8, writer);
 					break;
 				default:
-					ProtoWriter.ThrowEnumException(writer, adNetwork1);
+					ProtoWriter.ThrowEnumException(writer, adNetwork);
 					break;
 				}
 			}
@@ -1355,8 +1354,7 @@ public sealed partial class TrollsSerializer : TypeModel
 				// This uses the same number mapping as field 2. The two switches must change
 				// together, or the two priority lists will disagree on the wire.
 				ProtoWriter.WriteFieldHeader(3, WireType.Variant, writer);
-				AdNetwork adNetwork3 = adNetwork2;
-				switch (adNetwork3)
+				switch (adNetwork2)
 				{
 				case AdNetwork.Invalid:
 					ProtoWriter.WriteInt32(0, writer);
@@ -1386,7 +1384,7 @@ public sealed partial class TrollsSerializer : TypeModel
 					ProtoWriter.WriteInt32(8, writer);
 					break;
 				default:
-					ProtoWriter.ThrowEnumException(writer, adNetwork3);
+					ProtoWriter.ThrowEnumException(writer, adNetwork2);
 					break;
 				}
 			}
