@@ -38,8 +38,7 @@ public class MoveAheadAbility : Ability
 
 	public override bool IsValid(AbilityArgs args)
 	{
-		bool result = true;
-		return result;
+		return true;
 	}
 
 	protected override void DoAction()

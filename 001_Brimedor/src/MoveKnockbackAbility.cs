@@ -15,8 +15,7 @@ public class MoveKnockbackAbility : Ability
 
 	public override bool IsValid(AbilityArgs args)
 	{
-		bool result = true;
-		return result;
+		return true;
 	}
 
 	protected override void DoAction()

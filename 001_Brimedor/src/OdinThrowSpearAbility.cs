@@ -11,8 +11,7 @@ public class OdinThrowSpearAbility : Ability
 
 	public override bool IsValid(AbilityArgs args)
 	{
-		bool result = true;
-		return result;
+		return true;
 	}
 
 	protected override void DoAction()

@@ -14,8 +14,7 @@ public class PatrolAbility : Ability
 		{
 			return false;
 		}
-		bool result = true;
-		return result;
+		return true;
 	}
 
 	protected override void DoAction()

@@ -12,8 +12,7 @@ public class RagnarokAbility : Ability
 		{
 			return false;
 		}
-		bool result = true;
-		return result;
+		return true;
 	}
 
 	protected override void DoCast()

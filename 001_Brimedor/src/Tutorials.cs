@@ -50,10 +50,8 @@ public class Tutorials : Singleton<Tutorials>
     public static TutorialRule FindCurrentTutorial(LocationType location)
     {
         if (DebugSettings.HasInstance() && DebugSettings.Instance.SkipTutorials) return null;
-        var result =
-            Rules.Tutorials.Values.Where(rule => location == LocationType.None || rule.Location == location)
+        return Rules.Tutorials.Values.Where(rule => location == LocationType.None || rule.Location == location)
                 .FirstOrDefault(CheckTutorialConditions);
-        return result;
     }
 
     /// <summary>
@@ -205,8 +203,7 @@ public class Tutorials : Singleton<Tutorials>
         var tutorialConditions = tutorialRule.Conditions;
         return tutorialConditions != null && tutorialConditions.All(conditionRule =>
         {
-            var result = CheckCondition(conditionRule);
-            return result;
+            return CheckCondition(conditionRule);
         });
     }
 
