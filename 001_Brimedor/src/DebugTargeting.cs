@@ -84,43 +84,43 @@ public class DebugTargeting : Singleton<DebugTargeting>
         var u = new Vector2[4 * count];
         var t = new int[6 * count];
 
-        int n2 = 0;
-        // Walks backwards so RemoveAt(i) does not shift entries that have not been visited yet. n2
+        int quad = 0;
+        // Walks backwards so RemoveAt(i) does not shift entries that have not been visited yet. quad
         // counts up separately to fill the arrays from the front.
         for(int i=entries.Count-1; i>=0; i--)
         {
             var entry = entries[i];
             var center = entry.Bounds.center;
-            v[4 * n2] = center + new Vector2(-entry.Bounds.width/2f, -entry.Bounds.height/2f);
-            v[4 * n2 + 1] = center + new Vector2(entry.Bounds.width/2f, -entry.Bounds.height/2f);
-            v[4 * n2 + 2] = center + new Vector2(entry.Bounds.width/2f, entry.Bounds.height/2f);
-            v[4 * n2 + 3] = center + new Vector2(-entry.Bounds.width/2f, entry.Bounds.height/2f);
+            v[4 * quad] = center + new Vector2(-entry.Bounds.width/2f, -entry.Bounds.height/2f);
+            v[4 * quad + 1] = center + new Vector2(entry.Bounds.width/2f, -entry.Bounds.height/2f);
+            v[4 * quad + 2] = center + new Vector2(entry.Bounds.width/2f, entry.Bounds.height/2f);
+            v[4 * quad + 3] = center + new Vector2(-entry.Bounds.width/2f, entry.Bounds.height/2f);
 
             var color = FindVertexColor(entry);
-            c[4 * n2] = color;
-            c[4 * n2 + 1] = color;
-            c[4 * n2 + 2] = color;
-            c[4 * n2 + 3] = color;
+            c[4 * quad] = color;
+            c[4 * quad + 1] = color;
+            c[4 * quad + 2] = color;
+            c[4 * quad + 3] = color;
 
-            n[4 * n2] = new Vector3(0, 0, -1);
-            n[4 * n2 + 1] = new Vector3(0, 0, -1);
-            n[4 * n2 + 2] = new Vector3(0, 0, -1);
-            n[4 * n2 + 3] = new Vector3(0, 0, -1);
+            n[4 * quad] = new Vector3(0, 0, -1);
+            n[4 * quad + 1] = new Vector3(0, 0, -1);
+            n[4 * quad + 2] = new Vector3(0, 0, -1);
+            n[4 * quad + 3] = new Vector3(0, 0, -1);
             
 
-            u[4 * n2] = new Vector2(0, 0);
-            u[4 * n2 + 1] = new Vector2(1f, 0);
-            u[4 * n2 + 2] = new Vector2(1f, 1f);
-            u[4 * n2 + 3] = new Vector2(0, 1f);
+            u[4 * quad] = new Vector2(0, 0);
+            u[4 * quad + 1] = new Vector2(1f, 0);
+            u[4 * quad + 2] = new Vector2(1f, 1f);
+            u[4 * quad + 3] = new Vector2(0, 1f);
             
-            t[6 * n2] = 4 * n2;
-            t[6 * n2 + 1] = 4 * n2 + 2;
-            t[6 * n2 + 2] = 4 * n2 + 1;
-            t[6 * n2 + 3] = 4 * n2;
-            t[6 * n2 + 4] = 4 * n2 + 3;
-            t[6 * n2 + 5] = 4 * n2 + 2;
+            t[6 * quad] = 4 * quad;
+            t[6 * quad + 1] = 4 * quad + 2;
+            t[6 * quad + 2] = 4 * quad + 1;
+            t[6 * quad + 3] = 4 * quad;
+            t[6 * quad + 4] = 4 * quad + 3;
+            t[6 * quad + 5] = 4 * quad + 2;
 
-            n2++;
+            quad++;
 
             // TimeLeft is decremented after the entry is drawn. An entry drops out on the first
             // frame its remaining time reaches zero or less.
@@ -144,7 +144,7 @@ public class DebugTargeting : Singleton<DebugTargeting>
     /// </summary>
     private Color32 FindVertexColor(Entry entry)
     {
-        byte a = (byte)(((float)127f) * entry.TimeLeft / Duration);
+        byte a = (byte)(127f * entry.TimeLeft / Duration);
 
         switch(entry.Source.Side)
         {

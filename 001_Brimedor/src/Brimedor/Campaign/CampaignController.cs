@@ -173,7 +173,7 @@ namespace Brimedor.Campaign
 				// With a single button this avoids dividing by zero and places that button at the
 				// end of the spline.
 				if (totalButtons > 0) {
-		            splinePosition = (float)levelIndex / (float)totalButtons;
+		            splinePosition = (float)levelIndex / totalButtons;
 				}
 
                 Vector3 position = rageSpline.GetPositionWorldSpace(splinePosition);

@@ -22,7 +22,7 @@ namespace Brimedor.Debug {
 				var amount = Currencies.Get(kvp.Key);
 				// Compares the player's total currency with this building's own capacity, so the
 				// percent can go above 100.
-				var percent = (float)amount / (float)kvp.Value;
+				var percent = (float)amount / kvp.Value;
 				storage.AppendLine(string.Format("{0:N0} / {1:N0} {2}\n{3:P1}", amount, kvp.Value, CurrencyValue.Format(kvp.Key), percent));
 			}
 			return storage.ToString();
