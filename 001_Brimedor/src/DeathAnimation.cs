@@ -73,7 +73,7 @@ public class DeathAnimation : PausableCoroutineBehaviour
 		case Death.Squash:
 			// Squash and lightning swap the unit for a timed effect prefab, and CreatePrefab
 			// destroys the unit root immediately.
-			CreatePrefab(args, SquashEffect ? SquashEffect : Constants.Instance.SquashPrefab, 5f);
+			CreatePrefab(args, SquashEffect ? SquashEffect : Constants.Instance.SquashPrefab, SquashLifeTime);
 			break;
 		case Death.Lightning:
 			CreatePrefab(args, Constants.Instance.LightningDeathPrefab, 2f);

@@ -48,9 +48,9 @@ public class MoveToPointAbility : Ability
 		// Travel time scales with distance; zero distance gives zero time and the unit snaps to
 		// the point at once.
 		float moveTime = distance / this.Speed;
-		// Facing changes only when horizontal travel exceeds 0.1, so near-vertical moves keep the
+		// Facing changes only when horizontal travel exceeds the threshold, so near-vertical moves keep the
 		// current facing.
-		if (Mathf.Abs(fromPoint.x - toPoint.x) > 0.1f)
+		if (Mathf.Abs(fromPoint.x - toPoint.x) > ChangeFacingThreshold)
 		{
 			this.Unit.Facing = ((fromPoint.x >= toPoint.x) ? TrollsModel.Facing.Left : TrollsModel.Facing.Right);
 		}
