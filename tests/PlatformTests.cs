@@ -187,6 +187,31 @@ namespace Tests
         }
 
         [Fact]
+        public void AStalledBundleDownloadIsReportedAsASlowConnection()
+        {
+            // A server that takes the connection and never answers.
+            var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            listener.Start();
+            AzureWebServiceClient.ResourceFolderUrl = "http://127.0.0.1:" + ((System.Net.IPEndPoint)listener.LocalEndpoint).Port + "/";
+            Time.timeScale = 1000f;
+            AssetBundleResponseState? state = null;
+            Action<AssetBundleResponseState, AssetBundle, AssetBundleConfig> onResponse = (response, bundle, config) => state = response;
+            try
+            {
+                AssetBundleService.LoadBundle(new AssetBundleConfig { Path = "stalled" + Guid.NewGuid().ToString("N"), Version = 1, Client = "1.0" }, onResponse);
+
+                Assert.True(EngineLoop.RunUntil(() => state != null, 100));
+                Assert.Equal(AssetBundleResponseState.SlowConnection, state);
+            }
+            finally
+            {
+                AssetBundleService.Instance.OnBundleRequestResponse -= onResponse;
+                AzureWebServiceClient.ResourceFolderUrl = null;
+                listener.Stop();
+            }
+        }
+
+        [Fact]
         public void ADownloadedRulesBundleIsUsedForTheRules()
         {
             var folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));

@@ -5,6 +5,7 @@ using Brimedor;
 using Brimedor.Campaign;
 using Brimedor.Debug;
 using Brimedor.StateMachine;
+using Brimedor.Style;
 using Brimedor.Tutorial;
 using Brimedor.Village;
 using Brimedor.Village.Shop;
@@ -382,7 +383,7 @@ namespace Tests
             var close = Go("GuideClose").AddComponent<Button>();
             Create<Guide>("scene", SceneService.FindScene("Assets/Scenes/Guide.unity").SceneState, "left", Side(), "right", Side(),
                 "guideCloseButton", new ButtonContent { Content = close.gameObject, Button = close }, "offState", State("GuideFSM", "Off"), "handTap", Go("HandTap"));
-            Create<SlingshotTutorialStage>();
+            var lesson = Create<SlingshotTutorialStage>();
             // The grid's input: cards and cells drive the grid machine.
             var gridFSM = Resources.Load<FSMDesc>("StateMachine/GridFSM");
             StateDesc Desc(string name) { return Resources.Load<StateDesc>("StateMachine/States/" + name); }
@@ -420,10 +421,51 @@ namespace Tests
             Input.SetKey(KeyCode.Escape, false);
             Assert.True(EngineLoop.RunUntil(() => State("LevelPauseFSM", "On").IsCurrentState, 60));
 
-            // Left by surrender, as the game leaves a level: the lesson stops with the gameplay (it
-            // stays subscribed to the stage's static events after this test).
+            // Left by surrender, as the game leaves a level: the lesson stops with the gameplay.
             stage.Surrender();
             Assert.True(EngineLoop.RunUntil(() => SceneManager.GetSceneByPath("Assets/Scenes/Campaign.unity").isLoaded, 300));
+
+            // Destroyed with its scene, the lesson leaves the stage's static events.
+            UnityEngine.Object.Destroy(lesson.gameObject);
+            EngineLoop.Step();
+            foreach (var name in new[] { "LevelSetupEvent", "LevelStartedEvent", "LevelGameplayEndedEvent" })
+            {
+                var handlers = (Delegate)typeof(Stage).GetField(name, BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+                Assert.DoesNotContain(handlers == null ? new Delegate[0] : handlers.GetInvocationList(), handler => ReferenceEquals(handler.Target, lesson));
+            }
+        }
+
+        [Fact]
+        public void AJpegTextureLoadsIntoItsImageWhilePlaying()
+        {
+            var go = new GameObject("Picture");
+            var image = go.AddComponent<RawImage>();
+            var picture = go.AddComponent<LoadJpegTexture>();
+            picture.ResourcePath = "Rules/UnitRules";
+
+            picture.Cache();
+            Assert.True(EngineLoop.RunUntil(() => !picture.IsLoading, 10));
+            Assert.NotNull(picture.Texture2D);
+            Assert.Same(picture.Texture2D, image.texture);
+        }
+
+        [Fact]
+        public void ADestroyedStyledTextIsNoLongerRestyled()
+        {
+            var style = ScriptableObject.CreateInstance<TextStyleSetting>();
+            style.FontSetting = new FontSetting { Size = 20 };
+            style.ShadowSetting = new ShadowSetting();
+            style.OutlineSetting = new ShadowSetting();
+            var text = new GameObject("Label").AddComponent<Text>();
+            var styled = Create<StyledText>("graphic", text, "textStyleSetting", style);
+            EngineLoop.Step();
+            Assert.Equal(20, text.fontSize);
+
+            UnityEngine.Object.Destroy(styled.gameObject);
+            EngineLoop.Step();
+            style.FontSetting.Size = 30;
+            StyleManager.InvokeOnStyleChanged();
+            Assert.Equal(20, text.fontSize);
         }
     }
 }

@@ -46,7 +46,7 @@ public class BuildTargetFSM : MonoBehaviour
         #if DEBUG
         target = debug;
         #endif
-        #if !RELEASE
+        #if !RELEASE && !DEV && !DEBUG
         target = demo;
         #endif        
         #if TEST

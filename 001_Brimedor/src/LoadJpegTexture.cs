@@ -50,8 +50,8 @@ public class LoadJpegTexture : BehaviourExt
 
 	public void Load(string path)
 	{
-		// Loads only when the application is not playing.
-		if (!Application.isPlaying)
+		// Loads only while the application is playing.
+		if (Application.isPlaying)
 		{
 			StartCoroutine(LoadTexture(false, path));
 		}

@@ -20,8 +20,8 @@ namespace AssetBundles
         /// </summary>
         public const int MaxRetries = 2;
         /// <summary>
-        /// Compared against CurrentTimeSpent, which grows by one frame's Time.deltaTime per
-        /// download start, so it is measured in seconds.
+        /// Compared against CurrentTimeSpent, which grows by each frame's Time.deltaTime while a
+        /// download runs, so it is measured in seconds.
         /// </summary>
         public const float TimeOutLimit = 1000;
         private const string BuildSetupResource = "AssetBundles/AssetBundleBuildSetup";
@@ -161,17 +161,18 @@ namespace AssetBundles
             // download.
             using (var www = WWW.LoadFromCacheOrDownload(url, bundleConfig.Version))
             {
-                // Adds only a single frame's delta before waiting, so the timeout trips only if
-                // the total is already near the limit.
-                CurrentTimeSpent += Time.deltaTime;
-                if (CurrentTimeSpent > TimeOutLimit)
+                // Wait for download to complete, adding each frame's delta until the timeout trips
+                while (!www.isDone)
                 {
-                    OnBundleRequestResponse(AssetBundleResponseState.SlowConnection, null, bundleConfig);
-                    // break out of coroutine
-                    yield break;
+                    CurrentTimeSpent += Time.deltaTime;
+                    if (CurrentTimeSpent > TimeOutLimit)
+                    {
+                        OnBundleRequestResponse(AssetBundleResponseState.SlowConnection, null, bundleConfig);
+                        // break out of coroutine
+                        yield break;
+                    }
+                    yield return null;
                 }
-                // Wait for download to complete
-                yield return www;
 
                 // Handle errors
                 if (www.error != null)

@@ -49,13 +49,18 @@ namespace Brimedor.Style
         public abstract void OnStyleChanged();
 
         /// <summary>
-        /// Start runs once per component. Registration stays until removed, and no removal appears
-        /// here, so a destroyed component stays a listener.
+        /// Start runs once per component. Registration stays until OnDestroy removes it.
         /// </summary>
         [UsedImplicitly]
         public void Start()
         {
             StyleManager.AddOnStyleChangedEvent(this);
+        }
+
+        [UsedImplicitly]
+        public void OnDestroy()
+        {
+            StyleManager.StyleChanged.RemoveListener(OnStyleChanged);
         }
     }
 }

@@ -25,7 +25,17 @@ namespace Brimedor.Tutorial {
       Stage.LevelSetupEvent += OnLevelSetupEvent;
       Stage.LevelStartedEvent += OnLevelStartedEvent;
       // Ending gameplay stops the lesson whatever step it is on.
-      Stage.LevelGameplayEndedEvent += (rule, type) => StopTutorial();
+      Stage.LevelGameplayEndedEvent += OnLevelGameplayEndedEvent;
+    }
+
+    public void OnDestroy() {
+      Stage.LevelSetupEvent -= OnLevelSetupEvent;
+      Stage.LevelStartedEvent -= OnLevelStartedEvent;
+      Stage.LevelGameplayEndedEvent -= OnLevelGameplayEndedEvent;
+    }
+
+    private void OnLevelGameplayEndedEvent(LevelRule levelRule, LevelEndType levelEndType) {
+      StopTutorial();
     }
 
     private void OnLevelSetupEvent(LevelRule levelRule) {
